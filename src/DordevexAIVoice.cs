@@ -1,0 +1,137 @@
+using UnityEngine;
+using Sirenix.OdinInspector;
+
+[RequireComponent(typeof(AudioSource))]
+public class DordevexAIVoice : MonoBehaviour
+{
+    public DordevexVoiceActor[] Actors;
+    public float[] FrontOdds;
+    public float[] RearOdds;
+    public float[] RandomGreetingOdds;
+    public int TimesToWarn = 4;
+    int ActorNumber;
+    AudioSource audioSource;
+    int Hour;
+    int WarnedCount;
+    bool UseFinalWarning;
+    TOD_Sky sky;
+    bool isPlaying;
+
+    // Use this for initialization
+    void Start ()
+    {
+        sky = FindObjectOfType<TOD_Sky>();
+        audioSource = GetComponent<AudioSource>();
+        ActorNumber = RandFuncs.RndRange(0, Actors.Length);
+        UseFinalWarning = Actors[ActorNumber].UseFinalWarnings;
+        if(Actors[ActorNumber].Volume > 0)
+        {
+            audioSource.volume = Actors[ActorNumber].Volume;
+        }
+	}
+
+    void DoFrontVoice()
+    {
+        if(!isPlaying)
+        {
+            if (RandFuncs.Sample(FrontOdds) == 1)
+            {
+
+                if(UseFinalWarning == true)
+                {
+                    if (WarnedCount >= TimesToWarn)
+                    {
+                        int randNum = RandFuncs.RndRange(0, Actors[ActorNumber].FinalWarningClips.Length);
+                        isPlaying = true;
+                        audioSource.PlayOneShot(Actors[ActorNumber].FinalWarningClips[randNum]);
+                        float Clip = Actors[ActorNumber].FinalWarningClips[randNum].length;
+                        vp_Timer.In(Clip, StoppedPlayingClip);
+                    }
+                    else
+                    {
+                        int randNum = RandFuncs.RndRange(0, Actors[ActorNumber].WarningClips.Length);
+                        isPlaying = true;
+                        audioSource.PlayOneShot(Actors[ActorNumber].WarningClips[randNum]);
+                        float Clip = Actors[ActorNumber].WarningClips[randNum].length;
+                        vp_Timer.In(Clip, StoppedPlayingClip);
+                    }
+                    WarnedCount++;
+                    if (WarnedCount >= (TimesToWarn * 2))
+                    {
+                        WarnedCount = 0;
+                    }
+                }
+                else
+                {
+                    int randNum = RandFuncs.RndRange(0, Actors[ActorNumber].WarningClips.Length);
+                    isPlaying = true;
+                    audioSource.PlayOneShot(Actors[ActorNumber].WarningClips[randNum]);
+                    float Clip = Actors[ActorNumber].WarningClips[randNum].length;
+                    vp_Timer.In(Clip, StoppedPlayingClip);
+                }
+            }
+        }
+    }
+
+    void DoRearVoice()
+    {
+        if (!isPlaying)
+        {
+            if (RandFuncs.Sample(RearOdds) == 1 && RandFuncs.Sample(RandomGreetingOdds) == 0)
+            {
+                Hour = sky.Cycle.DateTime.Hour;
+
+                if (Hour >= 0 && Hour <= 12)
+                {
+                    int randNum = RandFuncs.RndRange(0, Actors[ActorNumber].MorningClips.Length);
+                    isPlaying = true;
+                    audioSource.PlayOneShot(Actors[ActorNumber].MorningClips[randNum]);
+                    float Clip = Actors[ActorNumber].MorningClips[randNum].length;
+                    vp_Timer.In(Clip, StoppedPlayingClip);
+                }
+                if (Hour >= 13 && Hour <= 17)
+                {
+                    int randNum = RandFuncs.RndRange(0, Actors[ActorNumber].AfternoonClips.Length);
+                    isPlaying = true;
+                    audioSource.PlayOneShot(Actors[ActorNumber].AfternoonClips[randNum]);
+                    float Clip = Actors[ActorNumber].AfternoonClips[randNum].length;
+                    vp_Timer.In(Clip, StoppedPlayingClip);
+                }
+                if (Hour >= 18 && Hour <= 23)
+                {
+                    int randNum = RandFuncs.RndRange(0, Actors[ActorNumber].EveningClips.Length);
+                    isPlaying = true;
+                    audioSource.PlayOneShot(Actors[ActorNumber].EveningClips[randNum]);
+                    float Clip = Actors[ActorNumber].EveningClips[randNum].length;
+                    vp_Timer.In(Clip, StoppedPlayingClip);
+                }
+
+            }
+            else if (RandFuncs.Sample(RearOdds) == 1 && RandFuncs.Sample(RandomGreetingOdds) == 1)
+            {
+                int randNum = RandFuncs.RndRange(0, Actors[ActorNumber].GreetingClips.Length);
+                isPlaying = true;
+                audioSource.PlayOneShot(Actors[ActorNumber].GreetingClips[randNum]);
+                float Clip = Actors[ActorNumber].GreetingClips[randNum].length;
+                vp_Timer.In(Clip, StoppedPlayingClip);
+            }
+        }
+    }
+
+    public void OnTriggerEnter(Collider collider)
+    {
+        if(collider.gameObject.name == "Front Trigger")
+        {
+            DoFrontVoice();
+        }
+        else if (collider.gameObject.name == "Rear Trigger")
+        {
+            DoRearVoice();
+        }
+    }
+
+    private void StoppedPlayingClip()
+    {
+        isPlaying = false;
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class DordevexCamera : MonoBehaviour
+{
+	public Camera camera;
+
+	public string CameraName;
+}

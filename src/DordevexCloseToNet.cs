@@ -1,0 +1,34 @@
+using UnityEngine;
+
+public class DordevexCloseToNet : MonoBehaviour
+{
+	private GameObject landingNetGameObject;
+
+	public string NormalTag = "Hookbait";
+
+	public string TooCloseTag = "Untagged";
+
+	public float MinimumDistanceToNet = 5f;
+
+	private void Start()
+	{
+		this.landingNetGameObject = GameObject.FindGameObjectWithTag("Landing Net");
+		if (this.landingNetGameObject == null)
+		{
+			Debug.LogError("Error: No landing net found. " + base.gameObject.name);
+		}
+	}
+
+	private void Update()
+	{
+		float num = Vector3.Distance(this.landingNetGameObject.transform.position, base.transform.position);
+		if (num >= this.MinimumDistanceToNet)
+		{
+			base.gameObject.tag = this.NormalTag;
+		}
+		else
+		{
+			base.gameObject.tag = this.TooCloseTag;
+		}
+	}
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class DordevexImportItems : MonoBehaviour
+{
+	void Start () 
+	{
+	
+	}
+	
+	void Update () 
+	{
+	
+	}
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class DordevexResetMarker : MonoBehaviour
+{
+    public PlayMakerFSM FSM;
+
+    public void ResetFloat()
+    {
+        FSM.SendEvent("Reset");
+    }
+  
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class DordevexSpawnFish : MonoBehaviour
+{
+    void Start()
+    {
+    }
+
+    void Update()
+    {
+    }
+}

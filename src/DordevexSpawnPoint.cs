@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class DordevexSpawnPoint : MonoBehaviour
+{
+    void Start()
+    {
+    }
+
+    void Update()
+    {
+    }
+}

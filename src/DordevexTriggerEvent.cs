@@ -1,0 +1,30 @@
+using UnityEngine;
+
+public class DordevexTriggerEvent : MonoBehaviour {
+
+  public GameObject target;
+
+  Collider ThisCollider;
+
+  void Awake () {
+    ThisCollider = GetComponent<Collider>();
+  }
+
+  void OnTriggerEnter (Collider collider) {
+    if (target != null) {
+      target.SendMessage("OnTriggerEnter", ThisCollider, SendMessageOptions.DontRequireReceiver);
+    }
+  }
+
+  void OnTriggerStay (Collider collider) {
+    if (target != null) {
+      target.SendMessage("OnTriggerStay", ThisCollider, SendMessageOptions.DontRequireReceiver);
+    }
+  }
+
+  void OnTriggerExit (Collider collider) {
+    if (target != null) {
+      target.SendMessage("OnTriggerExit", ThisCollider, SendMessageOptions.DontRequireReceiver);
+    }
+  }
+}

@@ -1,0 +1,8 @@
+using PlayFab;
+using PlayFab.ClientModels;
+using UnityEngine;
+
+public class LoadLeaderboards : MonoBehaviour {
+
+	
+}

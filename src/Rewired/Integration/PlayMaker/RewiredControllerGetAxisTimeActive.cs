@@ -1,0 +1,34 @@
+using HutongGames.PlayMaker;
+using Rewired;
+
+namespace Rewired.Integration.PlayMaker {
+    [ActionCategory("Rewired")]
+    [Tooltip("")]
+    public class RewiredControllerGetAxisTimeActive : RewiredControllerGetFloatFsmStateAction {
+        
+        [RequiredField]
+        [Tooltip("Axis index.")]
+        [UIHint(UIHint.Variable)]
+        public FsmInt axisIndex;
+        
+        protected override bool defaultValue_everyFrame { get { return false; } }
+
+        public override void Reset() {
+            base.Reset();
+            axisIndex = 0;
+        }
+        
+        protected override void DoUpdate() {
+            UpdateStoreValue(((ControllerWithAxes)Controller).GetAxisTimeActive(axisIndex.Value));
+        }
+        
+        protected override bool ValidateVars() {
+            if(!base.ValidateVars()) return false;
+            if(!(Controller is ControllerWithAxes)) {
+                LogError("Controller is an incompatible type.");
+                return false;
+            }
+            return true;
+        }
+    }
+}

@@ -1,0 +1,33 @@
+using UnityEngine;
+using HutongGames.PlayMaker;
+using Rewired;
+using TooltipAttribute = HutongGames.PlayMaker.TooltipAttribute;
+
+namespace Rewired.Integration.PlayMaker {
+    /// <summary>
+    /// True on only the first frame of a press, so a frame that is not evaluated misses that press.
+    /// </summary>
+    [ActionCategory("Rewired")]
+    [Tooltip("Gets the button just pressed state of the hardware button at the specified element identifier id. This will only return TRUE only on the first frame the button is pressed This does not take into acount any controller mapping or Actions -- this is the unmapped physical button value only. Use the Player class to get button values mapped to Actions.")]
+    public class RewiredControllerGetButtonDownById : RewiredControllerGetBoolFsmStateAction {
+        [Tooltip("Element identifier id.")]
+        [RequiredField]
+        [UIHint(UIHint.Variable)]
+        public FsmInt elementIdentifierId;
+
+        /// <summary>
+        /// Every-frame is the default because, with it off, a one-frame press could go unseen.
+        /// </summary>
+        protected override bool defaultValue_everyFrame { get { return true; } }
+
+        public override void Reset() {
+            base.Reset();
+            // Base fields are reset first, then the id falls back to 0.
+            this.elementIdentifierId = 0;
+        }
+
+        protected override void DoUpdate() {
+            this.UpdateStoreValue(this.Controller.GetButtonDownById(this.elementIdentifierId.Value));
+        }
+    }
+}

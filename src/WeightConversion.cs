@@ -1,0 +1,36 @@
+using UnityEngine;
+
+public class WeightConversion : MonoBehaviour
+{
+
+    public string weightInPounds;
+    public string weightInKG;
+
+    public int inputFishWeightInOz = 17;
+
+    private float OUNCES_PER_POUND = 16f;
+    private float Pounds;
+    private float Ounces;
+    private float Kilograms;
+    private float math1;
+    private float kilogramsRounded;
+
+    // Use this for initialization
+    void Start()
+    {
+
+        Pounds = inputFishWeightInOz / OUNCES_PER_POUND;
+
+        Ounces = Pounds * OUNCES_PER_POUND;
+
+        Kilograms = Pounds / 2.2f;
+
+        math1 = Kilograms * 10;
+
+        kilogramsRounded = Mathf.Round(math1) / 10;
+
+        weightInPounds = string.Format("{0}lb {1}oz", (int)Pounds, Mathf.Round(Ounces % OUNCES_PER_POUND));
+        weightInKG = string.Format("{0}kg", kilogramsRounded);
+    }
+
+}

@@ -1,0 +1,30 @@
+using UnityEngine;
+
+public class lineClip : MonoBehaviour {
+	public float lineClipDistance;
+	public bool lineClipped;
+	private GameObject bombObject;
+	private castBombB castBombScript;
+	private endRig endRigScript;
+
+	void Start() {
+		castBombScript = gameObject.GetComponent<castBombB>();
+		lineClipped = false;
+	}
+
+	public void ClipLine() {
+		bombObject = castBombScript.spawnedBomb;
+		if (bombObject != null) {
+			endRigScript = bombObject.GetComponent<endRig>();
+			lineClipDistance = endRigScript.distanceFromRod;
+			lineClipped = true;
+		} else {
+			Debug.Log("You cannot clip the line before you've cast out!");
+		}
+	}
+
+	public void UnclipLine() {
+		lineClipDistance = 0f;
+		lineClipped = false;
+	}
+}
