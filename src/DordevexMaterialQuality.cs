@@ -65,7 +65,7 @@ public class DordevexMaterialQuality : MonoBehaviour
 
     void DoSeasonalMaterial()
     {
-        if (DordevexRandomWeather.season == DordevexRandomWeather.Seasons.Winter)
+        if (DordevexRandomWeather.season == DordevexRandomWeather.Season.Winter)
         {
             // Swap Material
             for (int i = 0; i < ObjectsToSwapMaterials.Length; i++)

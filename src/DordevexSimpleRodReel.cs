@@ -153,7 +153,7 @@ public class DordevexSimpleRodReel : MonoBehaviour
 
     private FishingRod fishingRodScript;
 
-    private reelAnimation reelAnimationScript;
+    private reelAnimationB reelAnimationScript;
 
     private Player player;
 
@@ -162,7 +162,7 @@ public class DordevexSimpleRodReel : MonoBehaviour
     private void Awake()
     {
         fishingRodScript = GetComponentInChildren<FishingRod>();
-        reelAnimationScript = GetComponentInChildren<reelAnimation>();
+        reelAnimationScript = GetComponentInChildren<reelAnimationB>();
         player = ReInput.players.GetPlayer(0);
         ClutchSource = base.gameObject.AddComponent<AudioSource>();
         OneShotSource = base.gameObject.AddComponent<AudioSource>();

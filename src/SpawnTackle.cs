@@ -25,6 +25,7 @@ public class SpawnTackle : MonoBehaviour {
 
 
     void Awake() {
+        SetRodType();
         MessageDispatcher.AddListener(string.Format("SpawnTackle{0}", messageTarget), SpawnTackleObjects);
     }
 

@@ -4,11 +4,11 @@ public class lineClip : MonoBehaviour {
 	public float lineClipDistance;
 	public bool lineClipped;
 	private GameObject bombObject;
-	private castBombB castBombScript;
+	private SpawnTackle castBombScript;
 	private endRig endRigScript;
 
 	void Start() {
-		castBombScript = gameObject.GetComponent<castBombB>();
+		castBombScript = gameObject.GetComponent<SpawnTackle>();
 		lineClipped = false;
 	}
 

@@ -22,10 +22,10 @@ public class reelPhysics : MonoBehaviour {
 	public float reelSpeed = 1f;
 	public float lineOut;
 	public float reelAnimMultiply = 10f;
-	public reelAnimation reelAnimScript;
+	public reelAnimationB reelAnimScript;
 	public FishingRod rodBendScript;
 	public AnimationCurve rodBendCurve = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(50f, 1f));
-	public castBombB castBombScript;
+	public SpawnTackle castBombScript;
 	public rodDetails rodDetailsScript;
 	public bool rodInUse;
 	public GameObject rodTip, bombObject;

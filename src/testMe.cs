@@ -59,7 +59,7 @@ public class testMe : MonoBehaviour {
     {
         if (id == 1) //Success Message
         {
-            if (btn == DialogResult.Ok) //OK Button
+            if (btn == DialogResult.OK) //OK Button
             {
                 MsgBox.Close();
             }
@@ -71,7 +71,7 @@ public class testMe : MonoBehaviour {
         }
         else if (id == 2) //Error Message
         {
-            if (btn == DialogResult.Ok) //OK Button
+            if (btn == DialogResult.OK) //OK Button
             {
                 MsgBox.Close();
             }
