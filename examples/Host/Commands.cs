@@ -13,7 +13,8 @@ namespace Host
     /// </summary>
     public static class Commands
     {
-        static readonly Dictionary<string, Action<string[]>> handlers = new Dictionary<string, Action<string[]>>(StringComparer.OrdinalIgnoreCase)
+        /// <summary>The commands by name; the parts of the host add theirs.</summary>
+        public static readonly Dictionary<string, Action<string[]>> Handlers = new Dictionary<string, Action<string[]>>(StringComparer.OrdinalIgnoreCase)
         {
             { "wait", a => Engine.RunSeconds(float.Parse(a[0], CultureInfo.InvariantCulture)) },
             { "scene", a => { Engine.LoadScene(string.Join(" ", a)); Engine.RunFrames(1); } },
@@ -30,7 +31,7 @@ namespace Host
             string[] words = Split(line);
             if (words.Length == 0 || words[0].StartsWith("#")) return true;
             if (words[0].Equals("quit", StringComparison.OrdinalIgnoreCase)) return false;
-            if (!handlers.TryGetValue(words[0], out Action<string[]> handler))
+            if (!Handlers.TryGetValue(words[0], out Action<string[]> handler))
             {
                 Console.WriteLine("Unknown command: " + words[0]);
                 return true;
