@@ -8,6 +8,9 @@ namespace UnityEngine
     public class Component : Object
     {
         internal GameObject gameObjectRef;
+        internal bool engineAwoken;
+        /// <summary>What an engine component does when its object first becomes active.</summary>
+        internal virtual void EngineAwake() { }
 
         public GameObject gameObject => gameObjectRef;
         public Transform transform => gameObjectRef.transform;

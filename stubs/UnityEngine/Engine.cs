@@ -191,14 +191,17 @@ namespace UnityEngine
             if (c is MonoBehaviour mb) behaviours.Add(mb);
             if (go.isPrefab) return c;
             if (deferDepth > 0) { if (!pending.Contains(go)) pending.Add(go); return c; }
-            if (go.activeInHierarchy && c is MonoBehaviour m) WakeBehaviour(m);
+            if (go.activeInHierarchy) { if (c is MonoBehaviour m) WakeBehaviour(m); else { c.engineAwoken = true; c.EngineAwake(); } }
             return c;
         }
 
         static void Wake(GameObject go)
         {
             foreach (Component c in go.components.ToArray())
+            {
+                if (!c.engineAwoken && !(c is MonoBehaviour) && go.activeInHierarchy) { c.engineAwoken = true; c.EngineAwake(); }
                 if (c is MonoBehaviour mb && !mb.destroyed && go.activeInHierarchy) WakeBehaviour(mb);
+            }
         }
 
         static void WakeBehaviour(MonoBehaviour mb)

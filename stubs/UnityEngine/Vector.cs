@@ -11,6 +11,7 @@ namespace UnityEngine
         public const float kEpsilon = 1e-5f;
 
         public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
+        public Vector3(float x, float y) { this.x = x; this.y = y; z = 0f; }
 
         public float this[int i]
         {
