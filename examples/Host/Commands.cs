@@ -4,6 +4,7 @@ using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace Host
 {
@@ -20,10 +21,26 @@ namespace Host
             { "scene", a => { Engine.LoadScene(string.Join(" ", a)); Engine.RunFrames(1); } },
             { "call", a => { Call(a); Engine.RunFrames(1); } },
             { "show", a => Show() },
+            { "click", a => { Click(Object(a[0])); Engine.RunFrames(1); } },
+            { "type", a => { Object(a[0]).GetComponent<InputField>().Type(string.Join(" ", a.Skip(1))); Engine.RunFrames(1); } },
+            { "select", a => { Object(a[0]).GetComponent<Dropdown>().value = int.Parse(a[1]); Engine.RunFrames(1); } },
         };
 
+        /// <summary>A click on a button, or on a toggle, which flips it.</summary>
+        static void Click(GameObject go)
+        {
+            if (!go.activeInHierarchy) throw new ArgumentException(go.name + " is not shown");
+            Button button = go.GetComponent<Button>();
+            if (button != null) button.Press();
+            else (go.GetComponent<Toggle>() ?? throw new ArgumentException(go.name + " is neither a button nor a toggle")).Press();
+        }
+
+        /// <summary>The texts on screen: each active Text with its object's name.</summary>
+        static IEnumerable<string> Texts()
+            => UnityEngine.Object.FindObjectsOfType<Text>().Where(t => t.isActiveAndEnabled && t.text.Length > 0).Select(t => t.name + ": " + t.text);
+
         /// <summary>Lines that the show command prints, each from a part of the scene (texts, message box, ...).</summary>
-        public static readonly List<Func<IEnumerable<string>>> ShowSources = new List<Func<IEnumerable<string>>>();
+        public static readonly List<Func<IEnumerable<string>>> ShowSources = new List<Func<IEnumerable<string>>> { Texts };
 
         /// <summary>Runs one line; false when the line asks to quit.</summary>
         public static bool Run(string line)
@@ -90,11 +107,17 @@ namespace Host
             Console.WriteLine(Format(field != null ? field.GetValue(component) : property.GetValue(component)));
         }
 
-        static string Format(object value) => value is float f ? f.ToString(CultureInfo.InvariantCulture) : value?.ToString() ?? "null";
+        static string Format(object value)
+        {
+            if (value is float f) return f.ToString(CultureInfo.InvariantCulture);
+            if (value is System.Collections.IEnumerable list && !(value is string)) return "[" + string.Join(", ", list.Cast<object>().Select(Format)) + "]";
+            return value?.ToString() ?? "null";
+        }
 
         static object Convert(string text, Type type)
         {
             if (type == typeof(string)) return text;
+            if (type == typeof(Type)) return AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => a.GetTypes()).First(t => t.Name == text);
             if (type.IsEnum) return Enum.Parse(type, text, true);
             if (type == typeof(Vector3))
             {

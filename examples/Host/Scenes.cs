@@ -26,6 +26,13 @@ namespace Host
             return go;
         }
 
+        /// <summary>Sets a private serialized field, as the scene file does.</summary>
+        public static void Set(object component, string field, object value)
+            => component.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public).SetValue(component, value);
+
+        /// <summary>A blank sound of the given length (the game's audio is not here).</summary>
+        public static AudioClip Clip(string name, float seconds) => AudioClip.Create(name, (int)(seconds * 44100), 1, 44100, false);
+
         /// <summary>Adds a component and sets its inspector fields.</summary>
         public static T Add<T>(this GameObject go, Action<T> setup = null) where T : Component
         {

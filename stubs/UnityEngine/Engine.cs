@@ -32,8 +32,6 @@ namespace UnityEngine
         public static float FrameTime = 1f / 60f;
         /// <summary>Set by Application.Quit; a host stops when it is set.</summary>
         public static bool QuitRequested { get; internal set; }
-        /// <summary>Called on each fixed step after FixedUpdate, with the step length (physics hooks in here).</summary>
-        internal static event Action<float> FixedStepped;
         /// <summary>Called at the start of each frame, before Start and Update (input hooks in here).</summary>
         internal static event Action FrameStarting;
         /// <summary>Raised by Reset, so the libraries that keep static state can clear it.</summary>
@@ -136,7 +134,7 @@ namespace UnityEngine
                 Time.deltaTime = Time.fixedDeltaTime;
                 fixedStep++;
                 CallAll("FixedUpdate");
-                FixedStepped?.Invoke(Time.fixedDeltaTime);
+                Physics.Step(Time.fixedDeltaTime);
                 ResumeCoroutines(Phase.Fixed);
             }
             Time.deltaTime = frameDelta;
@@ -297,12 +295,9 @@ namespace UnityEngine
                 behaviours.Remove(mb);
                 invokes.RemoveAll(i => i.owner == mb);
             }
-            Destroyed?.Invoke(c);
             if (!(c is Transform)) c.destroyed = true;
         }
 
-        /// <summary>Raised for each component as it is destroyed (physics and triggers forget it).</summary>
-        internal static event Action<Component> Destroyed;
 
         // ---- searches -----------------------------------------------------------------------------------------
 
@@ -536,6 +531,7 @@ namespace UnityEngine
             pendingScene = null; pendingSceneOp = null; activeScene = ""; deferDepth = 0; fixedStep = 0;
             QuitRequested = false;
             Time.Reset();
+            Physics.Reset();
             Resetting?.Invoke();
         }
     }

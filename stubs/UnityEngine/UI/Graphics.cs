@@ -4,6 +4,11 @@
 using System.Collections.Generic;
 using UnityEngine.EventSystems;
 
+namespace UnityEngine
+{
+    public class Canvas : Behaviour { }
+}
+
 namespace UnityEngine.EventSystems
 {
     public class UIBehaviour : MonoBehaviour
@@ -19,6 +24,7 @@ namespace UnityEngine.UI
         public Vector3 position;
         public Color32 color;
         public Vector2 uv0;
+        public override string ToString() => position + " " + (Color)color;
     }
 
     public class VertexHelper
@@ -95,8 +101,6 @@ namespace UnityEngine.UI
     {
         public Sprite sprite;
     }
-
-    public class Canvas : Behaviour { }
 
     public abstract class BaseMeshEffect : UIBehaviour, IMeshModifier
     {
