@@ -15,6 +15,8 @@ namespace Host
         {
             Engine.RegisterScene(Menu, MainMenuScene.Build);
             Engine.RegisterScene(Venue, VenueScene.Build);
+            InputSetup.Build();
+            InputCommands.Register();
         }
 
         /// <summary>A new object, under a parent when one is given.</summary>
