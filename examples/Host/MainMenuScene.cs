@@ -52,6 +52,7 @@ namespace Host
             Obj("Backup Button", backup).Add<Button>().gameObject.Add<DordevexButtonSounds>();
 
             Obj("Hide GUI Toggle", canvas).Add<Toggle>().gameObject.Add<DordevexToggleSounds>();
+            MenuFsms.Build();
         }
 
         static InputField Field(string name, GameObject parent)
