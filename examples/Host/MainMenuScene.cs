@@ -16,6 +16,8 @@ namespace Host
             GameObject[] heads = new GameObject[3];
             for (int i = 0; i < heads.Length; i++) heads[i] = Obj("Head " + (i + 1), character, false);
             character.Add<characterCustomisation>(c => { c.Face = heads[0]; c.headOptions = heads; });
+
+            MenuLibsScene.Build();
         }
     }
 }

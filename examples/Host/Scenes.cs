@@ -15,6 +15,7 @@ namespace Host
         {
             Engine.RegisterScene(Menu, MainMenuScene.Build);
             Engine.RegisterScene(Venue, VenueScene.Build);
+            MenuCommands.Register();
         }
 
         /// <summary>A new object, under a parent when one is given.</summary>
