@@ -17,6 +17,7 @@ namespace Host
             Engine.RegisterScene(Venue, VenueScene.Build);
             InputSetup.Build();
             InputCommands.Register();
+            MenuCommands.Register();
         }
 
         /// <summary>A new object, under a parent when one is given.</summary>
