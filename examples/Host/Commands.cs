@@ -23,7 +23,6 @@ namespace Host
             { "show", a => Show() },
             { "click", a => { Click(Object(a[0])); Engine.RunFrames(1); } },
             { "type", a => { Object(a[0]).GetComponent<InputField>().Type(string.Join(" ", a.Skip(1))); Engine.RunFrames(1); } },
-            { "select", a => { Object(a[0]).GetComponent<Dropdown>().value = int.Parse(a[1]); Engine.RunFrames(1); } },
         };
 
         /// <summary>A click on a button, or on a toggle, which flips it.</summary>

@@ -22,8 +22,10 @@ namespace Host
             };
             Commands.Handlers["select"] = a =>
             {
-                ListView list = Commands.Object(a[0]).GetComponent<ListView>() ?? throw new ArgumentException(a[0] + " has no list view");
-                list.Select(int.Parse(a[1], CultureInfo.InvariantCulture));
+                GameObject go = Commands.Object(a[0]);
+                ListView list = go.GetComponent<ListView>();
+                if (list != null) list.Select(int.Parse(a[1], CultureInfo.InvariantCulture));
+                else (go.GetComponent<UnityEngine.UI.Dropdown>() ?? throw new ArgumentException(a[0] + " has neither a list view nor a dropdown")).value = int.Parse(a[1], CultureInfo.InvariantCulture);
                 Engine.RunFrames(1);
             };
             if (!Commands.ShowSources.Contains(Lines)) Commands.ShowSources.Add(Lines);

@@ -12,8 +12,8 @@ namespace Host
     /// <summary>
     /// "Main Menu"'s FSMs ("Rewired Actions" first, so the keys it reads are seen by "Project Actions" in the same
     /// frame). "Project Actions" runs the project's own actions: it checks the platform, converts the
-    /// weight in "Weight Oz", then waits until the global bools "Space Held" and "R Held" are both true and opens the
-    /// site. "Rewired Actions" counts and lists players and controllers, then every frame reads the keyboard's Space
+    /// weight in "Weight Oz", then waits until the global bools "Space Held" and "R Held" are both true, opens the
+    /// site and then drags "Drag Ball" towards "Drag Target". "Rewired Actions" counts and lists players and controllers, then every frame reads the keyboard's Space
     /// and R keys (held, time pressed, last time unpressed, double press), the on-screen controls' left stick
     /// (calibrated, raw, time active, 2D) and player 0's double-press speed; the event "SET SPEED" sets that speed
     /// from "New Double Press Speed".
@@ -57,6 +57,10 @@ namespace Host
                 .AddTransition("Watch", "SET SPEED", "Set Speed")
                 .AddTransition("Set Speed", "FINISHED", "Watch");
 
+            GameObject dragBall = Obj("Drag Ball");
+            dragBall.Add<Rigidbody>(b => b.useGravity = false);
+            GameObject dragTarget = Obj("Drag Target");
+            dragTarget.transform.position = new Vector3(10f, 0f, 0f);
             PlayMakerFSM project = Obj("Project Actions").Add<PlayMakerFSM>(f => f.FsmName = "Project Actions");
             FsmVariables p = project.FsmVariables;
             p.GetFsmInt("Weight Oz").Value = 40;
@@ -76,8 +80,14 @@ namespace Host
                     a.storeResult = p.Get<FsmBool>("All Held");
                     a.everyFrame = true;
                 }))
-                .AddState("Open Site", Make<ApplicationOpenUrl>(a => a.url = "https://www.example.com/"))
-                .AddState("Done")
+                .AddState("Open Site", Make<ApplicationOpenUrl>(a => a.url = "https://www.example.com/"),
+                    Make<ShowUIMessageBox>(a => { a.title = "Welcome"; a.message = "Both keys held"; }))
+                .AddState("Done", Make<DragUsingForce>(a =>
+                {
+                    a.objectToBeDragged = dragBall;
+                    a.objectToDragTowards = dragTarget;
+                    a.pullSpeedFactor = 2f;
+                }))
                 .AddTransition("Check Platform", "ON PLATFORM", "Weigh")
                 .AddTransition("Weigh", "FINISHED", "Wait For Keys")
                 .AddTransition("Wait For Keys", "ALL HELD", "Open Site")

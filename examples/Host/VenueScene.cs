@@ -45,6 +45,7 @@ namespace Host
             Obj("Rig Check").Add<DordevexDeadbaitAssess>();
             Obj("Line Spline").Add<BezierSpline>();
             Obj("Debug Messages").Add<DordevexDebugMessage>();
+            Obj("Game Manager").Add<GameManager>(g => { g.FishHeldPosition = Obj("Fish Held Position"); g.FishReleasePosition = Obj("Fish Release Position"); });
             World();
         }
 

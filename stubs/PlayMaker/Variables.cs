@@ -39,7 +39,7 @@ namespace HutongGames.PlayMaker
     public class FsmBool : FsmVar<bool> { public static implicit operator FsmBool(bool v) => new FsmBool { Value = v }; }
     public class FsmString : FsmVar<string> { public static implicit operator FsmString(string v) => new FsmString { Value = v }; }
     public class FsmVector2 : FsmVar<Vector2> { public static implicit operator FsmVector2(Vector2 v) => new FsmVector2 { Value = v }; }
-    public class FsmGameObject : FsmVar<GameObject> { }
+    public class FsmGameObject : FsmVar<GameObject> { public static implicit operator FsmGameObject(GameObject v) => new FsmGameObject { Value = v }; }
 
     public class FsmArray : NamedVariable
     {

@@ -54,6 +54,8 @@ namespace Game.Tests
             Assert.Equal("Done", fsm.ActiveStateName);
             Assert.True(Var<FsmBool>(fsm, "All Held").Value);
             Assert.Contains("Log: OpenURL: https://www.example.com/", log);
+            Engine.RunSeconds(1f);
+            Assert.InRange(Engine.FindInScene("Drag Ball").transform.position.x, 0.5f, 1.5f);
         }
 
         [Fact]

@@ -82,6 +82,22 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void GameManagerStaysSingleAcrossLoads()
+        {
+            Load(Scenes.Venue);
+            GameManager first = GameManager.Instance;
+            Assert.Equal("Game Manager", first.name);
+            GameManager copy = Object.Instantiate(first);
+            Engine.RunFrames(1);
+            Assert.True(copy == null);
+            Assert.Same(first, GameManager.Instance);
+
+            Load(Scenes.Venue);
+            Assert.NotSame(first, GameManager.Instance);
+            Assert.True(GameManager.Instance != null);
+        }
+
+        [Fact]
         public void FishStayingInTheNetIsCaughtOnce()
         {
             Load(Scenes.Venue);
