@@ -21,14 +21,15 @@ namespace Host
             { "scene", a => { Engine.LoadScene(string.Join(" ", a)); Engine.RunFrames(1); } },
             { "call", a => { Call(a); Engine.RunFrames(1); } },
             { "show", a => Show() },
-            { "click", a => { Click(Object(a[0])); Engine.RunFrames(1); } },
+            { "click", a => { try { Click(Object(a[0])); Engine.RunFrames(1); } finally { Input.touchCount = 0; } } },
             { "type", a => { Object(a[0]).GetComponent<InputField>().Type(string.Join(" ", a.Skip(1))); Engine.RunFrames(1); } },
         };
 
-        /// <summary>A click on a button, or on a toggle, which flips it.</summary>
+        /// <summary>A click on a button, or on a toggle, which flips it: a touch on the screen for one frame.</summary>
         static void Click(GameObject go)
         {
             if (!go.activeInHierarchy) throw new ArgumentException(go.name + " is not shown");
+            Input.touchCount = 1;
             Button button = go.GetComponent<Button>();
             if (button != null) button.Press();
             else (go.GetComponent<Toggle>() ?? throw new ArgumentException(go.name + " is neither a button nor a toggle")).Press();

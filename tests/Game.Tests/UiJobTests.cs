@@ -83,9 +83,8 @@ namespace Game.Tests
             Engine.RunSeconds(2f);
             Assert.False(canvas.enabled);
 
-            Input.touchCount = 1;
-            Engine.RunFrames(1);
-            Input.touchCount = 0;
+            // A click is a touch on the screen.
+            Commands.Run("click \"Backup Button\"");
             Assert.True(canvas.enabled);
         }
 
