@@ -26,7 +26,7 @@ namespace Host
             canvas.Add<DordevexHideCanvas>(h => h.canvas = canvas.GetComponent<Canvas>());
 
             GameObject title = Obj("Title", canvas);
-            title.Add<Text>(t => t.text = "Carp Fishing");
+            title.Add<Text>(t => t.text = "Fishing");
             title.Add<GradientEffect>(g => { g.top = Color.white; g.bottom = new Color(0.2f, 0.4f, 1f); });
             title.Add<ShadowEffect>();
             Obj("Logo", canvas).Add<Image>().gameObject.Add<MirrorEffect>(m => { m.bottom = new Color(1f, 1f, 1f, 0.2f); m.scale = 0.5f; });

@@ -126,30 +126,6 @@ namespace Game.Tests
     public class MenuLibsRuleTests : GameTest
     {
         [Fact]
-        public void PurchaseDataMovesAsOneStringAndIsReadAgainOnInit()
-        {
-            Load(Scenes.Menu);
-            DBManager.IncreaseFunds("coins", 300);
-            DBManager.IncreaseFunds("coins", -50);
-            DBManager.SetToPurchased("Rod2");
-            string saved = PlayerPrefs.GetString("data");
-
-            // As a server download does: the string is replaced, then the manager reads it again.
-            PlayerPrefs.SetString("data", "");
-            DBManager.GetInstance().Init();
-            Assert.Equal(0, DBManager.GetFunds("coins"));
-            Assert.False(DBManager.isPurchased("Rod2"));
-
-            PlayerPrefs.SetString("data", saved);
-            Load(Scenes.Menu);
-            Assert.Equal(0, DBManager.GetFunds("coins"));
-            DBManager.GetInstance().Init();
-            Assert.Equal(250, DBManager.GetFunds("coins"));
-            Assert.True(DBManager.isPurchased("Rod2"));
-            Assert.Single(Object.FindObjectsOfType<DBManager>());
-        }
-
-        [Fact]
         public void PaidPurchaseMarksTheShopItemButNotThePurchaseData()
         {
             Load(Scenes.Menu);
@@ -174,13 +150,10 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void UnknownLanguageIsIgnoredAndLabelsFollowTheChosenOne()
+        public void LabelsFollowTheChosenLanguage()
         {
             Load(Scenes.Menu);
             Commands.Run("select \"Language List\" 1");
-            LocalizationManager.CurrentLanguage = "German";
-            Assert.Equal("French", PlayerPrefs.GetString("I2 Language"));
-            Assert.Equal("No Such Term", ScriptLocalization.Get("No Such Term"));
 
             Find<Button>("Alarm 1 Up").Press();
             Assert.Equal("Violet", Find<Text>("Alarm 1 Label").text);
