@@ -10,7 +10,8 @@ namespace Host
     /// <summary>
     /// press KEY / release KEY: a keyboard key held down or let go (bound to actions by the input maps);
     /// axis NAME VALUE: an axis of the on-screen controls (the custom controller), as their sticks set it.
-    /// show also prints each FSM's active state and variables, and the global FSM variables.
+    /// stick NAME X Y: an on-screen joystick object's thumb moved (0 0 lets it go).
+    /// show also prints the texts over objects and the flashed messages, and each FSM's active state and variables, and the global FSM variables.
     /// </summary>
     public static class InputCommands
     {
@@ -23,7 +24,16 @@ namespace Host
                 ReInput.controllers.GetCustomController(0).SetAxisValue(a[0], float.Parse(a[1], CultureInfo.InvariantCulture));
                 Engine.RunFrames(1);
             };
+            Commands.Handlers["stick"] = a =>
+            {
+                float x = float.Parse(a[1], CultureInfo.InvariantCulture), y = float.Parse(a[2], CultureInfo.InvariantCulture);
+                GameObject stick = Commands.Object(a[0]);
+                stick.GetComponent<ETCJoystick>()?.Move(x, y);
+                stick.GetComponent<ControlFreak2.TouchJoystick>()?.Move(x, y);
+                Engine.RunFrames(1);
+            };
             if (!Commands.ShowSources.Contains(ShowFsms)) Commands.ShowSources.Add(ShowFsms);
+            if (!Commands.ShowSources.Contains(ShowFlashes)) Commands.ShowSources.Add(ShowFlashes);
         }
 
         static void Key(string key, bool down)
@@ -38,6 +48,9 @@ namespace Host
                 yield return "FSM " + fsm.FsmName + " [" + fsm.ActiveStateName + "]: " + Variables(fsm.FsmVariables);
             if (FsmVariables.GlobalVariables.GetAllNamedVariables().Length > 0) yield return "Global variables: " + Variables(FsmVariables.GlobalVariables);
         }
+
+        static IEnumerable<string> ShowFlashes()
+            => bl_UHTUtils.GetHUDText.Shown().Select(t => "HUD: " + t).Concat(ScoreFlash.Shown.Select(t => "Flash: " + t));
 
         static string Variables(FsmVariables v) => string.Join(", ", v.GetAllNamedVariables().Select(x => x.Name + "=" + x));
     }

@@ -47,6 +47,7 @@ namespace Host
             Obj("Debug Messages").Add<DordevexDebugMessage>();
             Obj("Game Manager").Add<GameManager>(g => { g.FishHeldPosition = Obj("Fish Held Position"); g.FishReleasePosition = Obj("Fish Release Position"); });
             World();
+            VenueWorldScene.Build();
         }
 
         /// <summary>Wind, water and the player: the world physics helpers.</summary>

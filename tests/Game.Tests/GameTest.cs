@@ -1,5 +1,8 @@
 using System;
 using System.IO;
+using System.Net;
+using System.Net.Http;
+using System.Net.Sockets;
 using Host;
 using UnityEngine;
 using Xunit;
@@ -14,6 +17,22 @@ namespace Game.Tests
     public abstract class GameTest
     {
         static readonly string prefsFolder = Path.Combine(Path.GetTempPath(), "game-tests-" + Environment.ProcessId);
+
+        /// <summary>Every web request of the tests goes through the weather server stand-in, as http_proxy sends
+        /// the host's: set before any request, since the client keeps the proxy of its first one.</summary>
+        static readonly WeatherServer weatherServer = StartWeatherServer();
+
+        static WeatherServer StartWeatherServer()
+        {
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            WeatherServer server = new WeatherServer(port, WeatherServer.DefaultAppId);
+            server.Start();
+            HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + port);
+            return server;
+        }
 
         protected GameTest()
         {

@@ -1,0 +1,5 @@
+// Placeholder for a namespace that is only imported.
+namespace Demo
+{
+    public class Placeholder { }
+}
