@@ -53,6 +53,7 @@ public class DordevexDownloadGame : MonoBehaviour {
 	{
 		do {
 			yield return new WaitForSeconds(0.5f);
+			mainPath = GooglePlayDownloader.GetMainOBBPath(expPath);
 			InfoText.text = "Waiting for mainPath " + mainPath;	
 			Debug.Log("waiting mainPath "+mainPath);
 		} while ( mainPath == null );

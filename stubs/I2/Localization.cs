@@ -1,5 +1,5 @@
 // Stand-in for I2 Localization: terms in the languages of one data file (Resources/I2Languages.json), the current
-// language kept in PlayerPrefs "I2 Language", and the translation service (answering with the text as it is).
+// language kept in PlayerPrefs "I2 Language", and the translation service (which knows only the texts of the data file).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -62,6 +62,14 @@ namespace I2.Loc
 
         /// <summary>The term's text in the current language; a missing term gives the term itself.</summary>
         internal static string Translate(string term) => Source != null && terms.TryGetValue(term, out string[] texts) ? texts[Index] : term;
+
+        /// <summary>The text in the language of that code, where a term has exactly this text in some language; else the text.</summary>
+        internal static string TextIn(string text, string code)
+        {
+            int to = Array.FindIndex(Source.Languages, l => l.Code == code);
+            LanguageData.Term term = to < 0 ? null : Source.Terms.FirstOrDefault(t => Array.IndexOf(t.Texts, text) >= 0 && to < t.Texts.Length);
+            return term != null ? term.Texts[to] : text;
+        }
     }
 
     public static class ScriptLocalization
@@ -71,7 +79,9 @@ namespace I2.Loc
 
     public static class GoogleTranslation
     {
-        /// <summary>No service is reached: the callback gets the text untranslated.</summary>
-        public static void Translate(string text, string LanguageCodeFrom, string LanguageCodeTo, Action<string> OnTranslationReady) => OnTranslationReady(text);
+        /// <summary>No service is reached: the callback gets the text in the target language where the localization data
+        /// holds this exact text in some language, else the text as it is.</summary>
+        public static void Translate(string text, string LanguageCodeFrom, string LanguageCodeTo, Action<string> OnTranslationReady) =>
+            OnTranslationReady(LocalizationManager.TextIn(text, LanguageCodeTo));
     }
 }
