@@ -38,6 +38,8 @@ namespace UnityEngine
             if (!IsAlive(obj)) return;
             Engine.ScheduleDestroy(obj, t);
         }
+        /// <summary>Unity's old name for Destroy.</summary>
+        public static void DestroyObject(Object obj) => Destroy(obj, 0f);
         public static void DestroyImmediate(Object obj) { if (IsAlive(obj)) Engine.DestroyNow(obj); }
         public static void DontDestroyOnLoad(Object target)
         {
