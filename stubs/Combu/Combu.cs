@@ -72,22 +72,6 @@ namespace Combu
             callback?.Invoke();
         }
 
-        /// <summary>Keeps the local user's best score on the leaderboard.</summary>
-        public void ReportScore(long score, string board, Action<bool> callback)
-        {
-            User user = localUser;
-            Server.Reply(() =>
-            {
-                if (!user.authenticated) { callback?.Invoke(false); return; }
-                Server.Data data = Server.Load();
-                Server.ScoreEntry entry = data.scores.Find(s => s.leaderboard == board && s.userId == user.id);
-                if (entry == null) data.scores.Add(new Server.ScoreEntry { leaderboard = board, userId = user.id, value = score, date = DateTime.UtcNow });
-                else if (score > entry.value) { entry.value = score; entry.date = DateTime.UtcNow; }
-                Server.Save(data);
-                callback?.Invoke(true);
-            });
-        }
-
         /// <summary>A page (from 1) of the leaderboard's scores, highest first, ranked from 1.</summary>
         public void LoadScores(string leaderboardID, int page, int countPerPage, Action<IScore[]> callback)
         {

@@ -37,6 +37,8 @@ namespace Game.Tests
         protected GameTest()
         {
             Environment.SetEnvironmentVariable("GAME_PREFS_DIR", prefsFolder);
+            // The online services' stand-ins keep their data in files beside the PlayerPrefs.
+            if (Directory.Exists(prefsFolder)) foreach (string f in Directory.GetFiles(prefsFolder)) File.Delete(f);
             Engine.Reset();
             PlayerPrefs.DeleteAll();
             Scenes.Register();
@@ -50,5 +52,16 @@ namespace Game.Tests
         }
 
         protected static T Find<T>(string name) => Engine.FindInScene(name).GetComponent<T>();
+
+        /// <summary>Runs host command lines as typed; none may fail.</summary>
+        protected static void Run(params string[] lines)
+        {
+            TextWriter console = Console.Out;
+            StringWriter output = new StringWriter();
+            Console.SetOut(output);
+            try { foreach (string line in lines) Commands.Run(line); }
+            finally { Console.SetOut(console); }
+            Assert.False(output.ToString().Contains("Command failed"), output.ToString());
+        }
     }
 }
