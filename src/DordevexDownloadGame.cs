@@ -35,6 +35,7 @@ public class DordevexDownloadGame : MonoBehaviour {
 
 	void CheckDownload()
 	{
+		expPath = GooglePlayDownloader.GetExpansionFilePath();
 		mainPath = GooglePlayDownloader.GetMainOBBPath(expPath);
 		if (mainPath != null) {	
 			InfoText.text = "Found Data file. Loading...";		

@@ -15,6 +15,8 @@ namespace Host
         {
             Engine.RegisterScene(Menu, MainMenuScene.Build);
             Engine.RegisterScene(Venue, VenueScene.Build);
+            Engine.RegisterScene(CharacterScene.Name, CharacterScene.Build);
+            Engine.RegisterScene(DownloadScene.Name, DownloadScene.Build);
             InputSetup.Build();
             InputCommands.Register();
             MenuCommands.Register();

@@ -17,13 +17,11 @@ public static class GooglePlayDownloader
     static string MainFile(string dir) =>
         dir != null && Directory.Exists(dir) ? Directory.GetFiles(dir, "main.*.obb").OrderBy(f => f, StringComparer.Ordinal).FirstOrDefault() : null;
 
-    public static bool RunningOnAndroid() => Application.platform == RuntimePlatform.Android;
-
     /// <summary>The device's folder for the data file (GAME_OBB_DIR), else null.</summary>
     public static string GetExpansionFilePath() => Setting("GAME_OBB_DIR");
 
-    /// <summary>The data file's path when it is on the device (in the given folder, else GAME_OBB_DIR), else null.</summary>
-    public static string GetMainOBBPath(string expansionFilePath) => MainFile(string.IsNullOrEmpty(expansionFilePath) ? GetExpansionFilePath() : expansionFilePath);
+    /// <summary>The data file's path when it is in that folder, else null.</summary>
+    public static string GetMainOBBPath(string expansionFilePath) => MainFile(expansionFilePath);
 
     /// <summary>The store's download: copies the data file from GAME_OBB_STORE_DIR into GAME_OBB_DIR, when the store holds it.</summary>
     public static void FetchOBB()

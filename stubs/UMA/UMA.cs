@@ -1,206 +1,159 @@
-// Stand-in for UMA (Unity Multipurpose Avatar), its core types: the built character (UMAData) and its event, overlay
-// colours and shared colour tables, races and the text recipes that are wardrobe items. UMA is a renderer; this draws
-// nothing and keeps only what scripts set and read. The avatar itself is in DynamicCharacterAvatar.cs.
-using System;
+// Stand-in for UMA (Unity Multipurpose Avatar) and its character system: an avatar's race, wardrobe by slot, DNA and
+// shared colours, kept as a JSON recipe string that GetCurrentRecipe writes and LoadFromRecipeString reads (every
+// caller loads all of it). Nothing is drawn: a build, run in the avatar's next Update as UMA's generator does, adds
+// the "UMARenderer" child with its SkinnedMeshRenderer and the "HeadAdjust" bone, at a height following the DNA.
 using System.Collections.Generic;
 using System.Linq;
+using System.Text.Json;
 using UnityEngine;
 using UnityEngine.Events;
 
 namespace UMA
 {
-    /// <summary>The built character, a component that the avatar adds to its object at its first build.</summary>
-    public class UMAData : MonoBehaviour
-    {
-        /// <summary>What the last build was made of.</summary>
-        public class UMARecipe
-        {
-            public RaceData raceData;
-            public OverlayColorData[] sharedColors = new OverlayColorData[0];
-            /// <summary>Stand-in: the wardrobe recipes worn, by slot.</summary>
-            public Dictionary<string, UMATextRecipe> wardrobe = new Dictionary<string, UMATextRecipe>();
-            /// <summary>Stand-in: the DNA values by name.</summary>
-            public Dictionary<string, float> dna = new Dictionary<string, float>();
-        }
+    /// <summary>The built character.</summary>
+    public class UMAData : MonoBehaviour { }
 
-        public Animator animator;
-        public UMARecipe umaRecipe = new UMARecipe();
-        /// <summary>Set when the first build completes (CharacterCreated has been raised).</summary>
-        public bool isOfficiallyCreated;
-        /// <summary>Set when a build is asked for and not yet done.</summary>
-        public bool dirty;
-        [NonSerialized] internal SkinnedMeshRenderer[] renderers = new SkinnedMeshRenderer[0];
-
-        public int rendererCount => renderers.Length;
-        public SkinnedMeshRenderer GetRenderer(int index) => index >= 0 && index < renderers.Length ? renderers[index] : null;
-        public SkinnedMeshRenderer[] GetRenderers() => (SkinnedMeshRenderer[])renderers.Clone();
-    }
-
-    [Serializable]
     public class UMADataEvent : UnityEvent<UMAData> { }
 
-    /// <summary>A colour of an overlay: one colour per texture channel (the first is the albedo) and additive ones.
-    /// A named one is shared: every overlay that uses the name takes it.</summary>
-    [Serializable]
     public class OverlayColorData
     {
-        public const string UNSHARED = "-";
         public string name;
-        public Color[] channelMask;
-        public Color[] channelAdditiveMask;
-
-        public OverlayColorData() : this(1) { }
-        public OverlayColorData(int channels)
-        {
-            channelMask = new Color[Math.Max(1, channels)];
-            channelAdditiveMask = new Color[channelMask.Length];
-            for (int i = 0; i < channelMask.Length; i++) { channelMask[i] = Color.white; channelAdditiveMask[i] = Color.clear; }
-        }
-
-        /// <summary>The albedo colour (the first channel).</summary>
-        public Color color
-        {
-            get { return channelMask != null && channelMask.Length > 0 ? channelMask[0] : Color.white; }
-            set { if (channelMask == null || channelMask.Length == 0) channelMask = new Color[1]; channelMask[0] = value; }
-        }
-        public int channelCount => channelMask?.Length ?? 0;
-        public bool HasName() => !string.IsNullOrEmpty(name);
-        public bool IsASharedColor => HasName() && name != UNSHARED;
-
-        public OverlayColorData Duplicate()
-        {
-            return new OverlayColorData(0)
-            {
-                name = name,
-                channelMask = (Color[])(channelMask ?? new[] { Color.white }).Clone(),
-                channelAdditiveMask = (Color[])(channelAdditiveMask ?? new Color[channelMask?.Length ?? 1]).Clone(),
-            };
-        }
-        public void AssignTo(OverlayColorData dest)
-        {
-            dest.name = name;
-            dest.channelMask = (Color[])channelMask.Clone();
-            dest.channelAdditiveMask = (Color[])channelAdditiveMask.Clone();
-        }
-        public void AssignFrom(OverlayColorData src) => src.AssignTo(this);
-
-        public override string ToString() => (name ?? "") + " " + color;
+        public Color color = Color.white;
     }
 
-    /// <summary>A table of colours to pick from (skin tones, hair colours and so on).</summary>
     public class SharedColorTable : ScriptableObject
     {
-        public string sharedColorName;
-        public int channelCount = 1;
         public OverlayColorData[] colors = new OverlayColorData[0];
     }
 
-    /// <summary>A race: its name, the wardrobe slots its items go in, the races whose items it can wear, its DNA
-    /// names and the shared colours of its body.</summary>
-    public class RaceData : ScriptableObject
+    /// <summary>A wardrobe item: its slot, the races that can wear it and (stand-in) the shared colours it uses.</summary>
+    public class UMATextRecipe : ScriptableObject
     {
-        public string raceName;
-        public UMARecipeBase baseRaceRecipe;
-        public List<string> wardrobeSlots = new List<string>(DefaultWardrobeSlots);
-        public List<string> backwardsCompatibleWith = new List<string>();
-        /// <summary>Stand-in (the real race has DNA converters): the DNA names an avatar of this race has; the
-        /// humanoid DNA when empty.</summary>
-        public List<string> dnaNames = new List<string>();
-        /// <summary>Stand-in (the real race has them in its base recipe): the shared colours of the body.</summary>
-        public List<string> bodyColorNames = new List<string> { "Skin", "Hair", "Eyes" };
+        public string wardrobeSlot;
+        public List<string> compatibleRaces = new List<string>();
+        public List<string> sharedColorNames = new List<string>();
+    }
+}
 
-        public static readonly string[] DefaultWardrobeSlots =
-            { "None", "Face", "Hair", "Complexion", "Eyebrows", "Beard", "Ears", "Helmet", "Shoulders", "Chest", "Arms", "Hands", "Waist", "Legs", "Feet" };
+namespace UMA.CharacterSystem
+{
+    public class DnaSetter
+    {
+        readonly Dictionary<string, float> dna;
+        readonly string name;
+        internal DnaSetter(Dictionary<string, float> dna, string name) { this.dna = dna; this.name = name; }
+        public void Set(float val) => dna[name] = val;
+    }
 
-        /// <summary>The humanoid DNA (UMADnaHumanoid's values).</summary>
-        public static readonly string[] HumanoidDna =
+    /// <summary>The library of wardrobe items that the avatars of the scene pick from.</summary>
+    public class DynamicCharacterSystem : MonoBehaviour
+    {
+        public List<UMATextRecipe> recipes = new List<UMATextRecipe>();
+    }
+
+    public class DynamicCharacterAvatar : MonoBehaviour
+    {
+        public enum LoadOptions { useDefaults = 0, loadRace = 1, loadDNA = 2, loadWardrobe = 4, loadBodyColors = 8, loadWardrobeColors = 16 }
+        public enum ChangeRaceOptions { useDefaults = 0 }
+
+        public class RaceSetter { public string name = "HumanMaleDCS"; }
+
+        /// <summary>The humanoid DNA of both races.</summary>
+        static readonly string[] DnaNames =
         {
             "height", "headSize", "headWidth", "neckThickness", "armLength", "forearmLength", "armWidth", "forearmWidth",
             "handsSize", "feetSize", "legSeparation", "upperMuscle", "lowerMuscle", "upperWeight", "lowerWeight", "legsSize",
             "belly", "waist", "gluteusSize", "earsSize", "earsPosition", "earsRotation", "noseSize", "noseCurve", "noseWidth",
             "noseInclination", "nosePosition", "nosePronounced", "noseFlatten", "chinSize", "chinPronounced", "chinPosition",
             "mandibleSize", "jawsSize", "jawsPosition", "cheekSize", "cheekPosition", "lowCheekPronounced", "lowCheekPosition",
-            "foreheadSize", "foreheadPosition", "lipsSize", "mouthSize", "eyeRotation", "eyeSize", "breastSize",
+            "foreheadSize", "foreheadPosition", "lipsSize", "mouthSize", "eyeRotation", "eyeSize", "breastSize", "breastCleavage",
         };
+        static readonly string[] BodyColors = { "Skin", "Hair", "Eyes" };
 
-        public IList<string> GetDnaNames() => dnaNames != null && dnaNames.Count > 0 ? (IList<string>)dnaNames : HumanoidDna;
-
-        public bool IsCrossCompatibleWith(string race) => backwardsCompatibleWith != null && backwardsCompatibleWith.Contains(race);
-
-        /// <summary>Whether an avatar of this race can wear the recipe: the recipe names the race or one it is
-        /// compatible with, or names no race at all.</summary>
-        public bool CanWear(UMATextRecipe recipe)
-        {
-            if (recipe == null) return false;
-            if (recipe.compatibleRaces == null || recipe.compatibleRaces.Count == 0) return true;
-            return recipe.compatibleRaces.Contains(raceName) || recipe.compatibleRaces.Any(IsCrossCompatibleWith);
-        }
-
-        static readonly Dictionary<string, RaceData> builtIn = new Dictionary<string, RaceData>();
-
-        /// <summary>The races UMA ships, for when no character system in the scene names them: HumanMaleDCS, and
-        /// HumanFemaleDCS whose DNA also has breastCleavage.</summary>
-        public static RaceData BuiltIn(string name)
-        {
-            if (name == null) return null;
-            if (builtIn.TryGetValue(name, out RaceData r)) return r;
-            if (name != "HumanMaleDCS" && name != "HumanFemaleDCS") return null;
-            r = CreateInstance<RaceData>();
-            r.name = r.raceName = name;
-            r.dnaNames = new List<string>(HumanoidDna);
-            if (name == "HumanFemaleDCS") r.dnaNames.Add("breastCleavage");
-            builtIn[name] = r;
-            return r;
-        }
-    }
-
-    public abstract class UMARecipeBase : ScriptableObject { }
-
-    /// <summary>A recipe kept as text. The wardrobe items are these: each names its wardrobe slot, the races that
-    /// can wear it and (stand-in field) the shared colours it brings.</summary>
-    public class UMATextRecipe : UMARecipeBase
-    {
-        public string recipeString = "";
-        /// <summary>"Standard", "Wardrobe", "DynamicCharacterAvatar" or "WardrobeCollection".</summary>
-        public string recipeType = "Standard";
-        public string wardrobeSlot = "None";
-        public List<string> compatibleRaces = new List<string>();
-        public List<string> Hides = new List<string>();
-        public List<string> suppressWardrobeSlots = new List<string>();
-        public string DisplayValue = "";
-        /// <summary>Stand-in (the real one has them in its recipe string): the shared colours the item uses.</summary>
-        public List<string> sharedColorNames = new List<string>();
-
-        /// <summary>Makes a wardrobe item in code.</summary>
-        public static T Create<T>(string name, string slot, params string[] races) where T : UMATextRecipe
-        {
-            T r = CreateInstance<T>();
-            r.name = name;
-            r.wardrobeSlot = slot;
-            r.recipeType = "Wardrobe";
-            r.compatibleRaces = new List<string>(races);
-            return r;
-        }
-        public static UMATextRecipe Create(string name, string slot, params string[] races) => Create<UMATextRecipe>(name, slot, races);
-    }
-
-    public class UMAWardrobeRecipe : UMATextRecipe
-    {
-        public UMAWardrobeRecipe() { recipeType = "Wardrobe"; }
-    }
-
-    /// <summary>The base of the avatars: the built character, the animator controller it starts with and the
-    /// build events.</summary>
-    public abstract class UMAAvatarBase : MonoBehaviour
-    {
-        public UMAData umaData;
-        public RuntimeAnimatorController animationController;
-        /// <summary>Raised when a build starts.</summary>
-        public UMADataEvent CharacterBegun = new UMADataEvent();
-        /// <summary>Raised once, when the first build is done.</summary>
+        public RaceSetter activeRace = new RaceSetter();
         public UMADataEvent CharacterCreated = new UMADataEvent();
-        /// <summary>Raised when each build is done (the first one too, after CharacterCreated).</summary>
-        public UMADataEvent CharacterUpdated = new UMADataEvent();
-        public UMADataEvent CharacterDestroyed = new UMADataEvent();
+
+        readonly Dictionary<string, float> dna = DnaNames.ToDictionary(n => n, n => 0.5f);
+        readonly Dictionary<string, UMATextRecipe> wardrobe = new Dictionary<string, UMATextRecipe>();
+        readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
+        bool buildPending;
+        UMAData umaData;
+
+        static List<UMATextRecipe> Library() => FindObjectOfType<DynamicCharacterSystem>()?.recipes ?? new List<UMATextRecipe>();
+
+        public void ChangeRace(string racename, ChangeRaceOptions customChangeRaceOptions)
+        {
+            activeRace.name = racename;
+            foreach (string n in DnaNames) dna[n] = 0.5f;
+            wardrobe.Clear();
+            BuildCharacter();
+        }
+
+        /// <summary>The library's items that the race can wear, by slot.</summary>
+        public Dictionary<string, List<UMATextRecipe>> AvailableRecipes
+            => Library().Where(r => r.compatibleRaces.Contains(activeRace.name)).GroupBy(r => r.wardrobeSlot).ToDictionary(g => g.Key, g => g.ToList());
+
+        public void SetSlot(UMATextRecipe utr) => wardrobe[utr.wardrobeSlot] = utr;
+        public void ClearSlot(string ws) => wardrobe.Remove(ws);
+
+        public Dictionary<string, DnaSetter> GetDNA() => DnaNames.ToDictionary(n => n, n => new DnaSetter(dna, n));
+
+        public void SetColor(string Name, OverlayColorData colorData, bool UpdateTexture = true) => colors[Name] = colorData.color;
+
+        /// <summary>The body's colours and those of the items worn, white where never set.</summary>
+        public OverlayColorData[] CurrentSharedColors
+            => BodyColors.Concat(wardrobe.Values.SelectMany(r => r.sharedColorNames)).Distinct()
+                .Select(n => new OverlayColorData { name = n, color = colors.TryGetValue(n, out Color c) ? c : Color.white }).ToArray();
+
+        class Recipe
+        {
+            public string race { get; set; }
+            public Dictionary<string, float> dna { get; set; }
+            public Dictionary<string, string> wardrobe { get; set; }
+            public Dictionary<string, float[]> colors { get; set; }
+        }
+
+        public string GetCurrentRecipe() => JsonSerializer.Serialize(new Recipe
+        {
+            race = activeRace.name,
+            dna = dna,
+            wardrobe = wardrobe.ToDictionary(p => p.Key, p => p.Value.name),
+            colors = colors.ToDictionary(p => p.Key, p => new[] { p.Value.r, p.Value.g, p.Value.b, p.Value.a }),
+        });
+
+        /// <summary>Loads a recipe string that GetCurrentRecipe made; items not in the scene's library are left out.</summary>
+        public void LoadFromRecipeString(string settingsToLoad, LoadOptions customLoadOptions)
+        {
+            Recipe recipe = JsonSerializer.Deserialize<Recipe>(settingsToLoad);
+            ChangeRace(recipe.race, ChangeRaceOptions.useDefaults);
+            foreach (var d in recipe.dna ?? new Dictionary<string, float>()) dna[d.Key] = d.Value;
+            foreach (var w in recipe.wardrobe ?? new Dictionary<string, string>())
+            {
+                UMATextRecipe item = Library().FirstOrDefault(r => r.name == w.Value && r.wardrobeSlot == w.Key);
+                if (item != null) wardrobe[w.Key] = item;
+            }
+            colors.Clear();
+            foreach (var c in recipe.colors ?? new Dictionary<string, float[]>()) colors[c.Key] = new Color(c.Value[0], c.Value[1], c.Value[2], c.Value[3]);
+        }
+
+        /// <summary>Asks for a build; it runs in the avatar's next Update.</summary>
+        public void BuildCharacter(bool updateAtlas = true) => buildPending = true;
+
+        public void ForceUpdate(bool DnaDirty, bool TextureDirty = false, bool MeshDirty = false) => BuildCharacter();
+
+        void Update()
+        {
+            if (!buildPending) return;
+            buildPending = false;
+            if (transform.Find("UMARenderer") == null)
+            {
+                new GameObject("UMARenderer").AddComponent<SkinnedMeshRenderer>().transform.SetParent(transform, false);
+                new GameObject("HeadAdjust").transform.SetParent(transform, false);
+            }
+            transform.Find("HeadAdjust").localPosition = new Vector3(0f, 1f + 1.4f * dna["height"], 0f);
+            if (umaData != null) return;
+            umaData = gameObject.AddComponent<UMAData>();
+            CharacterCreated.Invoke(umaData);
+        }
     }
 }
