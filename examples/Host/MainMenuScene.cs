@@ -55,6 +55,7 @@ namespace Host
             MenuFsms.Build();
             MenuLibsScene.Build();
             OnlineScene.Build();
+            CharacterScene.AddToMenu();
         }
 
         static InputField Field(string name, GameObject parent)
