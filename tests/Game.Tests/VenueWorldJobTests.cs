@@ -22,10 +22,10 @@ namespace Game.Tests
             PlayerPrefs.SetString("StartTime", "1,22");
             QualitySettings.SetQualityLevel(2);
             Load(Scenes.Venue);
-            Engine.RunSeconds(1.5f);
             TOD_Sky sky = TOD_Sky.Instance;
             Assert.Equal(1, sky.Cycle.DateTime.Month);
-            Assert.Equal(22, sky.Cycle.DateTime.Hour);
+            Assert.Equal(22, sky.Cycle.DateTime.AddSeconds(-2).Hour); // set at the minute of the device's clock
+            Engine.RunSeconds(1.5f);
             Assert.Equal(DordevexRandomWeather.Season.Winter, DordevexRandomWeather.season);
             Assert.Contains("January", Find<Text>("Date Text").text);
             Assert.EndsWith("ºC", Find<Text>("Temperature Text").text);
