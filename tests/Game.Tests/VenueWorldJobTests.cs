@@ -24,7 +24,7 @@ namespace Game.Tests
             Load(Scenes.Venue);
             TOD_Sky sky = TOD_Sky.Instance;
             Assert.Equal(1, sky.Cycle.DateTime.Month);
-            Assert.Equal(22, sky.Cycle.DateTime.AddSeconds(-2).Hour); // set at the minute of the device's clock
+            Assert.Equal(22, sky.Cycle.DateTime.Hour);
             Engine.RunSeconds(1.5f);
             Assert.Equal(DordevexRandomWeather.Season.Winter, DordevexRandomWeather.season);
             Assert.Contains("January", Find<Text>("Date Text").text);
