@@ -54,6 +54,7 @@ namespace Host
             Obj("Hide GUI Toggle", canvas).Add<Toggle>().gameObject.Add<DordevexToggleSounds>();
             MenuFsms.Build();
             MenuLibsScene.Build();
+            MenuPanelsScene.Build();
         }
 
         static InputField Field(string name, GameObject parent)

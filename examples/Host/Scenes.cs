@@ -15,6 +15,7 @@ namespace Host
         {
             Engine.RegisterScene(Menu, MainMenuScene.Build);
             Engine.RegisterScene(Venue, VenueScene.Build);
+            Engine.RegisterScene(MenuPanelsScene.Splash, MenuPanelsScene.BuildSplash);
             InputSetup.Build();
             InputCommands.Register();
             MenuCommands.Register();

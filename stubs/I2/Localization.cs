@@ -51,11 +51,12 @@ namespace I2.Loc
             }
         }
 
-        /// <summary>The language chosen (kept in PlayerPrefs), else the first one; a language not in the data is ignored.</summary>
+        /// <summary>The language chosen (kept in PlayerPrefs), else the first one; only a change is kept, and a language
+        /// not in the data is ignored.</summary>
         public static string CurrentLanguage
         {
             get { return Source.Languages[Index].Name; }
-            set { if (Source.Languages.Any(l => l.Name == value)) PlayerPrefs.SetString(PrefsKey, value); }
+            set { if (value != CurrentLanguage && Source.Languages.Any(l => l.Name == value)) PlayerPrefs.SetString(PrefsKey, value); }
         }
 
         public static string CurrentLanguageCode => Source.Languages[Index].Code;

@@ -495,8 +495,10 @@ namespace UnityEngine
                 case Object o: return map.TryGetValue(o, out Object m) ? m : o;
                 case string _: return v;
             }
+            // A listener on a component of the cloned hierarchy calls the clone's, as a scene's event does.
+            if (v is Delegate d) return d.Target is Object t && map.TryGetValue(t, out Object c) ? Delegate.CreateDelegate(d.GetType(), c, d.Method) : v;
             Type type = v.GetType();
-            if (type.IsValueType || depth > 8 || v is Delegate) return v;
+            if (type.IsValueType || depth > 8) return v;
             if (v is Array a)
             {
                 Array r = Array.CreateInstance(type.GetElementType(), a.Length);
