@@ -54,8 +54,9 @@ namespace Host
             Obj("Hide GUI Toggle", canvas).Add<Toggle>().gameObject.Add<DordevexToggleSounds>();
             MenuFsms.Build();
             MenuLibsScene.Build();
-            OnlineScene.Build();
             CharacterScene.AddToMenu();
+            MenuPanelsScene.Build();
+            OnlineScene.Build();
         }
 
         static InputField Field(string name, GameObject parent)

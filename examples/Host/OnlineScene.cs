@@ -100,9 +100,8 @@ namespace Host
 
         static void PlayFab()
         {
-            Obj("Doozy Start").Add<DordevexDoozyStart>(d => { d.Elements = new[] { "Main Menu Buttons" }; d.FadeInAtSceneStart = false; });
             GameObject menu = Element("Main Menu Buttons"), login = Element("Login"), noAccount = Element("No Account"), combu = Element("Combu Login");
-            GameObject create = Element("Create Account"), changeName = Element("ChangeName"), data = Element("Player Data"), profile = Element("Profile");
+            GameObject create = Element("Create Account"), changeName = Element("ChangeName"), data = Element("Player Data"), profile = Engine.FindInScene("Profile Panel");
 
             DordevexPlayfab p = Obj("PlayFab").AddComponent<DordevexPlayfab>();
             p.DoLog = true;
@@ -150,19 +149,11 @@ namespace Host
             Obj("Save Purchases").Add<DordevexSaveIAP>();
             Obj("Load Leaderboards").Add<LoadLeaderboards>();
 
-            GameObject board = Obj("Leaderboard Display");
-            board.Add<DordevexDisplayLeaderboard>(d =>
-            {
-                d.TitleText = Label("Leaderboard Title", board);
-                d.ScoresText = Label("Leaderboard Scores", board);
-                d.ResetText = Label("Leaderboard Reset", board);
-                d.ResetDateText = Label("Leaderboard Reset Date", board);
-            });
-            GameObject button = Obj("Species Button");
-            DordevexSpeciesButton species = button.Add<DordevexSpeciesButton>(b => b.ButtonText = button.Add<Text>());
-            button.Add<Button>().onClick.AddListener(species.OnClick);
-            Engine.MakePrefab(button);
-            Obj("Fish Records").Add<DordevexFishRecords>(r => { r.ButtonPrefab = button; r.ButtonParent = Obj("Species Buttons", profile).transform; r.Leaderboard = board.GetComponent<DordevexDisplayLeaderboard>(); });
+            GameObject board = Engine.FindInScene("Leaderboard");
+            DordevexDisplayLeaderboard display = board.GetComponent<DordevexDisplayLeaderboard>();
+            display.ScoresText = Label("Leaderboard Scores", board);
+            display.ResetText = Label("Leaderboard Reset", board);
+            display.ResetDateText = Label("Leaderboard Reset Date", board);
         }
 
         static void Coins()

@@ -17,6 +17,7 @@ namespace Host
             Engine.RegisterScene(Venue, VenueScene.Build);
             Engine.RegisterScene(CharacterScene.Name, CharacterScene.Build);
             Engine.RegisterScene(DownloadScene.Name, DownloadScene.Build);
+            Engine.RegisterScene(MenuPanelsScene.Splash, MenuPanelsScene.BuildSplash);
             InputSetup.Build();
             InputCommands.Register();
             MenuCommands.Register();

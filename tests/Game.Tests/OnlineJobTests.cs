@@ -93,7 +93,7 @@ namespace Game.Tests
             OtherPlayer("Bob", 500);
             PlayerPrefs.SetString("Player Name", "Bob");
             Load(Scenes.Menu);
-            Run("call \"Leaderboard Display\" DordevexDisplayLeaderboard.LoadTopScores \"Common Carp\"", "wait 0.1");
+            Run("call Leaderboard DordevexDisplayLeaderboard.LoadTopScores \"Common Carp\"", "wait 0.1");
             string[] lines = Text("Leaderboard Scores").Split('\n');
             Assert.Equal("<color=#00FFFF>1. Bob - 31lb 4oz (14.2kg)</color>", lines[1]);
             Assert.StartsWith("2. Ann - 18lb 12oz", lines[2]);
