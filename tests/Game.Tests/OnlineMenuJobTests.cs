@@ -31,6 +31,7 @@ namespace Game.Tests
         {
             CombuAccount("Alice");
             Load(Scenes.Menu);
+            Assert.False(Find<Button>("Log In Button").interactable); // empty fields
             Run("click \"Forgot Password Button\"");
             Assert.Equal("Enter your username to reset your password", Text("Log In Message"));
             Run("type \"User Name Field\" Alice", "click \"Forgot Password Button\"", "wait 0.1");
@@ -157,6 +158,26 @@ namespace Game.Tests
             Assert.Equal(("Erreur", "Veuillez saisir une adresse e-mail valide."), UIManager.Notifications.Last());
             Run("type \"Confirm Recover Email Field\" eve@example.com", "click \"Send Recovery Button\"", "wait 0.1");
             Assert.Equal("eve@example.com", PlayFabService.RecoveryEmailsSent.Single());
+        }
+
+        [Fact]
+        public void PurchasesAreSavedOnlyWhenChangedAndCatchCountsRankAroundThePlayer()
+        {
+            PlayFabClientAPI.RegisterPlayFabUser(new RegisterPlayFabUserRequest { Email = "fay@example.com", Password = "secret1", TitleId = "local-title" }, r => { }, e => { });
+            Engine.RunFrames(1);
+            PlayFabClientAPI.UpdateUserTitleDisplayName(new UpdateUserTitleDisplayNameRequest { DisplayName = "Fay" }, r => { }, e => { });
+            PlayFabClientAPI.UpdatePlayerStatistics(new UpdatePlayerStatisticsRequest { Statistics = new List<StatisticUpdate> { new StatisticUpdate { StatisticName = "Fish Caught", Value = 7 } } }, r => { }, e => { });
+            PlayerPrefs.SetString("Player Name", "Fay");
+            Load(Scenes.Menu);
+            Run("call \"Save Purchases\" DordevexSaveIAP.Clicked", "wait 0.1");
+            Assert.Equal(0, PlayerPrefs.GetInt("saveNumber"));
+            SIS.DBManager.SetFunds("coins", 10);
+            Run("call \"Save Purchases\" DordevexSaveIAP.Clicked", "wait 0.1");
+            Assert.Equal(1, PlayerPrefs.GetInt("saveNumber"));
+
+            Run("call Leaderboard DordevexDisplayLeaderboard.LoadPlayfabLeaderboard \"Fish Caught\"", "wait 0.1");
+            Assert.Equal("\n<color=#00FFFF>1. Fay - 7</color>", Text("Leaderboard Scores"));
+            Assert.StartsWith("Current Weekly Competition ends: 12:00 AM - ", Text("Leaderboard Reset"));
         }
     }
 }
