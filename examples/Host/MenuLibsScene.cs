@@ -46,7 +46,7 @@ namespace Host
                 GameObject db = Obj("DB Manager");
                 db.Add<DBManager>();
                 GameObject iap = Obj("IAP Manager");
-                iap.Add<IAPManager>(m => m.products.Add(new IAPObject { id = CoinPack, type = ProductType.Consumable }));
+                iap.Add<IAPManager>(m => m.products.AddRange(new[] { new IAPObject { id = CoinPack, type = ProductType.Consumable }, new IAPObject { id = "Giantica", type = ProductType.NonConsumable } }));
                 AudioSource audio = iap.Add<AudioSource>();
                 iap.Add<DordevexIAPListener>(l => { l.audio = audio; l.PurchaseSound = new AudioClip { name = "Purchase" }; l.FailSound = new AudioClip { name = "Fail" }; }).Init();
             }

@@ -57,7 +57,7 @@ namespace Host
             DordevexSaveLoadEmail email = backup.Add<DordevexSaveLoadEmail>(e => { e.InputField = backupData.EmailField; e.ConfirmInputField = backupData.ConfirmEmailField; });
             Engine.FindInScene("Backup Button").GetComponent<Button>().onClick.AddListener(email.SetEmail);
 
-            // Venues from Resources/Venues; what the purchase button buys is the store's part.
+            // Venues from Resources/Venues; the purchase button asks the store for the venue.
             ListView list = Obj("Venue List", venues).Add<ListView>();
             DordevexVenueList venueList = venues.Add<DordevexVenueList>(v =>
             {
@@ -73,7 +73,7 @@ namespace Host
                 v.VenueLoadScript = v.GoButton.Add<DordevexLoadVenueLoad>();
                 v.GoButton.Add<Button>().onClick.AddListener(v.VenueLoadScript.LoadLevel);
                 v.PurchaseButton = Obj("Purchase Button", venues);
-                v.PurchaseButton.Add<Button>();
+                v.PurchaseButton.Add<Button>().onClick.AddListener(v.PurchaseButton.Add<SIS.IAPItem>(i => i.productId = "Giantica").Purchase);
             });
             list.OnSelect.AddListener((i, s) => venueList.Selected());
 

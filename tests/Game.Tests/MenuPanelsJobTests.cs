@@ -102,6 +102,8 @@ namespace Game.Tests
             Assert.Equal("Common Carp, Mirror Carp, Ghost Koi, Tench, Bream", Find<Text>("Venue Species").text);
             Assert.True(Shown("Venue Lock") && Shown("Purchase Button"));
             Assert.False(Shown("Go Button"));
+            Commands.Run("click \"Purchase Button\"");
+            Assert.Equal("Purchase failed: the payment was not made.", SIS.ShopManager.Message);
 
             Commands.Run("select \"Venue List\" 1");
             Assert.True(Shown("Coming Soon Text"));
