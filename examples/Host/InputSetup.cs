@@ -15,6 +15,8 @@ namespace Host
             "Normal|Cast|Space|Cast", "Normal|Reel In|R|ReelIn", "Normal|Drag Up|UpArrow|DragUp", "Normal|Drag Down|DownArrow|DragDown",
             "Normal|Landing Net|N|Net", "Normal|Pause|Escape|Pause", "Normal|BaitBoat|B|BaitBoat", "Normal|Camera|C|Camera",
             "Normal|WalkX|D A|LeftX", "Normal|WalkY|W S|LeftY", "Normal|LookX|L J|RightX", "Normal|LookY|I K|RightY",
+            "Normal|Rod1|Alpha1|Rod1", "Normal|Rod2|Alpha2|Rod2", "Normal|Rod3|Alpha3|Rod3", "Normal|Spod|Alpha4|Spod", "Normal|Marker|M|Marker",
+            "Normal|Strike|T|Strike", "Normal|SetUp|U|SetUp", "Normal|ReleaseFish|F|ReleaseFish",
             "Bait Boat|DropBait|Space|DropBait", "Bait Boat|Rod1Baitboat|Alpha1|Rod1", "Bait Boat|Rod2Baitboat|Alpha2|Rod2",
             "Bait Boat|Rod3Baitboat|Alpha3|Rod3", "Bait Boat|MarkerBaitboat|M|Marker", "Bait Boat|BaitBoat|B|BaitBoat", "Bait Boat|Pause|Escape|Pause",
             "Playing Fish|Reel In|R|ReelIn", "Playing Fish|Drag Up|UpArrow|DragUp", "Playing Fish|Drag Down|DownArrow|DragDown",

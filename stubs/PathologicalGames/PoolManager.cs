@@ -1,5 +1,6 @@
 // Stand-in for the PathologicalGames pooling library: SpawnPool components, found by name in PoolManager.Pools, that
-// spawn instances of a prefab (reusing despawned ones) and despawn them, now or after a delay.
+// spawn instances of a prefab (reusing despawned ones) and despawn them, now or after a delay; the prefabs set to
+// preload get one instance made and despawned when the pool wakes, as a scene's pool preloads them.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -14,6 +15,7 @@ namespace PathologicalGames
     public class SpawnPool : MonoBehaviour
     {
         public string poolName = "";
+        public Transform[] preload = new Transform[0];
         readonly List<(Transform prefab, Transform instance)> spawned = new List<(Transform, Transform)>();
         readonly List<(Transform prefab, Transform instance)> idle = new List<(Transform, Transform)>();
 
@@ -21,6 +23,7 @@ namespace PathologicalGames
         {
             if (poolName.Length == 0) poolName = name.Replace("Pool", "");
             PoolManager.Pools[poolName] = this;
+            foreach (Transform p in preload) Despawn(Spawn(p, p.position, p.rotation));
         }
 
         void OnDestroy()
