@@ -17,6 +17,7 @@ namespace Host
             "Normal|WalkX|D A|LeftX", "Normal|WalkY|W S|LeftY", "Normal|LookX|L J|RightX", "Normal|LookY|I K|RightY",
             "Bait Boat|DropBait|Space|DropBait", "Bait Boat|Rod1Baitboat|Alpha1|Rod1", "Bait Boat|Rod2Baitboat|Alpha2|Rod2",
             "Bait Boat|Rod3Baitboat|Alpha3|Rod3", "Bait Boat|MarkerBaitboat|M|Marker", "Bait Boat|BaitBoat|B|BaitBoat", "Bait Boat|Pause|Escape|Pause",
+            "Bait Boat|BoatX|D A|LeftX", "Bait Boat|BoatY|W S|LeftY",
             "Playing Fish|Reel In|R|ReelIn", "Playing Fish|Drag Up|UpArrow|DragUp", "Playing Fish|Drag Down|DownArrow|DragDown",
             "Playing Fish|Landing Net|N|Net", "Playing Fish|Pause|Escape|Pause",
         };

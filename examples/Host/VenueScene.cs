@@ -48,6 +48,7 @@ namespace Host
             Obj("Game Manager").Add<GameManager>(g => { g.FishHeldPosition = Obj("Fish Held Position"); g.FishReleasePosition = Obj("Fish Release Position"); });
             World();
             VenueWorldScene.Build();
+            VenueFishScene.Build();
         }
 
         /// <summary>Wind, water and the player: the world physics helpers.</summary>

@@ -1,10 +1,12 @@
 // Stand-in for PlayMaker's state machines: the PlayMakerFSM component, its states (actions and event -> state
 // transitions) and the action base class. The start state is entered on Start; each frame the active state's
 // unfinished actions update; an event follows the active state's transition, and "FINISHED" is sent when every action
-// of the state has finished. A host or a test builds the states in code, as a scene's FSM holds them.
+// of the state has finished. A host or a test builds the states in code, as a scene's FSM holds them. An instantiated
+// PlayMakerFSM gets its own copy of the FSM: states, actions and variables (actions bound to the copy's variables).
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using HutongGames.PlayMaker;
 using UnityEngine;
 
@@ -19,6 +21,26 @@ namespace HutongGames.PlayMaker
         public virtual void OnUpdate() { }
         public virtual void OnFixedUpdate() { }
         public void Finish() => Finished = true;
+
+        /// <summary>A copy for another FSM: fields (and arrays) that held the first FSM's variables or owner hold the copy's.</summary>
+        internal FsmStateAction CopyFor(Fsm fsm, Dictionary<object, object> map)
+        {
+            FsmStateAction a = (FsmStateAction)MemberwiseClone();
+            a.Fsm = fsm;
+            for (Type t = GetType(); t != typeof(FsmStateAction); t = t.BaseType)
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    object v = f.GetValue(this);
+                    if (v is NamedVariable[] vars)
+                    {
+                        vars = (NamedVariable[])vars.Clone();
+                        for (int i = 0; i < vars.Length; i++) if (vars[i] != null && map.TryGetValue(vars[i], out object m)) vars[i] = (NamedVariable)m;
+                        f.SetValue(a, vars);
+                    }
+                    else if (v != null && map.TryGetValue(v, out object c)) f.SetValue(a, c);
+                }
+            return a;
+        }
         public void LogError(string text) => Debug.LogError(Fsm?.Name + " : " + Fsm?.ActiveStateName + " : " + GetType().Name + " : " + text);
     }
 
@@ -31,7 +53,7 @@ namespace HutongGames.PlayMaker
             public readonly Dictionary<string, string> transitions = new Dictionary<string, string>();
         }
 
-        readonly PlayMakerFSM owner;
+        internal readonly PlayMakerFSM owner;
         internal readonly List<State> states = new List<State>();
         State active;
         string next;
@@ -40,7 +62,7 @@ namespace HutongGames.PlayMaker
         internal Fsm(PlayMakerFSM owner) { this.owner = owner; }
 
         public string Name => owner.FsmName;
-        public FsmVariables Variables { get; } = new FsmVariables();
+        public FsmVariables Variables { get; private set; } = new FsmVariables();
         public string ActiveStateName => active?.name;
 
         public void Event(FsmEvent fsmEvent) { if (fsmEvent != null) Event(fsmEvent.Name); }
@@ -48,6 +70,20 @@ namespace HutongGames.PlayMaker
         {
             if (active != null && eventName != null && active.transitions.TryGetValue(eventName, out string to)) next = to;
             if (!running) Run(null);
+        }
+
+        /// <summary>A fresh copy for an instantiated PlayMakerFSM (not yet started).</summary>
+        internal Fsm CopyFor(PlayMakerFSM to)
+        {
+            var map = new Dictionary<object, object> { [owner] = to, [owner.gameObject] = to.gameObject };
+            Fsm f = new Fsm(to) { Variables = Variables.Copy(map) };
+            foreach (State s in states)
+            {
+                State n = new State { name = s.name, actions = s.actions.Select(a => a.CopyFor(f, map)).ToArray() };
+                foreach (var t in s.transitions) n.transitions[t.Key] = t.Value;
+                f.states.Add(n);
+            }
+            return f;
         }
 
         internal void Start()
@@ -94,7 +130,7 @@ public class PlayMakerFSM : MonoBehaviour
     public string FsmName = "FSM";
     Fsm fsm;
 
-    public Fsm Fsm => fsm ?? (fsm = new Fsm(this));
+    public Fsm Fsm => fsm != null && fsm.owner == this ? fsm : (fsm = fsm?.CopyFor(this) ?? new Fsm(this));
     public FsmVariables FsmVariables => Fsm.Variables;
     public string ActiveStateName => Fsm.ActiveStateName;
 

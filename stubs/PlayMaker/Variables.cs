@@ -25,6 +25,7 @@ namespace HutongGames.PlayMaker
     {
         public string Name { get; internal set; }
         protected abstract object Raw { get; }
+        internal object Copy() => MemberwiseClone();
         public override string ToString() => Raw is float f ? f.ToString(CultureInfo.InvariantCulture) : Raw?.ToString() ?? "null";
     }
 
@@ -71,5 +72,19 @@ namespace HutongGames.PlayMaker
         public FsmInt GetFsmInt(string name) => Get<FsmInt>(name);
         public FsmFloat FindFsmFloat(string name) => Get<FsmFloat>(name);
         public NamedVariable[] GetAllNamedVariables() => variables.ToArray();
+
+        /// <summary>A copy of each variable, the old one mapped to its copy.</summary>
+        internal FsmVariables Copy(Dictionary<object, object> map)
+        {
+            FsmVariables c = new FsmVariables();
+            foreach (NamedVariable v in variables)
+            {
+                NamedVariable n = (NamedVariable)v.Copy();
+                if (n is FsmArray a) a.Values = (object[])a.Values.Clone();
+                c.variables.Add(n);
+                map[v] = n;
+            }
+            return c;
+        }
     }
 }
