@@ -104,8 +104,8 @@ namespace Host
             Obj("Scale Model", scaled);
             scaled.Add<DordevexFishScaleSetup>(s => { s.FishSize = 320; s.scaleCurve = new AnimationCurve(new Keyframe(16f, 0.3f), new Keyframe(960f, 1.2f)); });
             // The rod that holds the hooked fish: its tension and stretch are set with `call`, as its reel would set them.
-            GameObject rod = Obj("Hooked Rod"), tip = Obj("Hooked Rod Tip", rod);
-            tip.transform.position = new Vector3(0f, 2f, 2f);
+            GameObject rod = Obj("Hooked Rod", Engine.FindInScene("Player")), tip = Obj("Hooked Rod Tip", rod);
+            tip.transform.localPosition = new Vector3(0f, -3f, 7f);
             rod.Add<DordevexSimpleRodReel>(r => { r.DoLog = true; r.RodTipGameObject = tip; });
 
             GameObject hangout = Obj("Weed Hangout");
@@ -199,11 +199,13 @@ namespace Host
                 c.FinalCoinsText = Label("Final Coins Text", coinsPanel); c.DoubleCoinsGameObject = Obj("Double Coins", coinsPanel);
             });
             Obj("Save Data").Add<DordevexSaveData>();
-            GameObject records = Obj("Records"), logPanel = Obj("Log Panel", null, false), board = Obj("Leaderboard Panel", null, false);
-            DordevexSessionDetails session = records.Add<DordevexSessionDetails>(s =>
+            // The session details (with the pause menu's texts, where the tackle's part of the venue has not made them).
+            GameObject records = Engine.FindInScene("Session Details") ?? Obj("Session Details"), board = Obj("Leaderboard Panel", null, false);
+            DordevexSessionDetails session = records.GetComponent<DordevexSessionDetails>() ?? records.Add<DordevexSessionDetails>(s =>
             {
-                s.PausePanel = Obj("Pause Panel", null, false); s.SessionText = Label("Session Text", s.PausePanel); s.Label = Label("Log Label", logPanel);
+                s.PausePanel = Obj("Pause Menu", null, false); s.SessionText = Label("Session Text", s.PausePanel); s.Label = Label("Session Log", s.PausePanel);
             });
+            GameObject logPanel = session.Label.transform.parent.gameObject;
             records.Add<DordevexShowLeaderboard>(l => { l.LeaderboardPanel = board; l.LeaderboardTextObject = Label("Leaderboard Text", board); });
             DordevexPersonalRecords personal = records.Add<DordevexPersonalRecords>(p => { p.PbBanner = Obj("PB Banner", null, false); p.coinPanel = coins; });
             DordevexAdvertManager adverts = Obj("Adverts").Add<DordevexAdvertManager>(a => a.IsFreeVersion = true);
@@ -306,7 +308,7 @@ namespace Host
             Camera bivvyCam = Obj("Bivvy Camera", bivvy).Add<Camera>(c => c.enabled = false);
             bivvyCam.gameObject.Add<DordevexCamera>(c => { c.camera = bivvyCam; c.CameraName = "Bivvy Camera"; });
             bivvy.Add<DordevexEnterBivvy>();
-            GameObject bivvyButton = Obj("Bivvy Button");
+            GameObject bivvyButton = Engine.FindInScene("Bivvy Button") ?? Obj("Bivvy Button");
             Click(bivvyButton, bivvyButton.Add<DordevexBivvyButton>().OnClick);
             Obj("Head Torch", playerCam.gameObject).Add<DordevexLightSwitch>(l => { l.cam = playerCam; l.light = l.gameObject.Add<Light>(); });
             GameObject torch = Obj("Torch Button");

@@ -101,7 +101,7 @@ namespace Game.Tests
 
             Run("click \"Leave Button\"");
             Run("answer Yes");
-            Assert.Contains("Total Fish Caught: 1", Find<Text>("Log Label").text);
+            Assert.Contains("Total Fish Caught: 1", UnityEngine.Object.FindObjectOfType<DordevexSessionDetails>().Label.text);
             Run("click \"Exit Log Button\"");
             Assert.Equal(Scenes.Menu, UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
         }
@@ -114,7 +114,7 @@ namespace Game.Tests
             Run("press B");
             Run("release B");
             Assert.True(Engine.FindInScene("Boat Light").activeSelf);
-            Assert.True(Engine.FindInScene("Drop Bait Button").activeSelf);
+            Assert.True(UnityEngine.Object.FindObjectOfType<DordevexInput>().dropBaitbutton.activeSelf);
             Run("press Alpha1");
             Run("release Alpha1");
             GameObject rig = Engine.FindInScene("Boat Rig 1");
@@ -124,17 +124,17 @@ namespace Game.Tests
             Assert.True(Find<AudioSource>("Bait Boat").isPlaying);
             Run("release W");
             Assert.InRange(boat.position.z, 4.9f, 5.1f);
-            Run("click \"Drop Bait Button\"");
+            Run("press Space");
             Assert.Contains("BAIT & RIG DROPPED", ScoreFlash.Shown);
             Assert.Null(rig.transform.parent);
             Assert.NotNull(Engine.FindInScene("Loose Feed(Clone)"));
-            Engine.RunSeconds(1f);
+            Run("release Space");
             Run("press Space");
             Assert.Contains("NOTHING TO DROP, RETURN TO BANK TO REFILL", ScoreFlash.Shown);
             Run("release Space");
             Run("press B");
             Assert.False(Engine.FindInScene("Boat Light").activeSelf);
-            Assert.False(Engine.FindInScene("Drop Bait Button").activeSelf);
+            Assert.False(UnityEngine.Object.FindObjectOfType<DordevexInput>().dropBaitbutton.activeSelf);
             Engine.RunSeconds(3f);
             Assert.InRange(rig.transform.position.y, -3.1f, -2.9f);
         }
