@@ -49,6 +49,7 @@ namespace Host
             World();
             VenueWorldScene.Build();
             VenueTackleScene.Build();
+            VenueFishScene.Build();
         }
 
         /// <summary>Wind, water and the player: the world physics helpers.</summary>
