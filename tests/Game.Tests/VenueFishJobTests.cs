@@ -23,7 +23,6 @@ namespace Game.Tests
         }
         public void Dispose() { Application.logMessageReceived -= Log; }
 
-        static void Run(string line) => Commands.Run(line);
 
         [Fact]
         public void FishSpawnSizedByTheirOwnFsmSwimAwayTireAndTurn()
@@ -164,7 +163,9 @@ namespace Game.Tests
         [Fact]
         public void TorchLightsThePlayerCameraAndTheBivvySwitchesCameras()
         {
+            SIS.DBManager.SetToPurchased("Titan");
             Load(Scenes.Venue);
+            Run("click \"Titan Toggle\"", "click \"Equipment OK\"", "call Gear spawnGear.setUpGear \"Peg No. 1\"");
             Light torch = Find<Light>("Head Torch");
             Run("click \"Torch Button\"");
             Assert.True(torch.enabled);

@@ -12,7 +12,6 @@ namespace Game.Tests
     /// <summary>The venue's tackle: gear on a peg, the tackle set-up, casting, rod and reel, the on-screen controls.</summary>
     public class VenueTackleJobTests : GameTest
     {
-        static void Run(params string[] lines) { foreach (string l in lines) Commands.Run(l); }
         static GameObject Go(string name) => Engine.FindInScene(name);
 
         [Fact]
