@@ -98,7 +98,7 @@ namespace Host
             Obj("Fish Pool").Add<SpawnPool>(p => p.poolName = "Fish");
             Obj("Fish Spawn 1").Add<DordevexSpawnPoint>().transform.position = new Vector3(-5f, -2f, 10f);
             Obj("Fish Spawn 2").Add<DordevexSpawnPoint>().transform.position = new Vector3(5f, -2f, 11f);
-            Obj("Fish Spawner").Add<SpawnFish>(s => { s.DoLog = true; s.Species = new[] { School(carp, 2) }; s.DLCSpecies = new[] { School(barbel, 1) }; });
+            Obj("Fish Spawner").Add<SpawnFish>(s => { s.DoLog = true; s.Species = new[] { School(carp, 1) }; s.DLCSpecies = new[] { School(barbel, 1) }; });
             Obj("Species Test").Add<DordevexTestLoad>();
             GameObject scaled = Obj("Scale Setup");
             Obj("Scale Model", scaled);
@@ -165,6 +165,14 @@ namespace Host
             }
         }
 
+        /// <summary>The catch FSM's wait for an input action: it runs the action's work when the action is pressed.</summary>
+        public class OnAction : FsmStateAction
+        {
+            public string action;
+            public UnityAction run;
+            public override void OnUpdate() { if (Rewired.ReInput.players.GetPlayer(0).GetButtonDown(action)) run(); }
+        }
+
         static Text Label(string name, GameObject parent) => Obj(name, parent).Add<Text>();
 
         static void Click(GameObject button, UnityAction onClick) => button.Add<Button>().onClick.AddListener(onClick);
@@ -210,18 +218,22 @@ namespace Host
             DordevexPersonalRecords personal = records.Add<DordevexPersonalRecords>(p => { p.PbBanner = Obj("PB Banner", null, false); p.coinPanel = coins; });
             DordevexAdvertManager adverts = Obj("Adverts").Add<DordevexAdvertManager>(a => a.IsFreeVersion = true);
 
+            DordevexSendOotiMessage send = Engine.FindInScene("Playing Fish").GetComponent<DordevexSendOotiMessage>();
+            UnityAction releaseFish = () => { release.ReleaseFish(); send.SendMessage("Fish Released"); hold.UnsetHands(); };
+            Click(Obj("Release Button", caught), releaseFish);
+            // The on-screen "ReleaseFish Button" (action "ReleaseFish") shows with the caught fish and releases it too.
+            Engine.FindInScene("ReleaseFish Button")?.transform.SetParent(caught.transform, false);
             PlayMakerFSM fsm = Obj("Catch").Add<PlayMakerFSM>(f => f.FsmName = "Catch");
             fsm.AddState("Wait", PlayMakerFSM.Make<OnMessage>(a => { a.message = "Fish Caught"; a.owner = fsm; }))
                .AddState("Caught", PlayMakerFSM.Make<CatchSteps>(a =>
                {
                    a.release = release; a.hold = hold; a.details = details; a.records = personal; a.coins = coins; a.adverts = adverts;
                }))
-               .AddTransition("Wait", "Fish Caught", "Caught").AddTransition("Caught", "FINISHED", "Wait");
-            DordevexSendOotiMessage send = Engine.FindInScene("Playing Fish").GetComponent<DordevexSendOotiMessage>();
-            Click(Obj("Release Button", caught), () => { release.ReleaseFish(); send.SendMessage("Fish Released"); hold.UnsetHands(); });
+               .AddState("Holding", PlayMakerFSM.Make<OnAction>(a => { a.action = "ReleaseFish"; a.run = releaseFish; }), PlayMakerFSM.Make<OnMessage>(a => { a.message = "Fish Released"; a.owner = fsm; }))
+               .AddTransition("Wait", "Fish Caught", "Caught").AddTransition("Caught", "FINISHED", "Holding").AddTransition("Holding", "Fish Released", "Wait");
 
             DordevexLeaveLevel leave = Obj("Leave").Add<DordevexLeaveLevel>(l => { l.SceneName = Scenes.Menu; l.LogPanel = logPanel; l.sessionDetails = session; });
-            Click(Obj("Leave Button"), leave.OnClick);
+            Click(Obj("Leave Button", session.PausePanel), leave.OnClick);
             Click(Obj("Exit Log Button", logPanel), leave.ExitLog);
         }
 
@@ -282,7 +294,8 @@ namespace Host
             {
                 c.MaxSpeed = 2f; c.MaxTurnSpeed = 45f;
                 c.LoosefeedGameObject = feed; c.Rig1Name = rig.name; c.MarkerName = "Marker Bomb";
-                c.DropPointGameObject = Obj("Drop Point", boat); c.RigPointGameObject = Obj("Rig Point", boat); c.LightGameObject = Obj("Boat Light", boat);
+                c.DropPointGameObject = Obj("Drop Point", boat); c.RigPointGameObject = Obj("Rig Point", boat);
+                c.RigPointGameObject.transform.localPosition = new Vector3(0f, 0.3f, 0f); c.LightGameObject = Obj("Boat Light", boat);
             });
             boat.Add<PlayMakerFSM>(f => f.FsmName = "Bait Boat").AddState("Drive", PlayMakerFSM.Make<DriveBoat>(a => { a.boat = control; a.fx = fx; }));
         }

@@ -30,7 +30,7 @@ namespace Host
         /// <summary>The rods' FSM step, each frame: a rod's action uses that rod ("Use_Rod1"); reeling and the drag go to the
         /// rod in use as messages; letting go of the cast throws its bomb with the power meter's power (after "CastRelease"
         /// opens the bail); once the bomb is down the rod goes on the swinger and the bail closes ("GripLine"); a fish being
-        /// played switches the input maps.</summary>
+        /// played switches the input maps and the GUI ("Playing Fish", "Normal").</summary>
         public class RodControl : FsmStateAction
         {
             public float powerScale = 0.2f;
@@ -72,6 +72,36 @@ namespace Host
                 fishing = f;
                 DordevexInput input = Object.FindObjectOfType<DordevexInput>();
                 if (f) input.PlayingFish(); else input.NotPlayingFish();
+                Send(f ? "Playing Fish" : "Normal");
+            }
+        }
+
+        /// <summary>The peg FSM's step before the gear is set up, each frame: by a free peg (AI anglers untag the pegs that
+        /// they take) the peg panel shows its number and name, and the "SetUp" action sets the chosen gear up there.</summary>
+        public class ChoosePeg : FsmStateAction
+        {
+            public float reach = 2f;
+
+            public override void OnUpdate()
+            {
+                Vector3 player = GameObject.Find("Player").transform.position;
+                GameObject peg = Array.Find(GameObject.FindGameObjectsWithTag("Peg"), p => Vector3.Distance(p.transform.position, player) < reach);
+                DordevexGameGui gui = Object.FindObjectOfType<DordevexGameGui>();
+                if (peg == null) { gui.HidePegPanel(); return; }
+                pegDetails details = peg.GetComponent<pegDetails>();
+                gui.ShowPegPanel(details.pegNumber + " - " + details.pegName);
+                if (ReInput.players.GetPlayer(0).GetButtonDown("SetUp")) Object.FindObjectOfType<spawnGear>().setUpGear(peg);
+            }
+        }
+
+        /// <summary>Once the gear is set up the peg panel hides and each rod stands with its set on the rod pod.</summary>
+        static void RodsOnPod(DordevexGameGui gui)
+        {
+            gui.HidePegPanel();
+            for (int i = 1; i <= 3; i++)
+            {
+                GameObject set = GameObject.Find("Rod" + i + " Set(Clone)");
+                if (set != null) GameObject.Find("Rod" + i).transform.SetPositionAndRotation(set.transform.TransformPoint(new Vector3(0f, 0.3f, -0.5f)), set.transform.rotation);
             }
         }
 
@@ -109,7 +139,7 @@ namespace Host
             input.CFLeftJoystick = Obj("Move Stick", controls).Add<TouchJoystick>();
             input.CFRightJoystick = rodStick;
             input.CFLookJoystick = Obj("Look Stick", controls).Add<TouchJoystick>();
-            input.controlObjects = new[] { controls };
+            input.controlObjects = new[] { controls, b["Cast"], b["SetUp"] };
             input.dropBaitbutton = b["DropBait"];
             input.PlayingFishControlObjects = new GameObject[0];
             input.ControlsToHideWhenPlayingFish = new[] { b["Cast"], b["SetUp"] };
@@ -131,7 +161,7 @@ namespace Host
 
             GameObject pegPanel = Obj("Peg Panel", gui, false);
             GameObject leave = Btn("Leave Peg Button", pause, null).gameObject;
-            gui.Add<DordevexGameGui>(g =>
+            DordevexGameGui gameGui = gui.Add<DordevexGameGui>(g =>
             {
                 g.Rod1Button = b["Rod1"]; g.Rod2Button = b["Rod2"]; g.Rod3Button = b["Rod3"]; g.SpodButton = b["Spod"]; g.MarkerButton = b["Marker"]; g.BaitBoatButton = b["Baitboat"];
                 g.BivvyButton = Obj("Bivvy Button", use); g.UseButtonsPanel = use; g.PegPanel = pegPanel; g.PegLabel = Obj("Peg Label", pegPanel).Add<Text>();
@@ -192,9 +222,10 @@ namespace Host
                 g.TerrainLayer = 1;
             });
             PlayMakerFSM fsm = gear.Add<PlayMakerFSM>(f => f.FsmName = "Peg");
-            fsm.AddState("Fishing", Make<RodControl>())
+            fsm.AddState("Choosing Peg", Make<ChoosePeg>(), Make<VenueFishScene.OnMessage>(m => { m.message = "GearSetUp"; m.owner = fsm; }))
+               .AddState("Fishing", Make<Step>(s => s.run = () => RodsOnPod(gameGui)), Make<RodControl>())
                .AddState("Packing Away", Make<Step>(s => s.run = () => { gear.GetComponent<spawnGear>().packAwayGear(); equip.SetActive(true); }))
-               .AddTransition("Fishing", "LEAVE PEG", "Packing Away").AddTransition("Packing Away", "FINISHED", "Fishing");
+               .AddTransition("Choosing Peg", "GearSetUp", "Fishing").AddTransition("Fishing", "LEAVE PEG", "Packing Away").AddTransition("Packing Away", "FINISHED", "Choosing Peg");
             leave.Add<DordevexLeavePeg>(l => { l.Fsm = fsm; l.EventName = "LEAVE PEG"; l.PauseMenu = pause; l.LeavePegButton = leave; });
             leave.GetComponent<Button>().onClick.AddListener(leave.GetComponent<DordevexLeavePeg>().Clicked);
 
@@ -228,7 +259,8 @@ namespace Host
             Engine.RegisterResource("FishingLineStartHandle", Engine.MakePrefab(handle));
             Obj("Fishing Line").Add<FishingLineRenderer>();
             Material line = new Material { name = "Line" };
-            Color[] leds = { Color.red, Color.green, new Color(0f, 0f, 1f), Color.yellow, new Color(0.5f, 0f, 1f) };
+            // The LED colours in the order of the menu's alarm colours (DordevexAlarmColour.AlarmColours).
+            Color[] leds = { Color.red, Color.white, new Color(0f, 0f, 1f), new Color(0.4f, 0.8f, 1f), Color.green, new Color(0.5f, 0f, 1f), new Color(1f, 0.4f, 0.7f), Color.yellow, new Color(1f, 0.5f, 0f) };
             sets = new GameObject[3];
             for (int i = 1; i <= 3; i++)
             {

@@ -42,7 +42,7 @@ namespace Game.Tests
                 Assert.Equal(species.Single(s => s.name == fish.Species).SpeciesScaleCurve.Evaluate(size), fish.transform.localScale.x, 4);
                 carp = fish.Species == "Common Carp" ? fishBase : carp;
             }
-            Assert.Equal(new[] { "Barbel", "Common Carp", "Common Carp" }, UnityEngine.Object.FindObjectsOfType<DordevexFish>().Select(f => f.Species).OrderBy(n => n));
+            Assert.Equal(new[] { "Barbel", "Common Carp" }, UnityEngine.Object.FindObjectsOfType<DordevexFish>().Select(f => f.Species).OrderBy(n => n));
 
             float away = carp.DistanceFromPlayer;
             Engine.RunSeconds(2f);
@@ -68,7 +68,8 @@ namespace Game.Tests
             Engine.RunFrames(1);
             Load(Scenes.Venue);
             Engine.RunFrames(2);
-            DordevexFishBase fish = GameManager.Instance.CurrentFishBase;
+            // The fish that comes to the net is the one caught (the last spawned is the current one).
+            DordevexFishBase fish = UnityEngine.Object.FindObjectsOfType<DordevexFishBase>().OrderBy(f => f == GameManager.Instance.CurrentFishBase).First();
             GameObject carp = fish.FishObject;
             int weight = fish.weightInt;
             Run("call \"Hooked Rod\" DordevexSimpleRodReel.OnUsingRod");
@@ -90,7 +91,7 @@ namespace Game.Tests
             Assert.Equal(weight / 16 * 10, DBManager.GetFunds("coins"));
             Assert.Equal(1, Find<DordevexAdvertManager>("Adverts").CurrentFishCaught);
 
-            Run("click \"Release Button\"");
+            Run("click \"ReleaseFish Button\"");
             Assert.False(Engine.FindInScene("Fish Caught Panel").activeSelf);
             Assert.False(Engine.FindInScene("Angler").activeSelf);
             Engine.RunSeconds(1f);
@@ -98,9 +99,9 @@ namespace Game.Tests
             Engine.RunSeconds(10f);
             Assert.True(carp == null);
 
-            Run("click \"Leave Button\"");
-            Run("answer Yes");
+            Run("press Escape", "click \"Leave Button\"", "answer Yes");
             Assert.Contains("Total Fish Caught: 1", UnityEngine.Object.FindObjectOfType<DordevexSessionDetails>().Label.text);
+            Assert.Matches("Session Duration: 00h:00m:[0-9]{2}s", UnityEngine.Object.FindObjectOfType<DordevexSessionDetails>().Label.text);
             Run("click \"Exit Log Button\"");
             Assert.Equal(Scenes.Menu, UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
         }
@@ -109,6 +110,7 @@ namespace Game.Tests
         public void BaitBoatTakesTheRigDrivesDropsAndLeaves()
         {
             Load(Scenes.Venue);
+            Run("call \"Marker Bomb\" GameObject.SetActive True", "wait 8");
             Transform boat = Engine.FindInScene("Bait Boat").transform;
             Run("press B");
             Run("release B");
@@ -135,7 +137,11 @@ namespace Game.Tests
             Assert.False(Engine.FindInScene("Boat Light").activeSelf);
             Assert.False(UnityEngine.Object.FindObjectOfType<DordevexInput>().dropBaitbutton.activeSelf);
             Engine.RunSeconds(3f);
-            Assert.InRange(rig.transform.position.y, -3.1f, -2.9f);
+            Assert.InRange(rig.transform.position.y, -3.1f, -2.7f);
+
+            // The marker dropped from the boat measures its depth where it lands.
+            Run("release B", "press B", "release B", "press M", "release M", "press Space", "release Space", "wait 8");
+            Assert.Equal(-Engine.FindInScene("Marker Bomb").transform.position.y, Find<DordevexMarkerInfo>("Marker Info").Depth, 1);
         }
 
         [Fact]

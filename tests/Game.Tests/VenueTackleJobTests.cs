@@ -19,11 +19,23 @@ namespace Game.Tests
         {
             DBManager.SetToPurchased("Rod2");
             DBManager.SetToPurchased("Titan");
-            PlayerPrefs.SetInt("Alarm 1 Colour", 3);
+            PlayerPrefs.SetInt("Alarm 1 Colour", 5);
             PlayerPrefs.SetInt("Alarm Sounds", 0);
             Load(Scenes.Venue);
             Assert.False(Go("Rod3 Toggle").activeSelf);
-            Run("click \"Titan Toggle\"", "click \"Equipment OK\"", "call Gear spawnGear.setUpGear \"Peg No. 3\"", "press Escape");
+            // AI anglers took the pegs they untagged; the player stands on a peg.
+            Assert.Equal(Object.FindObjectsOfType<pegDetails>().Count(p => p.CompareTag("Untagged")), Object.FindObjectsOfType<Transform>().Count(t => t.name == "AI Bivvy(Clone)"));
+            Assert.Contains(Go("Player").transform.position - Vector3.up, Object.FindObjectsOfType<pegDetails>().Select(p => p.transform.position));
+
+            // By a taken peg no panel shows; by a free one the panel names it and SetUp sets the gear up there.
+            Go("Peg No. 1").tag = "Untagged";
+            Go("Peg No. 3").tag = "Peg";
+            Run("call Player Transform.position -4,5,-5", "wait 0.1");
+            Assert.False(Go("Peg Panel").activeSelf);
+            Run("call Player Transform.position 4,5,-5", "wait 0.1");
+            Assert.Equal("3 - Peg 3", Find<Text>("Peg Label").text);
+            Run("click \"Titan Toggle\"", "click \"Equipment OK\"", "click \"SetUp Button\"", "press Escape");
+            Assert.False(Go("Peg Panel").activeSelf);
 
             Transform peg = Go("Peg No. 3").transform;
             Assert.Equal(peg.TransformPoint(new Vector3(0f, 0f, -3f)), Go("Bivvy(Clone)").transform.position);
@@ -32,10 +44,13 @@ namespace Game.Tests
             Assert.True(Go("Rod2 Button").activeInHierarchy);
             Assert.False(Go("Rod3 Button").activeInHierarchy);
             Assert.False(Go("Rod3 Set(Clone)").activeSelf);
-            Assert.Equal(Color.yellow, Go("Rod1 Set(Clone)").GetComponentInChildren<ProFlare>().GlobalTintColor);
+            Assert.Equal(new Color(0.5f, 0f, 1f), Go("Rod1 Set(Clone)").GetComponentInChildren<ProFlare>().GlobalTintColor);
             Assert.True(Go("Rod1 Set(Clone)").GetComponent<AudioSource>().mute);
             LineRenderer line = Go("Rod1 Set(Clone)").GetComponent<LineRenderer>();
             Assert.Equal(Go("Bobbin 1").transform.position, line.GetPosition(1));
+            // The rod stands with its set on the peg's rod pod.
+            Assert.InRange(Vector3.Distance(Go("Rod1 Tip").transform.position, Go("Rod1 Set(Clone)").transform.position), 0f, 2f);
+            Assert.Equal(Go("Rod1 Tip").transform.position, line.GetPosition(0));
             Assert.Equal(new[] { -3f, -3f, -3f }, Object.FindObjectsOfType<Transform>().Where(t => t.name == "Weed Clump(Clone)").Select(t => t.position.y));
             Assert.Contains("Current Peg: 3 - Peg 3", Find<Text>("Session Text").text);
 
@@ -43,10 +58,6 @@ namespace Game.Tests
             Assert.False(Go("Use Buttons").activeSelf);
             Assert.False(Go("Rod1 Set(Clone)").activeSelf);
             Assert.True(Go("Equipment Panel").activeSelf);
-
-            // AI anglers took the pegs they untagged; the player stands on a peg.
-            Assert.Equal(Object.FindObjectsOfType<pegDetails>().Count(p => p.CompareTag("Untagged")), Object.FindObjectsOfType<Transform>().Count(t => t.name == "AI Bivvy(Clone)"));
-            Assert.Contains(Go("Player").transform.position - Vector3.up, Object.FindObjectsOfType<pegDetails>().Select(p => p.transform.position));
         }
 
         [Fact]
@@ -77,6 +88,7 @@ namespace Game.Tests
             Load(Scenes.Venue);
             string landed = null;
             MessageDispatcher.AddListener("OnLakebed_Rod1", m => landed = m.Type);
+            Run("call Gear spawnGear.setUpGear \"Peg No. 1\"");
             Engine.RunSeconds(3.5f);
             GameObject tip = Go("Rod1 Tip"), bomb = Go("Rod1 Bomb(Clone)");
             endRig rig = bomb.GetComponent<endRig>();
@@ -103,7 +115,7 @@ namespace Game.Tests
             reelPhysics reel = Find<reelPhysics>("Rod1");
             float before = reel.lineOut;
             Run("press R", "wait 2", "release R");
-            Assert.Equal(before - 2f, reel.lineOut, 1);
+            Assert.InRange(reel.lineOut, before - 2.1f, before - 1.9f);
             Assert.Equal(reel.lineOut, rig.distanceFromRod, 0);
         }
 
@@ -113,7 +125,7 @@ namespace Game.Tests
             Load(Scenes.Venue);
             DordevexSimpleRodReel reel = Find<DordevexSimpleRodReel>("Rod1");
             Assert.Same(Go("Rod1 Tip"), reel.RodTipGameObject);
-            Run("call Rod1 DordevexSimpleRodReel.HookGameObject Fish", "call Rod1 DordevexSimpleRodReel.FishWeight 30", "call Rod1 DordevexSimpleRodReel.OnUsingRod",
+            Run("call Gear spawnGear.setUpGear \"Peg No. 1\"", "call Rod1 DordevexSimpleRodReel.HookGameObject Fish", "call Rod1 DordevexSimpleRodReel.FishWeight 30", "call Rod1 DordevexSimpleRodReel.OnUsingRod",
                 "call Rod1 DordevexDetectUse.HoldingRod");
             Assert.True(GameManager.Instance.HoldingRod);
             float start = reel.LineOut;
@@ -164,7 +176,7 @@ namespace Game.Tests
             Load(Scenes.Venue);
             Run("call Gear spawnGear.setUpGear \"Peg No. 1\"", "wait 3.5");
             Player player = ReInput.players.GetPlayer(0);
-            foreach (var (button, action) in new[] { ("Net", "Landing Net"), ("Strike", "Strike"), ("SetUp", "SetUp"), ("ReleaseFish", "ReleaseFish"), ("Camera", "Camera"),
+            foreach (var (button, action) in new[] { ("Net", "Landing Net"), ("Strike", "Strike"), ("SetUp", "SetUp"), ("Camera", "Camera"),
                 ("DragUp", "Drag Up"), ("DragDown", "Drag Down"), ("Rod1", "Rod1"), ("Pause", "Pause"), ("Reel", "Reel In"), ("Cast", "Cast") })
             {
                 Run("click \"" + button + " Button\"");
@@ -191,6 +203,11 @@ namespace Game.Tests
             Assert.False(player.GetButton("Cast"));
             Assert.True(player.GetButton("Reel In"));
             Assert.False(Go("Cast Button").activeSelf);
+            Assert.False(Go("Use Buttons").activeSelf);
+            // Once the fish is let go, the controls and the use buttons show again.
+            MessageDispatcher.SendMessage("StopPlayingFish");
+            Run("wait 0.1");
+            Assert.True(Go("Cast Button").activeSelf && Go("SetUp Button").activeSelf && Go("Use Buttons").activeSelf);
         }
     }
 }
