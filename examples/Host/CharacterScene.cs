@@ -66,6 +66,15 @@ namespace Host
         /// <summary>An avatar with its animator, and the scene's library of wardrobe items.</summary>
         static DynamicCharacterAvatar Avatar()
         {
+            Wardrobe();
+            GameObject avatar = Obj("Avatar");
+            avatar.Add<Animator>();
+            return avatar.Add<DynamicCharacterAvatar>();
+        }
+
+        /// <summary>The scene's library of wardrobe items (the venue's too).</summary>
+        public static void Wardrobe()
+        {
             Obj("UMA_DCS").Add<DynamicCharacterSystem>(s => s.recipes.AddRange(new[]
             {
                 Item("Short Hair", "Hair", null, "HumanMaleDCS", "HumanFemaleDCS"), Item("Long Hair", "Hair", null, "HumanFemaleDCS"),
@@ -74,9 +83,6 @@ namespace Host
                 Item("Trousers", "Legs", "Bottom", "HumanMaleDCS", "HumanFemaleDCS"), Item("Waders", "Legs", "Bottom", "HumanMaleDCS", "HumanFemaleDCS"),
                 Item("Boots", "Feet", "Boots", "HumanMaleDCS", "HumanFemaleDCS"),
             }));
-            GameObject avatar = Obj("Avatar");
-            avatar.Add<Animator>();
-            return avatar.Add<DynamicCharacterAvatar>();
         }
 
         static UMATextRecipe Item(string name, string slot, string colour, params string[] races)

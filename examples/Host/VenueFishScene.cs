@@ -173,8 +173,10 @@ namespace Host
         {
             GameObject angler = Obj("Angler", null, false);
             FullBodyBipedIK ik = angler.Add<FullBodyBipedIK>();
+            angler.Add<Animator>();
             DynamicCharacterAvatar avatar = angler.Add<DynamicCharacterAvatar>();
-            DordevexLoadUMA uma = angler.Add<DordevexLoadUMA>(u => u.DefaultCharacter = "{}");
+            CharacterScene.Wardrobe();
+            DordevexLoadUMA uma = angler.Add<DordevexLoadUMA>(u => { u.DefaultCharacter = "{}"; u.HoldingFishAnimatorController = new RuntimeAnimatorController { name = "Holding Fish" }; });
             GameObject mat = Obj("Unhooking Mat");
             mat.transform.position = new Vector3(2f, 5f, -4f);
             DordevexHoldFish hold = mat.Add<DordevexHoldFish>(h =>

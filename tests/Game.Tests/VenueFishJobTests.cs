@@ -5,6 +5,7 @@ using Host;
 using PlayFab;
 using PlayFab.ClientModels;
 using SIS;
+using UMA.CharacterSystem;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -63,6 +64,7 @@ namespace Game.Tests
         {
             PlayerPrefs.SetString("StartTime", "0,0");
             PlayerPrefs.SetString("Player Name", "Alice");
+            PlayerPrefs.SetString("Character", "{\"race\":\"HumanMaleDCS\",\"wardrobe\":{\"Chest\":\"Jacket\"}}");
             PlayerPrefsX.SetIntArray("Species Records", new int[20]);
             PlayFabClientAPI.LoginWithCustomID(new LoginWithCustomIDRequest { CustomId = "alice", CreateAccount = true, TitleId = "T1" }, r => { }, e => { });
             Engine.RunFrames(1);
@@ -81,6 +83,8 @@ namespace Game.Tests
             Assert.True(Vector3.Distance(carp.transform.position, new Vector3(2f, 5f, -3.5f)) < 0.2f);
             Assert.Equal(new Vector3(2f, 5f, -3f), Engine.FindInScene("Player").transform.position);
             Assert.True(Engine.FindInScene("Angler").activeSelf);
+            Assert.Contains("\"Chest\":\"Jacket\"", Find<DynamicCharacterAvatar>("Angler").GetCurrentRecipe());
+            Assert.Equal("Holding Fish", Find<Animator>("Angler").runtimeAnimatorController.name);
             Assert.True(Engine.FindInScene("Fish Caught Panel").activeSelf);
             string weighs = fishWeightConversion.convert(weight);
             Assert.Equal(new[] { "Common Carp", weighs, "Angler: Alice" }, new[] { "Species Text", "Weight Text", "Angler Text" }.Select(t => Find<Text>(t).text));
