@@ -220,8 +220,8 @@ namespace Host
             lead.Add<UnderwaterDrag>();
             Obj("Rod Root", Engine.FindInScene("Player")).transform.localRotation = Quaternion.Euler(-35f, 0f, 0f);
             GameObject start = Obj("Line Start Body"), handle = Obj("Line Handle Body");
-            start.Add<Rigidbody>();
-            start.Add<SpringJoint>();
+            start.Add<Rigidbody>(r => r.isKinematic = true);
+            start.Add<SpringJoint>(s => s.maxDistance = 0.5f);
             handle.Add<Rigidbody>(r => r.useGravity = false);
             handle.Add<ConfigurableJoint>();
             Engine.RegisterResource("FishingLineStartPoint", Engine.MakePrefab(start));
@@ -249,7 +249,8 @@ namespace Host
                 });
 
                 GameObject bait = Obj(n + " Hookbait"), bomb = Obj(n + " Bomb");
-                bait.Add<Rigidbody>();
+                bait.Add<Rigidbody>(r => r.mass = 0.05f);
+                bait.Add<SphereCollider>(c => c.radius = 0.01f);
                 bait.Add<SpringJoint>();
                 bait.Add<baitData>();
                 bait.Add<LineRenderer>(l => l.positionCount = 2);

@@ -1,7 +1,7 @@
 // Stand-in for Unity's physics: Rigidbody, colliders (box, sphere, flat terrain), Physics.Raycast, joints and
 // CharacterController. Plain: bodies integrate gravity, forces and drag; a moving body stops on the first collider it
-// would pass through; rays hit colliders by layer; trigger colliders send OnTriggerEnter/Stay/Exit; a spring joint
-// keeps its body within maxDistance of the connected body; a fixed joint holds its body where it was.
+// would pass through (not one of a body tied to it by a joint); rays hit colliders by layer; trigger colliders send OnTriggerEnter/Stay/Exit; a spring joint
+// keeps its body and the connected body within maxDistance of each other; a fixed joint holds its body where it was.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -267,15 +267,19 @@ namespace UnityEngine
             foreach (Collider c in Colliders())
             {
                 if (c.isTrigger || c.attachedRigidbody == body || c is CharacterController) continue;
-                if (c.Cast(ray, max, out float d, out Vector3 n) && d > 0f && (!found || d < hit.distance)) { found = true; hit = new RaycastHit { point = ray.GetPoint(d), normal = n, distance = d, collider = c }; }
+                if (c.Cast(ray, max, out float d, out Vector3 n) && d > 0f && (!found || d < hit.distance) && !Joined(body, c.attachedRigidbody)) { found = true; hit = new RaycastHit { point = ray.GetPoint(d), normal = n, distance = d, collider = c }; }
             }
             return found;
         }
 
-        /// <summary>Pulls the body back within maxDistance of the connected point, like a rope with a spring.</summary>
+        /// <summary>Bodies tied by a joint do not collide (Unity's enableCollision is false by default).</summary>
+        static bool Joined(Rigidbody a, Rigidbody b) => b != null && (a.GetComponents<Joint>().Any(j => j.connectedBody == b) || b.GetComponents<Joint>().Any(j => j.connectedBody == a));
+
+        /// <summary>Pulls the body and the connected body back within maxDistance of each other, like a rope with a
+        /// spring: each moves by its share of the excess, weighted by the other's mass; a kinematic body is not moved.</summary>
         static void Hold(SpringJoint j)
         {
-            Rigidbody body = j.GetComponent<Rigidbody>();
+            Rigidbody body = j.GetComponent<Rigidbody>(), other = j.connectedBody;
             if (body == null || j.maxDistance <= 0f && j.minDistance <= 0f) { j.currentForce = Vector3.zero; return; }
             Vector3 target = j.ConnectedPoint, from = j.transform.TransformPoint(j.anchor);
             Vector3 offset = from - target;
@@ -283,10 +287,11 @@ namespace UnityEngine
             if (excess <= 0f || d < 1e-6f) { j.currentForce = Vector3.zero; return; }
             Vector3 dir = offset / d;
             j.currentForce = -dir * j.spring * excess;
-            if (body.isKinematic) return;
-            body.position -= dir * excess;
-            float outward = Vector3.Dot(body.velocity, dir);
-            if (outward > 0f) body.velocity -= dir * outward;
+            float w = body.isKinematic ? 0f : 1f / body.mass, wo = other == null || other.isKinematic ? 0f : 1f / other.mass;
+            if (w + wo <= 0f) return;
+            float outward = Mathf.Max(0f, Vector3.Dot(body.velocity - (wo > 0f ? other.velocity : Vector3.zero), dir)) / (w + wo);
+            if (w > 0f) { body.position -= dir * excess * w / (w + wo); body.velocity -= dir * outward * w; }
+            if (wo > 0f) { other.position += dir * excess * wo / (w + wo); other.velocity += dir * outward * wo; }
         }
 
         static void Fix(FixedJoint j)

@@ -98,6 +98,9 @@ namespace Game.Tests
             Assert.Equal(tip.transform.position, Find<LineRenderer>("Rod1").GetPosition(1));
             LineRenderer flr = Find<LineRenderer>("Fishing Line");
             Assert.Equal(Go("Rod1 Hookbait(Clone)").transform.position, flr.GetPosition(flr.positionCount - 1));
+            Vector3 mid = flr.GetPosition(flr.positionCount / 2);
+            Assert.InRange(mid.y, -3f, tip.transform.position.y);
+            Assert.InRange(mid.z, tip.transform.position.z, flr.GetPosition(flr.positionCount - 1).z);
 
             // Reeling in takes line back and draws the bomb in.
             reelPhysics reel = Find<reelPhysics>("Rod1");
