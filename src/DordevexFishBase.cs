@@ -212,7 +212,7 @@ public class DordevexFishBase : MonoBehaviour
                     calculatedSwimSpeed = Mathf.Lerp(CurrentSwimSpeed, 0.1f, rodAndRodReel.LineStretch / 100);
                 }
                 
-                if (!DidTurn && rodAndRodReel.LineStretch >= 100)
+                if (!DidTurn && calculatedSwimSpeed <= 0.1f)
                 {
                     TurnAround();
                 }

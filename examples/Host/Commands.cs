@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -74,8 +75,13 @@ namespace Host
             return words.ToArray();
         }
 
+        /// <summary>The object called NAME; NAME#N is the N-th object of that name (shown ones first, in the order made).</summary>
         public static GameObject Object(string name)
-            => Engine.FindInScene(name) ?? throw new ArgumentException("No object called " + name);
+        {
+            Match nth = Regex.Match(name, @"^(.+)#(\d+)$");
+            GameObject go = nth.Success ? Engine.FindInScene(nth.Groups[1].Value, int.Parse(nth.Groups[2].Value)) : Engine.FindInScene(name);
+            return go ?? throw new ArgumentException("No object called " + name);
+        }
 
         /// <summary>call NAME Component.Member [ARG ...]: calls a method (printing what it returns), or prints a field,
         /// or sets it when a value follows, as a scene's FSM or inspector event would.</summary>

@@ -51,7 +51,10 @@ namespace Host
             backupData.ConfirmEmailField.onEndEdit.AddListener(_ => backupData.CheckForMatch());
             Obj("Backup Button", backup).Add<Button>().gameObject.Add<DordevexButtonSounds>();
 
-            Obj("Hide GUI Toggle", canvas).Add<Toggle>().gameObject.Add<DordevexToggleSounds>();
+            Toggle hideGui = Obj("Hide GUI Toggle", canvas).Add<Toggle>();
+            hideGui.gameObject.Add<DordevexToggleSounds>();
+            DordevexSaveToggle saveHideGui = hideGui.gameObject.Add<DordevexSaveToggle>(s => s.PlayerPrefsName = "Hide GUI");
+            hideGui.onValueChanged.AddListener(_ => saveHideGui.Toggled());
             MenuFsms.Build();
             MenuLibsScene.Build();
             CharacterScene.AddToMenu();

@@ -80,7 +80,7 @@ namespace Host
             grass.Add<DordevexSeasonalMaterial>(m => m.WinterMaterial = winter);
             Obj("Lily").Add<DordevexSeasonalLilly>();
             GameObject reeds = Obj("Reeds");
-            reeds.Add<MeshRenderer>();
+            reeds.Add<MeshRenderer>(r => r.sharedMaterial = Mat("Reeds"));
             reeds.Add<DordevexMaterialQuality>(q =>
             {
                 q.ObjectsToSwapMaterials = new[] { reeds.GetComponent<MeshRenderer>() };

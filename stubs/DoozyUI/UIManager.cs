@@ -10,8 +10,6 @@ namespace DoozyUI
     public class UIElement : MonoBehaviour
     {
         public string elementName = "";
-
-        void Awake() { if (gameObject.activeInHierarchy) UIManager.visible.Add(elementName); }
     }
 
     public static class UIManager
@@ -26,8 +24,8 @@ namespace DoozyUI
             SceneManager.sceneLoaded += (s, m) => visible.RemoveWhere(n => !Elements(n).Any(e => e.gameObject.activeInHierarchy));
         }
 
-        /// <summary>The names shown now, in no set order.</summary>
-        public static IEnumerable<string> VisibleNames => visible;
+        /// <summary>The names shown now, in no set order: elements whose object is shown, and names shown that have no element.</summary>
+        public static IEnumerable<string> VisibleNames => visible.Where(n => !Elements(n).Any()).Union(GetVisibleUIElements().Select(e => e.elementName));
         /// <summary>The notifications shown, oldest first.</summary>
         public static IReadOnlyList<(string title, string message)> Notifications => notifications;
 
@@ -47,7 +45,7 @@ namespace DoozyUI
         }
 
         public static List<UIElement> GetVisibleUIElements()
-            => Engine.SceneObjects().SelectMany(g => g.GetComponents<UIElement>()).Where(e => visible.Contains(e.elementName)).ToList();
+            => Engine.SceneObjects().SelectMany(g => g.GetComponents<UIElement>()).Where(e => e.gameObject.activeInHierarchy).ToList();
 
         public static void ShowNotification(GameObject notificationPrefab, float lifetime, bool addToNotificationQueue, string title, string message, string[] buttonNames = null)
             => notifications.Add((title, message));

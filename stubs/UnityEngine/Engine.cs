@@ -301,9 +301,9 @@ namespace UnityEngine
 
         // ---- searches -----------------------------------------------------------------------------------------
 
-        /// <summary>A scene object by name, active or not (active ones first), for a host's commands.</summary>
-        public static GameObject FindInScene(string name)
-            => SceneObjects().Where(g => g.name == name).OrderBy(g => g.activeInHierarchy ? 0 : 1).FirstOrDefault();
+        /// <summary>A scene object by name, active or not (active ones first), for a host's commands; nth counts from 1.</summary>
+        public static GameObject FindInScene(string name, int nth = 1)
+            => SceneObjects().Where(g => g.name == name).OrderBy(g => g.activeInHierarchy ? 0 : 1).ElementAtOrDefault(nth - 1);
 
         internal static IEnumerable<GameObject> SceneObjects() => objects.ToArray().Where(g => !g.destroyed && !g.isPrefab);
 

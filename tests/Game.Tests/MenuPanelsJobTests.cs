@@ -129,8 +129,10 @@ namespace Game.Tests
             Assert.Equal("Common Carp - Never Caught", buttons[0]);
             Assert.Equal("Mirror Carp - 2lb 8oz (1.1kg)", buttons[1]);
 
-            Commands.Run("click \"Species Button(Clone)\"");
-            Assert.Equal("Biggest Common Carp Catches this month", Find<Text>("Leaderboard Title").text);
+            Run("click \"Back Button\"");
+            Assert.DoesNotContain("Profile", DoozyUI.UIManager.VisibleNames);
+            Run("click \"Records Button\"", "click \"Species Button(Clone)#2\"");
+            Assert.Equal("Biggest Mirror Carp Catches this month", Find<Text>("Leaderboard Title").text);
             Assert.True(Shown("Leaderboard"));
             Assert.False(Shown("Profile Panel"));
         }

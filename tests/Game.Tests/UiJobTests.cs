@@ -69,13 +69,15 @@ namespace Game.Tests
             Assert.False(click.isPlaying);
             Commands.Run("click \"Hide GUI Toggle\"");
             Assert.True(click.isPlaying);
-            Assert.False(Find<Toggle>("Hide GUI Toggle").isOn);
+            Assert.True(Find<Toggle>("Hide GUI Toggle").isOn);
+            Assert.Equal(1, PlayerPrefs.GetInt("Hide GUI"));
         }
 
         [Fact]
         public void CanvasHidesAfterAMinuteWithoutTouchesWhenAsked()
         {
-            PlayerPrefs.SetInt("Hide GUI", 1);
+            Load(Scenes.Menu);
+            Run("click \"Hide GUI Toggle\"");
             Load(Scenes.Menu);
             Canvas canvas = Find<Canvas>("Canvas");
             Engine.RunSeconds(59f);
@@ -91,7 +93,6 @@ namespace Game.Tests
         [Fact]
         public void CanvasStaysWhenHidingIsOff()
         {
-            PlayerPrefs.SetInt("Hide GUI", 0);
             Load(Scenes.Menu);
             Engine.RunSeconds(62f);
             Assert.True(Find<Canvas>("Canvas").enabled);

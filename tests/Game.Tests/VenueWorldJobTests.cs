@@ -54,9 +54,11 @@ namespace Game.Tests
         public void RealWeatherComesFromTheServerAndAWrongKeyFallsBackToSimulated()
         {
             PlayerPrefs.SetString("StartTime", "0,0");
+            QualitySettings.SetQualityLevel(3);
             Engine.LoadScene(Scenes.Venue);
             Weather.OpenWeatherMapAppId = "wrong-key";
             WaitFor(() => Weather.CloudChoice > 0 || Engine.FindInScene("Sun Icon").activeSelf);
+            Assert.NotNull(Find<MeshRenderer>("Reeds").sharedMaterial);
             Assert.False(Find<DordevexWeatherDisplay>("Weather Display").LiveIcon.activeSelf);
             Assert.Equal(0, Weather.RealWeatherNumber);
 
