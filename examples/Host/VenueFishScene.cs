@@ -296,8 +296,8 @@ namespace Host
             {
                 c.MaxSpeed = 2f; c.MaxTurnSpeed = 45f;
                 c.LoosefeedGameObject = feed; c.Rig1Name = rig.name; c.MarkerName = "Marker Bomb";
-                c.DropPointGameObject = Obj("Drop Point", boat); c.RigPointGameObject = Obj("Rig Point", boat);
-                c.RigPointGameObject.transform.localPosition = new Vector3(0f, 0.3f, 0f); c.LightGameObject = Obj("Boat Light", boat);
+                c.DropPointGameObject = Obj("Drop Point", boat); c.RigPointGameObject = Obj("Rig Point", boat); c.LightGameObject = Obj("Boat Light", boat);
+                c.RigPointGameObject.transform.localPosition = new Vector3(0f, 0.3f, 0f); // above the water, as on a boat
             });
             boat.Add<PlayMakerFSM>(f => f.FsmName = "Bait Boat").AddState("Drive", PlayMakerFSM.Make<DriveBoat>(a => { a.boat = control; a.fx = fx; }));
         }
