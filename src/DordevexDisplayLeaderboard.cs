@@ -99,6 +99,7 @@ public class DordevexDisplayLeaderboard : MonoBehaviour {
 
     private void OnFailure(PlayFabError error)
     {
+        ScoresText.text = error.GenerateErrorReport();
     }
 
 	private void AroundPlayerSuccess(GetLeaderboardAroundPlayerResult result)

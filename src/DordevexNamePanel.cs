@@ -269,7 +269,7 @@ using UnityEngine.UI;
                 }
                 else
                 {
-                    registerError.text = "Registration failed: " + error;
+                    RegisterScreenMessageText.text = "Registration failed: " + error;
                 }
             });
         }

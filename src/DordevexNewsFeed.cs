@@ -14,6 +14,12 @@ using UnityEngine.UI;
         {
             News.Load(1, 3, delegate (News[] news, int count, int pagesCount, string error)
             {
+                if (!string.IsNullOrEmpty(error))
+                {
+                    NewsText.text = error;
+                    return;
+                }
+
                 if (news.Length == 0)
                 {
                     NewsText.text = "List is empty";

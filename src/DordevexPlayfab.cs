@@ -354,8 +354,6 @@ using Combu;
 
         public void CreatePlayFabUser()
         {
-            CreatingAccount = true;
-
             if (UserPassword == ReEnteredPasswordField.text)
             {
                 var request = new RegisterPlayFabUserRequest
@@ -374,6 +372,7 @@ using Combu;
 
         private void OnRegisterSuccess(RegisterPlayFabUserResult result)
         {
+            CreatingAccount = true;
             PlayerPrefs.SetString(PlayerEmailKey, UserEmail);
             PlayerPrefs.SetString(PlayerPasswordKey, UserPassword);
 

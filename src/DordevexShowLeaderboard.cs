@@ -51,6 +51,8 @@ public class DordevexShowLeaderboard : MonoBehaviour
 
     private void OnFailure(PlayFabError error)
     {
+        LeaderboardTextObject.text = error.GenerateErrorReport();
+        LeaderboardPanel.SetActive(true);
     }
 
     private void OnSuccess(GetLeaderboardAroundPlayerResult result)
@@ -68,9 +70,9 @@ public class DordevexShowLeaderboard : MonoBehaviour
                 LeaderboardTextObject.text += ("\n");
                 LeaderboardTextObject.text += string.Format("{0}. {1} - {2}", entry.Position + 1, entry.DisplayName, fishWeightConversion.convert(entry.StatValue));
             }
-
-            LeaderboardPanel.SetActive(true);
         }
+
+        LeaderboardPanel.SetActive(true);
     }
 
     /// <summary>

@@ -30,11 +30,16 @@ namespace Gamestrap
 				base.SetVertexColor(vertexList, 5, this.bottom);
 				return;
 			}
-			// Otherwise colour follows height, from the top colour at the last vertex's y to the
-			// bottom colour at the first vertex's y. Halfway gives an even mix, multiplied into
+			// Otherwise colour follows height, from the top colour at the highest vertex's y to the
+			// bottom colour at the lowest vertex's y. Halfway gives an even mix, multiplied into
 			// the existing colour.
-			float num = vertexList[vertexList.Count - 1].position.y;
+			float num = vertexList[0].position.y;
 			float num2 = vertexList[0].position.y;
+			for (int j = 1; j < vertexList.Count; j++)
+			{
+				num = Mathf.Max(num, vertexList[j].position.y);
+				num2 = Mathf.Min(num2, vertexList[j].position.y);
+			}
 			float num3 = num2 - num;
 			for (int i = 0; i < vertexList.Count; i++)
 			{

@@ -102,6 +102,27 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AFailedLeaderboardRequestShowsItsError()
+        {
+            Load(Scenes.Menu);
+            Run("call Leaderboard DordevexDisplayLeaderboard.LoadTopScores \"Common Carp\"", "wait 0.1");
+            Assert.Equal("/Client/GetLeaderboard: Must be logged in to call this method", Text("Leaderboard Scores"));
+        }
+
+        [Fact]
+        public void LoggingInAfterARefusedAccountLoadsTheSavedData()
+        {
+            OtherPlayer("Cat", 0);
+            PlayFabClientAPI.UpdateUserData(new UpdateUserDataRequest { Data = new Dictionary<string, string> { { "purchaseData", "{\"funds\":{\"coins\":700}}" } } }, r => { }, e => { });
+            Engine.RunFrames(1);
+            Load(Scenes.Menu);
+            Run("wait 0.6", "click \"Create Account Option\"", "type \"Create Email Field\" Cat@example.com", "type \"Create Password Field\" secret1",
+                "type \"Re-enter Password Field\" secret2", "click \"Create Account Button\"", "click \"Log In Option\"",
+                "type \"Login Email Field\" Cat@example.com", "type \"Login Password Field\" secret1", "click \"Login Button\"", "wait 0.2");
+            Assert.Equal(700, SIS.DBManager.GetFunds("coins"));
+        }
+
+        [Fact]
         public void FishingCostIsTakenOnceAndTheOldStoreSavesToTheWeb()
         {
             SIS.DBManager.SetFunds("coins", 120);

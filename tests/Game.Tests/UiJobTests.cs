@@ -35,6 +35,18 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void GradientSpansTheGlyphsOfALineOfText()
+        {
+            Load(Scenes.Menu);
+            // Two glyph quads on one line: each top-left, top-right, bottom-right, bottom-right, bottom-left, top-left.
+            var glyphs = new[] { 0f, 10f }.SelectMany(x => new[] { new Vector3(x, 8f), new Vector3(x + 8f, 8f), new Vector3(x + 8f, 0f), new Vector3(x + 8f, 0f), new Vector3(x, 0f), new Vector3(x, 8f) })
+                .Select(p => new UIVertex { position = p, color = Color.white }).ToList();
+            Find<Gamestrap.GradientEffect>("Title").ModifyVerticesWrapper(glyphs);
+            Near(Color.white, glyphs[0].color);
+            Near(new Color(0.2f, 0.4f, 1f), glyphs[8].color);
+        }
+
+        [Fact]
         public void NameIsSavedAndShownOnTheNextVisit()
         {
             Load(Scenes.Menu);
