@@ -77,7 +77,8 @@ public class DordevexAIVoice : MonoBehaviour
     {
         if (!isPlaying)
         {
-            if (RandFuncs.Sample(RearOdds) == 1 && RandFuncs.Sample(RandomGreetingOdds) == 0)
+            int rear = RandFuncs.Sample(RearOdds), greeting = RandFuncs.Sample(RandomGreetingOdds);
+            if (rear == 1 && greeting == 0)
             {
                 Hour = sky.Cycle.DateTime.Hour;
 
@@ -107,7 +108,7 @@ public class DordevexAIVoice : MonoBehaviour
                 }
 
             }
-            else if (RandFuncs.Sample(RearOdds) == 1 && RandFuncs.Sample(RandomGreetingOdds) == 1)
+            else if (rear == 1 && greeting == 1)
             {
                 int randNum = RandFuncs.RndRange(0, Actors[ActorNumber].GreetingClips.Length);
                 isPlaying = true;

@@ -9,9 +9,11 @@ public class DordevexNoise : MonoBehaviour {
     public float ZMoveDist = 0.1f;
     public float ZMoveSpeed = 0.3f;
 
+    Vector3 startPosition;
+
     // Use this for initialization
     void Start () {
-		
+		startPosition = transform.position;
 	}
 	
 	// Update is called once per frame
@@ -19,10 +21,10 @@ public class DordevexNoise : MonoBehaviour {
         var YPerl	= YMoveDist * Mathf.PerlinNoise(Time.time * YMoveSpeed, 0);
 		var XPerl	= XMoveDist * Mathf.PerlinNoise(Time.time * XMoveSpeed, 0);
 		var ZPerl	= ZMoveDist * Mathf.PerlinNoise(Time.time * ZMoveSpeed, 0);
-		Vector3 position = transform.position;
-		position.x = XPerl;
-		position.y = YPerl;
-		position.z = ZPerl;
+		Vector3 position = startPosition;
+		position.x += XPerl;
+		position.y += YPerl;
+		position.z += ZPerl;
 		transform.position = position;
     }
 }

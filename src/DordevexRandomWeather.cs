@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Sirenix.OdinInspector;
 using System.Xml;
+using System.Globalization;
 using System;
 
 public class DordevexRandomWeather : MonoBehaviour
@@ -245,7 +246,7 @@ public class DordevexRandomWeather : MonoBehaviour
         float simTemp = TimeDifferences.Evaluate(minutes);
         if (DoLog) Debug.Log("Simtemp: "+simTemp);
 
-        var TempDifference = simTemp + RealFTemp;
+        var TempDifference = RealFTemp - simTemp;
         if (DoLog) Debug.Log("Difference: " + TempDifference);
 
         for (int i = 0; i < ks.Length; i++)
@@ -337,7 +338,7 @@ public class DordevexRandomWeather : MonoBehaviour
 
         waitTime = RandFuncs.RndRange(600, 3600);
 
-        vp_Timer.In(waitTime, SetWeather);
+        if (TimeSettings != "0,0") vp_Timer.In(waitTime, SetWeather);
 
     }
 
@@ -351,7 +352,7 @@ public class DordevexRandomWeather : MonoBehaviour
     {
         UsingRealWeather = true;
 
-        string url = string.Format("{0}api.openweathermap.org/data/2.5/weather?lat={1}&lon={2}&appid={3}&mode=xml",
+        string url = string.Format(CultureInfo.InvariantCulture, "{0}api.openweathermap.org/data/2.5/weather?lat={1}&lon={2}&appid={3}&mode=xml",
         "http://", latitude, longitude, OpenWeatherMapAppId);
 
         WWW www = new WWW(url);
@@ -379,7 +380,7 @@ public class DordevexRandomWeather : MonoBehaviour
                 {
                     string value = node.InnerText;
 
-                    float.TryParse(value, out RealTemp);
+                    float.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out RealTemp);
                   
                 }
 
@@ -403,7 +404,7 @@ public class DordevexRandomWeather : MonoBehaviour
 
                 var windstrength = XmlDoc.SelectSingleNode("current/wind/speed/@value");
                 var ws = windstrength.InnerText;
-                float.TryParse(ws, out RealWindStrength);
+                float.TryParse(ws, NumberStyles.Float, CultureInfo.InvariantCulture, out RealWindStrength);
 
                 CalculateTempsOverTime();
                 SetRealValues(); 

@@ -71,7 +71,7 @@ public class DordevexSessionDetails : MonoBehaviour
         WeightCount += weight;
 
         string output = string.Format("{0}: Fish Caught: <color=#{1}>{2}</color> {3}\n",
-            sky.Cycle.DateTime.ToString("hh\\:mm\\:ss"),
+            sky.Cycle.DateTime.ToString("HH\\:mm\\:ss"),
             ColorUtility.ToHtmlStringRGB(FishSpeciesNameColor),
             ScriptLocalization.Get(species),
             fishWeightConversion.convert(weight));
@@ -90,9 +90,9 @@ public class DordevexSessionDetails : MonoBehaviour
 
         string output = string.Format("{0}: {1} - {2}: {3} - {4}: {5}\n\n{6}: {7}\n\n{8}: {9}\n\n{10}",
             ScriptLocalization.Get("Session Start"),
-            startTime.ToString("hh\\:mm\\:ss"),
+            startTime.ToString("HH\\:mm\\:ss"),
             ScriptLocalization.Get("Session End"),
-            finishTime.ToString("hh\\:mm\\:ss"),
+            finishTime.ToString("HH\\:mm\\:ss"),
             ScriptLocalization.Get("Session Duration"),
             sessionTime,
             ScriptLocalization.Get("Total Fish Caught"),

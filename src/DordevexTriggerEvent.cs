@@ -12,19 +12,19 @@ public class DordevexTriggerEvent : MonoBehaviour {
 
   void OnTriggerEnter (Collider collider) {
     if (target != null) {
-      target.SendMessage("OnTriggerEnter", ThisCollider, SendMessageOptions.DontRequireReceiver);
+      target.SendMessage("OnTriggerEnter", collider, SendMessageOptions.DontRequireReceiver);
     }
   }
 
   void OnTriggerStay (Collider collider) {
     if (target != null) {
-      target.SendMessage("OnTriggerStay", ThisCollider, SendMessageOptions.DontRequireReceiver);
+      target.SendMessage("OnTriggerStay", collider, SendMessageOptions.DontRequireReceiver);
     }
   }
 
   void OnTriggerExit (Collider collider) {
     if (target != null) {
-      target.SendMessage("OnTriggerExit", ThisCollider, SendMessageOptions.DontRequireReceiver);
+      target.SendMessage("OnTriggerExit", collider, SendMessageOptions.DontRequireReceiver);
     }
   }
 }

@@ -162,6 +162,7 @@ public class DordevexVirtualFishAI : MonoBehaviour
                     LakebedHeight = Fish[i].CurrentPosition.y;
                 } 
                 Fish[i].CurrentPosition.y = GetSwimDepth(LakebedHeight, Fish[i].ConfidenceCurve, Fish[i].CurrentConfidenceLevel);
+                Fish[i].CurrentDepth = Fish[i].CurrentPosition.y;
                 Fish[i].WaterTemperature = CalcWaterTemperature(Fish[i].CurrentPosition.y);
                 Fish[i].HungerRate = CalcHungerRate(Fish[i].WaterTemperature);
 
@@ -214,7 +215,7 @@ public class DordevexVirtualFishAI : MonoBehaviour
 
     private Vector3 ChooseFoodType(DordevexVirtualFish fish, Vector3 pos, float radius)
     {
-        if(AreaWeights.Length == 0) {
+        if(fish.AreaWeights.Length == 0) {
             Debug.LogError(name + ": Area Weight array missing from Hangout script!");
         }
         GatherDynamicFoodAreas();
@@ -226,15 +227,16 @@ public class DordevexVirtualFishAI : MonoBehaviour
             if (DoLog == true) {
                 Debug.Log(string.Format("{0} {1}: Loose Feed Null", fish.SpeciesName, fish.SpeciesNumber));
             }
-			return new Vector3(0,0,0);
+			return pos;
 		}
 		if(chosenType == 5 && HookbaitAreas.Count == 0){
             if (DoLog == true) {
                 Debug.Log(string.Format("{0} {1}: Hookbait Null", fish.SpeciesName, fish.SpeciesNumber));
             }
-			return new Vector3(0,0,0);
+			return pos;
 		}
 
+        FoodPos = null;
 		//0 = Cover, 1 = Gravel, 2 = Weed, 3 = Silt, 4 = Loose Feed, 5 = Hookbaits
         if (chosenType == 0) {
             FoodPos = GetClosestFoodArea(CoverAreas, pos, radius);
@@ -349,7 +351,7 @@ public class DordevexVirtualFishAI : MonoBehaviour
         foreach (GameObject go in areas) {
             Vector3 diff = go.transform.position - HangoutPos;
             var curDistance = diff.sqrMagnitude;
-            if (curDistance < distance && curDistance < HangoutRadius) {
+            if (curDistance < distance && curDistance < HangoutRadius * HangoutRadius) {
                 distance = curDistance;
                 closestArea = go;
                 if (DoLog == true) {
@@ -384,7 +386,7 @@ public class DordevexVirtualFishAI : MonoBehaviour
 			if(GatheredDynamicAreas){
 				for (int i = 0; i < AllHookbaits.Length; i++) {
 					Vector3 pos = AllHookbaits[i].transform.position;
-					if (pos.y <= 0) {
+					if (pos.y <= 0 && !AllHookbaits[i].name.Contains("Marker") && !HookbaitAreas.Contains(AllHookbaits[i])) {
 						HookbaitAreas.Add(AllHookbaits[i]);
 					}
 				}

@@ -35,7 +35,7 @@ public class DordevexWindzoneForce : MonoBehaviour
 
     void Awake()
     {
-        m_windZone = FindObjectOfType<WindZone>();
+        if (m_windZone == null) m_windZone = FindObjectOfType<WindZone>();
         random = Random.Range(0.0f, 65535.0f);
     }
 

@@ -13,6 +13,6 @@ public class LookatonZaxis : MonoBehaviour{
         // Only the Z difference is kept, so the object faces straight forward or back along world
         // Z.
         lookPos = new Vector3(0f, 0f, lookPos.z);
-        transform.rotation = Quaternion.LookRotation(lookPos);
+        if (lookPos != Vector3.zero) transform.rotation = Quaternion.LookRotation(lookPos);
     }
 }

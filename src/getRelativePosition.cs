@@ -17,7 +17,7 @@ public class getRelativePosition : MonoBehaviour {
 			
 			// Runs in LateUpdate, after Update movement. rodTipObject must be set whenever
 			// hookObject is.
-			relativePosition = hookObject.transform.position - rodTipObject.transform.localPosition;
+			relativePosition = hookObject.transform.position - rodTipObject.transform.position;
 			
 		}
 		

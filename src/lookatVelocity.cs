@@ -10,6 +10,7 @@ public class lookatVelocity : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		// Faces the Rigidbody's direction of travel and needs a Rigidbody on this object.
-		transform.rotation = Quaternion.LookRotation (GetComponent<Rigidbody> ().velocity);
+		Vector3 velocity = GetComponent<Rigidbody> ().velocity;
+		if (velocity != Vector3.zero) transform.rotation = Quaternion.LookRotation (velocity);
 	}
 }

@@ -11,7 +11,7 @@ public class spawnPositionTest : MonoBehaviour {
 
         transform.rotation = targetObject.transform.rotation;
         transform.position = targetObject.transform.position;
-        transform.position += transform.TransformPoint(offset);
+        transform.position = transform.TransformPoint(offset);
     }
 	
 	// Update is called once per frame

@@ -100,7 +100,7 @@ namespace Host
             rod.Add<getRelativePosition>(g => { g.hookObject = floatObj; g.rodTipObject = rodTip; });
             Obj("Marker Sight").Add<LookatonZaxis>(l => l.target = floatObj.transform);
             Obj("Spawn Marker").Add<spawnPositionTest>(s => { s.targetObject = rodTip; s.offset = new Vector3(0f, 0f, 1f); });
-            Obj("Marker Buoy").Add<DordevexNoise>();
+            Obj("Marker Buoy").Add<DordevexNoise>().transform.position = new Vector3(-6f, 0f, 20f);
         }
     }
 }

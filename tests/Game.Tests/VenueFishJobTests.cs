@@ -60,6 +60,23 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void VirtualFishFeedOnlyOnFoodFoundWithinTheirHangoutRadius()
+        {
+            Engine.LoadScene(Scenes.Venue);
+            DordevexVirtualFishAI ai = Find<DordevexVirtualFishAI>("Virtual Fish");
+            ai.DoLog = true;
+            // The hangout 4 m from the weed bed, in a 6 m radius; species feeding only on loose feed (none in the
+            // lake) or at the surface (no such areas) find nothing.
+            Engine.FindInScene("Weed Hangout").transform.position = new Vector3(10f, -2.5f, 29f);
+            ai.HangoutRaduisMinMax = new Vector2(6f, 6f);
+            ai.FishSpecies = ai.FishSpecies.Concat(new[] { 4, 6 }.Select(food => new DordevexVirtualSpecies { SpeciesName = "Feeder " + food,
+                SpeciesQuantity = 50, SpeciesMinMaxSize = new Vector2(80f, 960f), AreaWeights = Enumerable.Range(0, 7).Select(i => i == food ? 1f : 0f).ToArray() })).ToArray();
+            Engine.RunSeconds(20f);
+            Assert.Contains(log, l => l.StartsWith("Common Carp") && l.EndsWith(" is feeding."));
+            Assert.DoesNotContain(log, l => l.StartsWith("Feeder") && l.EndsWith(" is feeding."));
+        }
+
+        [Fact]
         public void TiredFishInTheNetIsCaughtRecordedReleasedAndTheVenueLeft()
         {
             PlayerPrefs.SetString("StartTime", "0,0");

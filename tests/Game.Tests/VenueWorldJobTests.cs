@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using com.ootii.Messages;
@@ -61,6 +62,15 @@ namespace Game.Tests
             Assert.NotNull(Find<MeshRenderer>("Reeds").sharedMaterial);
             Assert.False(Find<DordevexWeatherDisplay>("Weather Display").LiveIcon.activeSelf);
             Assert.Equal(0, Weather.RealWeatherNumber);
+            // The six-hourly retry then finds the real weather, and no simulated weather follows it.
+            Weather.OpenWeatherMapAppId = WeatherServer.DefaultAppId;
+            Run("call Sky DordevexRandomWeather.DoRealWeather");
+            WaitFor(() => Weather.RealCloud != null);
+            Weather.waitTime = 0;
+            Time.fixedDeltaTime = 1f;
+            Engine.Step(3600f);
+            Assert.Equal(0, Weather.waitTime);
+            Time.fixedDeltaTime = 0.02f;
 
             Engine.LoadScene(Scenes.Venue);
             WaitFor(() => Weather.RealCloud != null);
@@ -69,6 +79,27 @@ namespace Game.Tests
             Assert.True(Engine.FindInScene("Live Icon").activeSelf);
             Assert.Equal(240f, Find<TOD_Animation>("Sky").WindDegrees);
             Assert.Equal(DateTime.Now.Date, TOD_Sky.Instance.Cycle.DateTime.Date);
+        }
+
+        [Fact]
+        public void RealTemperatureAndWindAreReadInAnyLocaleAndMoveTheDaysCurve()
+        {
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                PlayerPrefs.SetString("StartTime", "0,0");
+                Engine.LoadScene(Scenes.Venue);
+                // A day 5 ºF off all day: the curve is moved to pass through the real temperature now.
+                Weather.TimeDifferences = new AnimationCurve(Enumerable.Range(0, 6).Select(i => new Keyframe(i, 5f)).ToArray());
+                Weather.PercentAdjust = 0f;
+                WaitFor(() => Weather.RealCloud != null);
+                Engine.RunFrames(1);
+                Assert.Equal(284.6f, Weather.RealTemp, 3);
+                Assert.Equal(5.1f, Weather.RealWindStrength, 3);
+                Assert.Equal(Weather.RealFTemp, Weather.CalculatedRealTemp, 3);
+            }
+            finally { CultureInfo.CurrentCulture = culture; }
         }
 
         static void WaitFor(Func<bool> done)

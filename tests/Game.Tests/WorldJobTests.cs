@@ -12,7 +12,12 @@ namespace Game.Tests
         public void WindPushesWhatIsAboveWaterAndTheFloatRidesTheSurface()
         {
             Load(Scenes.Venue);
+            // A wind force given its own zone in the scene keeps it, though the venue has another.
+            WindZone still = null;
+            DordevexWindzoneForce force = null;
+            Engine.Build(() => { still = Scenes.Obj("Still Zone").Add<WindZone>(); force = Scenes.Obj("Sheltered Leaf").Add<DordevexWindzoneForce>(w => w.WindZone = still); });
             Engine.RunSeconds(3f);
+            Assert.Same(still, force.WindZone);
             Vector3 leaf = Engine.FindInScene("Leaf").transform.position;
             Assert.True(leaf.x > 6f, "the leaf drifts down wind: " + leaf);
             Vector3 floatPos = Engine.FindInScene("Float").transform.position;
@@ -28,6 +33,19 @@ namespace Game.Tests
             GameObject hook = Engine.FindInScene("Hookbait");
             Assert.NotNull(hook.GetComponent<FixedJoint>());
             Assert.True(hook.transform.position.y > -2.7f);
+
+            // A trigger relaying to the snag passes on the hookbait that entered it.
+            GameObject relay = Scenes.Obj("Snag Relay");
+            relay.transform.position = new Vector3(5f, -2.8f, 20f);
+            relay.Add<BoxCollider>(c => { c.isTrigger = true; c.size = new Vector3(2f, 0.4f, 2f); });
+            relay.Add<DordevexTriggerEvent>(t => t.target = Engine.FindInScene("Snag"));
+            GameObject hook2 = Scenes.Obj("Hookbait 2");
+            hook2.tag = "Hookbait";
+            hook2.transform.position = new Vector3(5f, -2.5f, 20f);
+            hook2.Add<Rigidbody>();
+            hook2.Add<SphereCollider>(c => c.radius = 0.02f);
+            Engine.RunSeconds(1f);
+            Assert.NotNull(hook2.GetComponent<FixedJoint>());
         }
 
         [Fact]
@@ -71,14 +89,18 @@ namespace Game.Tests
             Vector3 floatPos = Engine.FindInScene("Float").transform.position;
             Vector3 local = rod.transform.InverseTransformPoint(floatPos);
             Assert.Equal(Mathf.Atan2(local.x, local.y) * Mathf.Rad2Deg, rod.GetComponent<get2dAngle>().targetAngle, 3);
-            Assert.Equal(floatPos - new Vector3(0f, 1f, 2f), rod.GetComponent<getRelativePosition>().relativePosition);
+            Assert.Equal(floatPos - new Vector3(0f, 5.5f, 1f), rod.GetComponent<getRelativePosition>().relativePosition);
             // The ship test aims in the X-Y plane only; the sight looks along Z only.
             Vector3 aim = rod.GetComponent<ShipTest>().direction * Vector3.forward;
             Assert.Equal(0f, aim.z, 4);
             Assert.Equal(Vector3.forward, Engine.FindInScene("Marker Sight").transform.forward);
-            // The marker adds its own transformed offset to the rod tip's position: (0, 5.5, 1) + (0, 5.5, 2).
-            Assert.Equal(new Vector3(0f, 11f, 3f), Engine.FindInScene("Spawn Marker").transform.position);
-            Assert.InRange(Engine.FindInScene("Marker Buoy").transform.position.y, 0f, 0.1f);
+            // The marker stands at its offset from the rod tip (0, 5.5, 1), in the tip's frame.
+            Assert.Equal(new Vector3(0f, 5.5f, 2f), Engine.FindInScene("Spawn Marker").transform.position);
+            // The buoy jitters by up to 0.1 about where it lies.
+            Vector3 buoy = Engine.FindInScene("Marker Buoy").transform.position;
+            Assert.InRange(buoy.x, -6f, -5.9f);
+            Assert.InRange(buoy.y, 0f, 0.1f);
+            Assert.InRange(buoy.z, 20f, 20.1f);
         }
 
         [Fact]
