@@ -16,7 +16,7 @@ public class DordevexAdvertManager : MonoBehaviour
     {
         if (IsFreeVersion == true)
         {
-            if (CurrentFishCaught >= ShowAdvertAfterCaughtFish)
+            if (CurrentFishCaught + 1 >= ShowAdvertAfterCaughtFish)
             {
                 CurrentFishCaught = 0;
                 ShowInterstitialAdvert();

@@ -110,7 +110,8 @@ namespace Game.Tests
             Assert.Equal(weight, PlayerPrefsX.GetIntArray("Species Records")[0]);
             Assert.Contains(weighs, Find<Text>("Leaderboard Text").text);
             Assert.Equal(weight / 16 * 10, DBManager.GetFunds("coins"));
-            Assert.Equal(1, Find<DordevexAdvertManager>("Adverts").CurrentFishCaught);
+            // One advert a fish: this catch showed it and started the count again.
+            Assert.Equal(0, Find<DordevexAdvertManager>("Adverts").CurrentFishCaught);
 
             Run("click \"ReleaseFish Button\"");
             Assert.False(Engine.FindInScene("Fish Caught Panel").activeSelf);
