@@ -55,6 +55,16 @@ public class DordevexBaitboatControl : MonoBehaviour
         rewiredPlayer.AddInputEventDelegate(GetMarker, UpdateLoopType.Update, InputActionEventType.ButtonJustPressed, "MarkerBaitboat");
     }
 
+    void OnDestroy()
+    {
+        if (rewiredPlayer == null) return;
+        rewiredPlayer.RemoveInputEventDelegate(DropBait);
+        rewiredPlayer.RemoveInputEventDelegate(GetRig1);
+        rewiredPlayer.RemoveInputEventDelegate(GetRig2);
+        rewiredPlayer.RemoveInputEventDelegate(GetRig3);
+        rewiredPlayer.RemoveInputEventDelegate(GetMarker);
+    }
+
     public void UseBoat()
     {
         LightGameObject.SetActive(true);
@@ -86,6 +96,7 @@ public class DordevexBaitboatControl : MonoBehaviour
         LightGameObject.SetActive(false);
         UsingBoat = false;
         HoldingRig = false;
+        resetMarker = null;
     }
 
     void GetRig1(InputActionEventData data)

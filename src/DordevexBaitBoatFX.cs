@@ -11,9 +11,9 @@ public class DordevexBaitBoatFx : MonoBehaviour
 
     void Update ()
     {
-        if (Accel < -0.1f || Accel > 0.1f || Steer < -0.1f || Steer > 0.1f && !MotorRunning)
+        if (Accel < -0.1f || Accel > 0.1f || Steer < -0.1f || Steer > 0.1f)
         {
-            StartMotor();
+            if (!MotorRunning) StartMotor();
         }
         else if (MotorRunning)
         {

@@ -67,8 +67,10 @@ public class DordevexBasicFloat : MonoBehaviour {
 		if (-this.RigDepth != this.BaitGameObject.transform.localPosition.y) {
 			this.SetBaitDepth();
 		}
-		if (this.floatScaleCurve.keys[1].value != this.FloatScale) {
-			this.floatScaleCurve.keys[1].value = this.FloatScale;
+		if (this.floatScaleCurve[1].value != this.FloatScale) {
+			Keyframe key = this.floatScaleCurve[1];
+			key.value = this.FloatScale;
+			this.floatScaleCurve.MoveKey(1, key);
 		}
 		float num = this.startingScale * this.floatScaleCurve.Evaluate(this.DistanceFromPlayer);
 		Vector3 v = new Vector3(num, this.startingScale, num);
@@ -86,7 +88,7 @@ public class DordevexBasicFloat : MonoBehaviour {
 		if (this.wasUnderwater && this.DoSetup) {
 			this.setupUnderwater();
 		}
-		if (this.DoNoise) {
+		if (this.DoNoise && !this.DoSetup) {
 			float z = this.MoveDistance.x * Mathf.PerlinNoise(Time.time * this.MoveSpeeds.x, 0f);
 			float z2 = this.MoveDistance.y * Mathf.PerlinNoise(Time.time * this.MoveSpeeds.y, 0f);
 			float z3 = this.MoveDistance.z * Mathf.PerlinNoise(Time.time * this.MoveSpeeds.z, 0f);

@@ -49,6 +49,11 @@ public class DordevexInput : MonoBehaviour
     void OnDestroy()
     {
         MessageDispatcher.RemoveListener("Resume Fishing", ResumeFishing);
+        if(rewiredPlayer != null)
+        {
+            rewiredPlayer.RemoveInputEventDelegate(GamePaused);
+            rewiredPlayer.RemoveInputEventDelegate(BaitboatMode);
+        }
     }
 
     void Update()

@@ -45,6 +45,7 @@ public class DordevexPowerMeter : MonoBehaviour
             {
                 if (DoLog) Debug.Log("<<< Begin Casting >>>");
                 MessageDispatcher.SendMessage("StartCast");
+                CancelInvoke("ResetCast");
                 CastStarted = true;
             }
 
@@ -58,7 +59,7 @@ public class DordevexPowerMeter : MonoBehaviour
                 _energyBarToolkitBar.gameObject.SetActive(false);
 
                 CastStopped = true;
-                vp_Timer.In(2f, ResetCast);
+                Invoke("ResetCast", 2f);
 
             }
         }

@@ -16,7 +16,7 @@ public class DordevexProjectileSplash : MonoBehaviour
     private Vector3 splashPos;
     private bool didSplash;
     public bool inWater = false;
-    private Quaternion splashRot = new Quaternion(0, 0, 0, 0);
+    private Quaternion splashRot = Quaternion.identity;
     private float startDrag;
     private float startAngularDrag;
     public float DragAmount = 8;
@@ -53,7 +53,7 @@ public class DordevexProjectileSplash : MonoBehaviour
             if(UseUnderwaterDrag) NormalDrag();
         }
 
-        if (verticalPosition >= distanceFromSurface)
+        if (verticalPosition >= surfaceLevel + distanceFromSurface)
         {
             didSplash = false;
         }

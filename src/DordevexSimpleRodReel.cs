@@ -198,7 +198,7 @@ public class DordevexSimpleRodReel : MonoBehaviour
             {
                 FishWeight = GameManager.Instance.CurrentFishBase.weightInt / 16;
                 MaxTensionDistance = MaxStretchCurve.Evaluate(FishWeight / 2f);
-                CurrentStretchCurve.keys[1].time = MaxTensionDistance;
+                CurrentStretchCurve.MoveKey(1, new Keyframe(MaxTensionDistance, CurrentStretchCurve[1].value));
             }
             TipHookDistance = Vector3.Distance(RodTipGameObject.transform.position, HookGameObject.transform.position);
             LineTension = Mathf.Clamp(TipHookDistance - LineOut, 0f, 10000f);
@@ -361,6 +361,7 @@ public class DordevexSimpleRodReel : MonoBehaviour
     {
         UsingRod = false;
         SetDistance = false;
+        FishWeight = 0;
         StopEverything();
         if (DoLog)
         {

@@ -159,9 +159,9 @@ public class FishingLineRenderer : MonoBehaviour
         m_spline.nodes[0] = m_startPoint;
 
         Vector3 diff = m_endPoint - m_startPoint;
-        // Applies only when the start is above y 0 and the end is at or below it, so diff.y is
-        // negative and the division cannot be by zero.
-        if (m_startPoint.y > 0 && m_endPoint.y <= 0)
+        // Applies only when the start is above the water and the end is at or below it, so diff.y
+        // is negative and the division cannot be by zero.
+        if (m_startPoint.y > m_waterYPosition && m_endPoint.y <= m_waterYPosition)
         {
             // Moves along start→end by (start.y - water) / |diff.y|. With start y 2, end y -2 and
             // water 0 it lands at the midpoint.

@@ -29,6 +29,10 @@ public class SpawnTackle : MonoBehaviour {
         MessageDispatcher.AddListener(string.Format("SpawnTackle{0}", messageTarget), SpawnTackleObjects);
     }
 
+    void OnDestroy() {
+        MessageDispatcher.RemoveListener(string.Format("SpawnTackle{0}", messageTarget), SpawnTackleObjects);
+    }
+
 
 	void Start () {
         SetRodType();

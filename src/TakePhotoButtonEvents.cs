@@ -36,6 +36,12 @@ public class TakePhotoButtonEvents : MonoBehaviour {
     }
 
 
+    void OnDestroy()
+    {
+        if (rewiredPlayer != null) rewiredPlayer.RemoveInputEventDelegate(TakeScreenshot);
+    }
+
+
 	// Use this for initialization
 	void Start () {
 

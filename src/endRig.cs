@@ -62,6 +62,7 @@ public class endRig : MonoBehaviour {
 		MessageDispatcher.RemoveListener("BailArmClosed" + messageTarget, bailClosed);
 		MessageDispatcher.RemoveListener("BailArmOpened" + messageTarget, bailOpened);
 		MessageDispatcher.RemoveListener("CastRelease" + messageTarget, OnCastRelease);
+		RodNotInUse();
 	}
 
 	public void RodInUse() {
@@ -93,7 +94,7 @@ public class endRig : MonoBehaviour {
 		}
 		
 		float distanceInYards = distanceFromRod * 1.0936f;
-		CurrentForce = Vector3.Distance(transform.position, springJoint.currentForce);
+		CurrentForce = springJoint.currentForce.magnitude;
 		// check if on lake bed
 		
 		if (!isOnLakebed && casted && underwaterDragScript.isUnderwater) {
@@ -108,7 +109,7 @@ public class endRig : MonoBehaviour {
 			}
 		}
 
-		if (!updateDistanceLabel && casted) {
+		if (updateDistanceLabel && casted) {
 			if (rigidbody.velocity.magnitude <= MinimumVelocityMagnitude) {
 				MessageDispatcher.SendMessage("CastLanded" + messageTarget);
 				casted = false;
@@ -119,6 +120,7 @@ public class endRig : MonoBehaviour {
 
 	void OnCastRelease(IMessage rMessage) {
 		SpawnDistanceLabel();
+		isOnLakebed = false;
 		casted = true;
 	}
 

@@ -35,6 +35,7 @@ public class reelAnimationB : MonoBehaviour {
 	}
 
 	void OnDestroy() {
+		RodNotInUse();
 	}
 
 	void SetRodType() {

@@ -68,6 +68,14 @@ public class reelPhysics : MonoBehaviour {
 		MessageDispatcher.RemoveListener("OnLakebed" + messageTarget, OnLakeBed);
 		MessageDispatcher.RemoveListener("Use" + messageTarget, UsingThisItem);
 		MessageDispatcher.RemoveListener("Start Fight", AddSnagListeners);
+		MessageDispatcher.RemoveListener("GripLine", LineGripped);
+		MessageDispatcher.RemoveListener("ReleaseLine", LineReleased);
+		MessageDispatcher.RemoveListener("Drag Up", increaseDrag);
+		MessageDispatcher.RemoveListener("Drag Down", decreaseDrag);
+		MessageDispatcher.RemoveListener("ReelIn", ReelIn);
+		MessageDispatcher.RemoveListener("ReelInStop", StopReelIn);
+		MessageDispatcher.RemoveListener("CastRelease", CastRelease);
+		MessageDispatcher.RemoveListener("Snagged", Snagged);
 	}
 
 	void SetRodType() {
@@ -131,6 +139,7 @@ public class reelPhysics : MonoBehaviour {
 	}
 	void AddSnagListeners(IMessage rMessage) {
 		if (fishOn) {
+			MessageDispatcher.RemoveListener("Snagged", Snagged);
 			MessageDispatcher.AddListener("Snagged", Snagged);
 		}
 	}

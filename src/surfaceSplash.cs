@@ -5,7 +5,7 @@ public class surfaceSplash : MonoBehaviour
 {
 	public GameObject splash;
 
-	private Quaternion splashRot = new Quaternion(0f, 0f, 0f, 0f);
+	private Quaternion splashRot = Quaternion.identity;
 
 	private float surfaceLevel;
 

@@ -132,9 +132,10 @@ namespace Rewired
 
         public void AddInputEventDelegate(Action<InputActionEventData> callback, UpdateLoopType updateLoop, InputActionEventType eventType, string actionName)
             => handlers.Add(new Handler { callback = callback, type = eventType, action = actionName });
+        public void RemoveInputEventDelegate(Action<InputActionEventData> callback) => handlers.RemoveAll(h => h.callback == callback);
 
-        /// <summary>Each action takes the strongest value of its bindings in enabled categories; then the events are sent.
-        /// A callback whose object was destroyed is dropped.</summary>
+        /// <summary>Each action takes the strongest value of its bindings in enabled categories; then the events are sent,
+        /// also to a callback whose object was destroyed, until it is removed.</summary>
         internal void Read()
         {
             prev = values;
@@ -144,7 +145,6 @@ namespace Rewired
                 float v = disabled.Contains(b.category) ? 0f : b.element.cal.value * b.scale;
                 if (!values.TryGetValue(b.action, out float old) || Math.Abs(v) > Math.Abs(old)) values[b.action] = v;
             }
-            handlers.RemoveAll(h => h.callback.Target is UnityEngine.Object o && !o);
             foreach (Handler h in handlers.ToArray())
             {
                 bool fire = h.type == InputActionEventType.ButtonJustPressed ? GetButtonDown(h.action) : GetButtonUp(h.action);

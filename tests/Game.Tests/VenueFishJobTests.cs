@@ -126,9 +126,18 @@ namespace Game.Tests
             Assert.Equal("Rig Point", rig.transform.parent.name);
             Run("press W");
             Engine.RunSeconds(1f);
-            Assert.True(Find<AudioSource>("Bait Boat").isPlaying);
+            AudioSource motor = Find<AudioSource>("Bait Boat");
+            Assert.True(motor.isPlaying);
+            Assert.InRange(motor.time, 0.9f, 1.1f);
             Run("release W");
             Assert.InRange(boat.position.z, 4.9f, 5.1f);
+            // Steering alone keeps the motor running.
+            Run("press D");
+            Engine.RunFrames(1);
+            bool steering = motor.isPlaying;
+            Engine.RunFrames(1);
+            Assert.True(steering && motor.isPlaying);
+            Run("release D");
             Run("press Space");
             Assert.Contains("BAIT & RIG DROPPED", ScoreFlash.Shown);
             Assert.Null(rig.transform.parent);
@@ -146,6 +155,12 @@ namespace Game.Tests
             // The marker dropped from the boat measures its depth where it lands.
             Run("release B", "press B", "release B", "press M", "release M", "press Space", "release Space", "wait 8");
             Assert.Equal(-Engine.FindInScene("Marker Bomb").transform.position.y, Find<DordevexMarkerInfo>("Marker Info").Depth, 1);
+
+            // After the venue is loaded again, the bait boat button no longer reaches the old venue's controls.
+            ETCJoystick[] old = UnityEngine.Object.FindObjectsOfType<DordevexInput>().Select(i => i.RightJoystick).ToArray();
+            Load(Scenes.Venue);
+            Run("press B");
+            Assert.All(old, j => Assert.False(j.activated));
         }
 
         [Fact]

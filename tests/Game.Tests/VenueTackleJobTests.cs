@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using com.ootii.Messages;
 using Host;
@@ -123,12 +124,49 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void EachCastReportsWhereItLandsAndSplashesAndLineMeetTheWaterAtItsLevel()
+        {
+            Load(Scenes.Venue);
+            List<string> heard = new List<string>();
+            foreach (string m in new[] { "CastLanded_Rod1", "OnLakebed_Rod1" }) MessageDispatcher.AddListener(m, x => heard.Add(x.Type));
+            Run("call Gear spawnGear.setUpGear \"Peg No. 1\"", "wait 3.5", "press Alpha1", "release Alpha1");
+            // A cast without power leaves the rig hanging at the tip; the next two reach the lakebed.
+            Run("press Space", "release Space", "wait 3");
+            Assert.Equal(new[] { "CastLanded_Rod1" }, heard);
+            Run("press Space", "wait 0.5", "release Space", "wait 8", "press Space", "wait 0.5", "release Space", "wait 8");
+            Assert.Equal(new[] { "CastLanded_Rod1", "OnLakebed_Rod1", "OnLakebed_Rod1" }, heard);
+            GameObject bomb = Find<SpawnTackle>("Rod1").spawnedBomb;
+            MessageDispatcher.SendMessage("SpawnTackle_Rod1");
+            Assert.NotSame(bomb, Find<SpawnTackle>("Rod1").spawnedBomb);
+
+            // With the water at y 3, a projectile sunk to 2.5 splashes once.
+            GameObject sinker = new GameObject("Sinker");
+            sinker.AddComponent<Rigidbody>().isKinematic = true;
+            DordevexProjectileSplash splash = sinker.AddComponent<DordevexProjectileSplash>();
+            splash.splash = Go("Rod1 Hookbait(Clone)").GetComponent<DordevexProjectileSplash>().splash;
+            splash.surfaceLevel = 3f;
+            sinker.transform.position = new Vector3(0f, 2.5f, 20f);
+            int splashes = Object.FindObjectsOfType<Transform>().Count(t => t.name == "Splash(Clone)");
+            Engine.RunFrames(5);
+            Assert.Equal(splashes + 1, Object.FindObjectsOfType<Transform>().Count(t => t.name == "Splash(Clone)"));
+
+            // With the water at y 1, the line from y 3 to a bait at y 0.5 meets it 80% of the way along.
+            FishingLineRenderer line = new GameObject("Line").AddComponent<FishingLineRenderer>();
+            line.WaterYPosition = 1f;
+            line.StartPoint = new Vector3(0f, 3f, 0f);
+            line.EndPoint = new Vector3(0f, 0.5f, 4f);
+            Engine.RunFrames(1);
+            LineRenderer drawn = line.GetComponent<LineRenderer>();
+            Assert.Equal(3.2f, drawn.GetPosition(drawn.positionCount - 2).z, 2);
+        }
+
+        [Fact]
         public void ClutchLetsLineOutAndOverStrainBreaksTheLine()
         {
             Load(Scenes.Venue);
             DordevexSimpleRodReel reel = Find<DordevexSimpleRodReel>("Rod1");
             Assert.Same(Go("Rod1 Tip"), reel.RodTipGameObject);
-            Run("call Gear spawnGear.setUpGear \"Peg No. 1\"", "call Rod1 DordevexSimpleRodReel.HookGameObject Fish", "call Rod1 DordevexSimpleRodReel.FishWeight 30", "call Rod1 DordevexSimpleRodReel.OnUsingRod",
+            Run("call Gear spawnGear.setUpGear \"Peg No. 1\"", "call Rod1 DordevexSimpleRodReel.FishWeight 30", "call Rod1 DordevexSimpleRodReel.HookGameObject Fish", "call Rod1 DordevexSimpleRodReel.OnUsingRod",
                 "call Rod1 DordevexDetectUse.HoldingRod");
             Assert.True(GameManager.Instance.HoldingRod);
             float start = reel.LineOut;
@@ -152,6 +190,30 @@ namespace Game.Tests
             Engine.RunSeconds(8f);
             Assert.True(reel.LineCondition <= 0f);
             Assert.Equal(0f, Find<FishingRod>("Rod1 Butt").bendWeight);
+        }
+
+        [Fact]
+        public void StretchFollowsEachHookedFishAndASnagCountsOncePerFight()
+        {
+            Load(Scenes.Venue);
+            Run("wait 2");
+            DordevexSimpleRodReel reel = Find<DordevexSimpleRodReel>("Rod1");
+            DordevexFishBase fish = GameManager.Instance.CurrentFishBase;
+            fish.weightInt = 320;
+            Run("call Rod1 DordevexSimpleRodReel.HookGameObject Fish", "call Rod1 DordevexSimpleRodReel.OnUsingRod");
+            Assert.Equal(20, reel.FishWeight);
+            Assert.Equal(reel.MaxStretchCurve.Evaluate(10f), reel.CurrentStretchCurve[1].time);
+            // The next fish from the pool weighs 40 lb.
+            fish.weightInt = 640;
+            Run("call Rod1 DordevexSimpleRodReel.StopUsingRod", "call Rod1 DordevexSimpleRodReel.OnUsingRod");
+            Assert.Equal(40, reel.FishWeight);
+
+            reelPhysics rod = Find<reelPhysics>("Rod1");
+            rod.fishOn = true;
+            MessageDispatcher.SendMessage("Start Fight");
+            MessageDispatcher.SendMessage("Start Fight");
+            MessageDispatcher.SendMessage(null, "Snagged", "Small", 0f);
+            Assert.Equal(97f, rod.LineCondition);
         }
 
         [Fact]

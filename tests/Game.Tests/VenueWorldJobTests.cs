@@ -116,10 +116,18 @@ namespace Game.Tests
         {
             Load(Scenes.Venue);
             GameObject waggler = Engine.FindInScene("Waggler");
+            DordevexBasicFloat f = waggler.GetComponent<DordevexBasicFloat>();
+            // Noise moves the float only once it has come up, not from the world origin as it falls.
+            f.DoNoise = true;
             waggler.SetActive(true);
+            Engine.RunFrames(1);
+            Assert.Equal(15f, waggler.transform.position.z);
+            f.DoNoise = false;
             Engine.RunSeconds(5f);
             Assert.Equal(0f, waggler.transform.position.y);
-            DordevexBasicFloat f = waggler.GetComponent<DordevexBasicFloat>();
+            f.FloatScale = 3f;
+            Engine.RunFrames(1);
+            Assert.Equal(3f, f.floatScaleCurve.Evaluate(20f));
             Assert.Equal(-1.5f, f.BaitGameObject.transform.localPosition.y);
             f.TakeFloatUnder();
             Engine.RunSeconds(6f);
@@ -159,6 +167,11 @@ namespace Game.Tests
             Assert.True(Engine.FindInScene("Game GUI").activeSelf);
             Assert.False(Engine.FindInScene("Photo Flash").activeSelf);
             Assert.Equal("Shutter", Find<AudioSource>("Photo Sound").oneShots.Single().name);
+            // Back in the venue, one photo sounds once.
+            Load(Scenes.Venue);
+            Commands.Run("press C");
+            Commands.Run("release C");
+            Assert.Single(Find<AudioSource>("Photo Sound").oneShots);
             Directory.Delete(photos, true);
         }
 
@@ -192,6 +205,13 @@ namespace Game.Tests
             Assert.Equal(bar.valueCurrent * 0.3f, Engine.FindInScene("Cast Parent").transform.localPosition.z, 3);
             Engine.RunSeconds(2.5f);
             Assert.Equal(0, bar.valueCurrent);
+            // A new cast within two seconds of the last keeps charging.
+            Commands.Run("press Space");
+            Commands.Run("release Space");
+            Engine.RunSeconds(1f);
+            Commands.Run("press Space");
+            Engine.RunSeconds(1.5f);
+            Assert.InRange(bar.valueCurrent, 2, 100);
         }
 
         [Fact]
