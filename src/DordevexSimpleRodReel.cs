@@ -198,7 +198,9 @@ public class DordevexSimpleRodReel : MonoBehaviour
             {
                 FishWeight = GameManager.Instance.CurrentFishBase.weightInt / 16;
                 MaxTensionDistance = MaxStretchCurve.Evaluate(FishWeight / 2f);
-                CurrentStretchCurve.MoveKey(1, new Keyframe(MaxTensionDistance, CurrentStretchCurve[1].value));
+                Keyframe key = CurrentStretchCurve[1];
+                key.time = MaxTensionDistance;
+                CurrentStretchCurve.MoveKey(1, key);
             }
             TipHookDistance = Vector3.Distance(RodTipGameObject.transform.position, HookGameObject.transform.position);
             LineTension = Mathf.Clamp(TipHookDistance - LineOut, 0f, 10000f);
