@@ -15,11 +15,11 @@ namespace Gamestrap
 			// The stream is a flat triangle list with three vertices per triangle, so a quad
 			// arrives as 6 vertices. The mesh is rebuilt from this list after the subclass edits
 			// it.
-			List<UIVertex> list = new List<UIVertex>();
-			vh.GetUIVertexStream(list);
-			this.ModifyVerticesWrapper(list);
+			List<UIVertex> vertexList = new List<UIVertex>();
+			vh.GetUIVertexStream(vertexList);
+			this.ModifyVerticesWrapper(vertexList);
 			vh.Clear();
-			vh.AddUIVertexTriangleStream(list);
+			vh.AddUIVertexTriangleStream(vertexList);
 		}
 
 		public abstract void ModifyVerticesWrapper(List<UIVertex> vertexList);

@@ -33,18 +33,18 @@ namespace Gamestrap
 			// Otherwise colour follows height, from the top colour at the highest vertex's y to the
 			// bottom colour at the lowest vertex's y. Halfway gives an even mix, multiplied into
 			// the existing colour.
-			float num = vertexList[0].position.y;
-			float num2 = vertexList[0].position.y;
+			float highestY = vertexList[0].position.y;
+			float lowestY = vertexList[0].position.y;
 			for (int j = 1; j < vertexList.Count; j++)
 			{
-				num = Mathf.Max(num, vertexList[j].position.y);
-				num2 = Mathf.Min(num2, vertexList[j].position.y);
+				highestY = Mathf.Max(highestY, vertexList[j].position.y);
+				lowestY = Mathf.Min(lowestY, vertexList[j].position.y);
 			}
-			float num3 = num2 - num;
+			float topToBottom = lowestY - highestY;
 			for (int i = 0; i < vertexList.Count; i++)
 			{
 				UIVertex uivertex = vertexList[i];
-				uivertex.color = (Color)uivertex.color * Color.Lerp(this.top, this.bottom, (uivertex.position.y - num) / num3);
+				uivertex.color = (Color)uivertex.color * Color.Lerp(this.top, this.bottom, (uivertex.position.y - highestY) / topToBottom);
 				vertexList[i] = uivertex;
 			}
 		}

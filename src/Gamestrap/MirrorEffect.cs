@@ -32,14 +32,14 @@ namespace Gamestrap
 		{
 			UIVertex uivertex;
 			// Room is reserved for the appended copies so the list grows at most once.
-			int num = verts.Count * 2;
-			if (verts.Capacity < num)
+			int neededCapacity = verts.Count * 2;
+			if (verts.Capacity < neededCapacity)
 			{
-				verts.Capacity = num;
+				verts.Capacity = neededCapacity;
 			}
-			float num2 = verts.Min((UIVertex t) => t.position.y);
-			float num3 = verts.Max((UIVertex t) => t.position.y);
-			float num4 = num3 - num2;
+			float lowestY = verts.Min((UIVertex t) => t.position.y);
+			float highestY = verts.Max((UIVertex t) => t.position.y);
+			float height = highestY - lowestY;
 			// Each original is appended unchanged, and the one in place becomes the reflection,
 			// flipped below the lowest y and scaled. With lowest y 0, a vertex at 10 with scale
 			// 0.5 lands at -5.
@@ -49,10 +49,10 @@ namespace Gamestrap
 				verts.Add(uivertex);
 				// Tint and skew grow with height above the lowest point. The lowest vertex gets
 				// the top colour and no skew, the highest gets the bottom colour and full skew.
-				uivertex.color = (Color)uivertex.color * Color.Lerp(this.top, this.bottom, (uivertex.position.y - num2) / num4);
+				uivertex.color = (Color)uivertex.color * Color.Lerp(this.top, this.bottom, (uivertex.position.y - lowestY) / height);
 				Vector3 position = uivertex.position;
-				position.y = num2 - (position.y - num2) * this.scale;
-				position.x = Mathf.Lerp(position.x, position.x + this.skew, (uivertex.position.y - num2) / num4);
+				position.y = lowestY - (position.y - lowestY) * this.scale;
+				position.x = Mathf.Lerp(position.x, position.x + this.skew, (uivertex.position.y - lowestY) / height);
 				position += (Vector3)this.offset;
 				uivertex.position = position;
 				verts[i] = uivertex;
