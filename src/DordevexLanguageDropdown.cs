@@ -53,10 +53,10 @@ public class DordevexLanguageDropdown : MonoBehaviour
         }
     }
 
-    public void Selected(int num)
+    public void Selected(int index)
     {
-        LocalizationManager.CurrentLanguage = LanguagesList[num];
-        Debug.Log("Set Language to: " + LanguagesList[num]);
+        LocalizationManager.CurrentLanguage = LanguagesList[index];
+        Debug.Log("Set Language to: " + LanguagesList[index]);
 
         // Refresh Venue List with new translations
         PlayFab.ReadTitleNews();

@@ -61,7 +61,7 @@ public class DordevexLanguageList : MonoBehaviour
 
 
 
-    public void Selected(int num, string Lang)
+    public void Selected(int index, string Lang)
     {
         LocalizationManager.CurrentLanguage = Lang;
     }

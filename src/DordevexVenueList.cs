@@ -29,7 +29,7 @@ public class DordevexVenueList : MonoBehaviour {
   public DordevexPanelManager PanelManager;
 
   void Awake() {
-		Venues = Resources.LoadAll("Venues", typeof(DordevexVenue)).Cast<DordevexVenue>().OrderBy(go => go.VenueName).ToArray ();
+		Venues = Resources.LoadAll("Venues", typeof(DordevexVenue)).Cast<DordevexVenue>().OrderBy(venue => venue.VenueName).ToArray ();
     for (int i = 0; i < Venues.Length; i++) {
       ObjectListview.Add(Venues[i].VenueName);
       if (DoLog) {
@@ -48,29 +48,29 @@ public class DordevexVenueList : MonoBehaviour {
 		PopulateData(ObjectListview.SelectedIndex);
 	}
 
-	void PopulateData(int num) {
+	void PopulateData(int index) {
 		if (DoLog) {
-      Debug.Log("Selected Index: " + num);
+      Debug.Log("Selected Index: " + index);
     }
 
-		VenueImage.sprite = Venues[num].VenueImage;
-    Flag.sprite = Venues[num].CountryFlag;
-		VenueName.text = Venues[num].VenueName;
-    VenueName.text = ScriptLocalization.Get(Venues[num].VenueName);
-    VenueDescription.text = ScriptLocalization.Get(Venues[num].VenueDescription);
+		VenueImage.sprite = Venues[index].VenueImage;
+    Flag.sprite = Venues[index].CountryFlag;
+		VenueName.text = Venues[index].VenueName;
+    VenueName.text = ScriptLocalization.Get(Venues[index].VenueName);
+    VenueDescription.text = ScriptLocalization.Get(Venues[index].VenueDescription);
 		string SpeciesList = string.Empty;
-		for (int i = 0; i < Venues[num].Species.Length; i++) {
+		for (int i = 0; i < Venues[index].Species.Length; i++) {
 			if (i > 0) {
-				SpeciesList += string.Format(", {0}", ScriptLocalization.Get(Venues[num].Species[i]));
+				SpeciesList += string.Format(", {0}", ScriptLocalization.Get(Venues[index].Species[i]));
 			} else {
-				SpeciesList += string.Format("{0}", ScriptLocalization.Get(Venues[num].Species[i]));
+				SpeciesList += string.Format("{0}", ScriptLocalization.Get(Venues[index].Species[i]));
 			}
 		}
 		VenueSpecies.text = SpeciesList;
-		VenueLoadScript.LevelName = Venues[num].VenueSceneName;
-		VenueLoadScript.VenueName = Venues[num].VenueName;
+		VenueLoadScript.LevelName = Venues[index].VenueSceneName;
+		VenueLoadScript.VenueName = Venues[index].VenueName;
 
-    if (DBManager.isPurchased(Venues[num].StoreId)) {
+    if (DBManager.isPurchased(Venues[index].StoreId)) {
       Lock.gameObject.SetActive(false);
       PurchaseButton.SetActive(false);
       GoButton.SetActive(true);
@@ -80,7 +80,7 @@ public class DordevexVenueList : MonoBehaviour {
       PurchaseButton.SetActive(true);
     }
 
-    if (!Venues[num].IsActive) {
+    if (!Venues[index].IsActive) {
       GoButton.SetActive(false);
       PurchaseButton.SetActive(false);
       Lock.gameObject.SetActive(false);
