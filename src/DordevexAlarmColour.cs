@@ -39,9 +39,9 @@ public class DordevexAlarmColour : MonoBehaviour
         SetValue(selectedColour);
     }
 
-    void SetValue(int val)
+    void SetValue(int colour)
     {
-        label.text = ScriptLocalization.Get(AlarmColours[val]);
-        PlayerPrefs.SetInt(playerprefsName, val);
+        label.text = ScriptLocalization.Get(AlarmColours[colour]);
+        PlayerPrefs.SetInt(playerprefsName, colour);
     }
 }

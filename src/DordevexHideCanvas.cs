@@ -6,15 +6,15 @@ public class DordevexHideCanvas : MonoBehaviour
 
 	public float WaitTime = 60;
 	public Canvas canvas;
-	int val;
+	int hideGui;
 
 	void Start()
 	{
 		if(PlayerPrefs.HasKey("Hide GUI"))
 		{
-			val = PlayerPrefs.GetInt("Hide GUI");
+			hideGui = PlayerPrefs.GetInt("Hide GUI");
 
-			if(val == 1)
+			if(hideGui == 1)
 			{
 				DoHide = true;
 			}

@@ -35,10 +35,10 @@ public class DordevexSwitchQuality : MonoBehaviour {
     SetValue(selectedQuality);
   }
 
-  void SetValue(int val) {
+  void SetValue(int level) {
 
-    label.text = ScriptLocalization.Get(names[val]);
-    QualitySettings.SetQualityLevel(val, true);
-    PlayerPrefs.SetInt(playerprefsName, val);
+    label.text = ScriptLocalization.Get(names[level]);
+    QualitySettings.SetQualityLevel(level, true);
+    PlayerPrefs.SetInt(playerprefsName, level);
   }
 }
