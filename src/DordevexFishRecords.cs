@@ -122,17 +122,17 @@ public class DordevexFishRecords : MonoBehaviour
 	/// Compares the name arrays.
 	/// </summary>
 	/// <returns><c>true</c>, if data was valid, <c>false</c> otherwise.</returns>
-	/// <param name="TempArray">Temp array.</param>
-	bool CheckSpeciesArrays (string[] TempArray)
+	/// <param name="SavedNames">The species names saved in PlayerPrefs.</param>
+	bool CheckSpeciesArrays (string[] SavedNames)
 	{
-		if (TempArray.Length != SpeciesNames.Length)
+		if (SavedNames.Length != SpeciesNames.Length)
 		{
 			return false;
 		}
 
-		for (int i = 0; i < TempArray.Length; i++)
+		for (int i = 0; i < SavedNames.Length; i++)
 		{
-			if (TempArray [i] != SpeciesNames [i])
+			if (SavedNames [i] != SpeciesNames [i])
 			{
 				return false;
 			}
@@ -152,7 +152,7 @@ public class DordevexFishRecords : MonoBehaviour
 		{
             if (SpeciesRecords[i] == 0)  // If it's zero, the species has never been caught. Set it's name to never caught to be the whole string
 			{
-				GameObject button = Instantiate (ButtonPrefab, ButtonParent)as GameObject;
+				GameObject button = Instantiate (ButtonPrefab, ButtonParent);
 				DordevexSpeciesButton script = button.GetComponent<DordevexSpeciesButton> ();
                 script.ButtonText.text = string.Format("{0} - {1}", ScriptLocalization.Get(SpeciesNames[i]), ScriptLocalization.Get(NotCaughtText)); // Sets X Species as - Never Caught 
 				script.Species = SpeciesNames [i];
@@ -161,7 +161,7 @@ public class DordevexFishRecords : MonoBehaviour
 			} 
 			else // Else this fish has been caught at least once. Display the record capture
 			{
-				GameObject button = Instantiate (ButtonPrefab, ButtonParent) as GameObject;
+				GameObject button = Instantiate (ButtonPrefab, ButtonParent);
 				DordevexSpeciesButton script = button.GetComponent<DordevexSpeciesButton> ();
                 string WeightText = fishWeightConversion.convert(SpeciesRecords[i]);
                 script.ButtonText.text = string.Format("{0} - {1}", ScriptLocalization.Get(SpeciesNames[i]), WeightText);
