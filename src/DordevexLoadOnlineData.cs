@@ -72,15 +72,15 @@ public class DordevexLoadOnlineData : MonoBehaviour
 
             if (User.customData.ContainsKey("saveNumber"))
             {
-                int VentureSaveNumber = int.Parse(User.customData["saveNumber"].ToString());
+                int ServerSaveNumber = int.Parse(User.customData["saveNumber"].ToString());
 
-                if ((VentureSaveNumber > LocalSaveNumber))
+                if ((ServerSaveNumber > LocalSaveNumber))
                 {
                     if(DoLog == true)Debug.Log("Found newer save data on server, loading....");
 
                     //Load the data and save to playerprefs
                     PlayerPrefs.SetString("data", User.customData["purchaseData"].ToString());
-                    PlayerPrefs.SetInt("saveNumber", VentureSaveNumber);
+                    PlayerPrefs.SetInt("saveNumber", ServerSaveNumber);
 
                     SIS.DBManager.GetInstance().Init();
 
@@ -104,15 +104,15 @@ public class DordevexLoadOnlineData : MonoBehaviour
 
             if (User.customData.ContainsKey("recordSaveNumber"))
             {
-                int VentureSaveNumber = int.Parse(User.customData["recordSaveNumber"].ToString());
+                int ServerSaveNumber = int.Parse(User.customData["recordSaveNumber"].ToString());
 
-                if ((VentureSaveNumber > LocalRecordsSaveNumber))
+                if ((ServerSaveNumber > LocalRecordsSaveNumber))
                 {
                     if (DoLog == true) Debug.Log("Found newer records data on server, loading....");
 
                     //Load the data and save to playerprefs
                     PlayerPrefs.SetString("Species Records", User.customData["personalRecords"].ToString());
-                    PlayerPrefs.SetInt("recordSaveNumber", VentureSaveNumber);
+                    PlayerPrefs.SetInt("recordSaveNumber", ServerSaveNumber);
 
                     FishRecords.GetRecords();
                     FishRecords.LoadData();

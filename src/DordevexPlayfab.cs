@@ -309,34 +309,34 @@ using Combu;
 
         void GetPlayerInfoSucess(GetPlayerCombinedInfoResult result)
         {
-            Dictionary<string, int> temp = result.InfoResultPayload.UserVirtualCurrency;
+            Dictionary<string, int> currencies = result.InfoResultPayload.UserVirtualCurrency;
 
-            if (temp.TryGetValue("WG", out WeightGoldMedals))
+            if (currencies.TryGetValue("WG", out WeightGoldMedals))
             {
                 WeightGoldMedalText.text = WeightGoldMedals.ToString();
             }
 
-            if (temp.TryGetValue("WS", out WeightSilverMedals))
+            if (currencies.TryGetValue("WS", out WeightSilverMedals))
             {
                 WeightSilverMedalText.text = WeightSilverMedals.ToString();
             }
 
-            if (temp.TryGetValue("WB", out WeightBronzeMedals))
+            if (currencies.TryGetValue("WB", out WeightBronzeMedals))
             {
                 WeightBronzeMedalText.text = WeightBronzeMedals.ToString();
             }
 
-            if (temp.TryGetValue("GO", out GoldMedals))
+            if (currencies.TryGetValue("GO", out GoldMedals))
             {
                 GoldMedalText.text = GoldMedals.ToString();
             }
 
-            if (temp.TryGetValue("SI", out SilverMedals))
+            if (currencies.TryGetValue("SI", out SilverMedals))
             {
                 SilverMedalText.text = SilverMedals.ToString();
             }
 
-            if (temp.TryGetValue("BR", out BronzeMedals))
+            if (currencies.TryGetValue("BR", out BronzeMedals))
             {
                 BronzeMedalText.text = BronzeMedals.ToString();
             }
@@ -668,17 +668,17 @@ using Combu;
                 update = true;
             }
 
-            string fresultteng = string.Format("{0}_{1}_{2}_{3}_{4}_{5}", GoldMedals.ToString(), SilverMedals, BronzeMedals, WeightGoldMedals, WeightSilverMedals, WeightBronzeMedals);
-            UnityEngine.Debug.Log(fresultteng);
-            PlayerPrefs.SetString("Trophies", fresultteng);
+            string trophiesText = string.Format("{0}_{1}_{2}_{3}_{4}_{5}", GoldMedals.ToString(), SilverMedals, BronzeMedals, WeightGoldMedals, WeightSilverMedals, WeightBronzeMedals);
+            UnityEngine.Debug.Log(trophiesText);
+            PlayerPrefs.SetString("Trophies", trophiesText);
 
             if (update)
             {
                 SetUserData();
 
-                int sN = PlayerPrefs.GetInt("saveNumber");
-                sN++;
-                PlayerPrefs.SetInt("saveNumber", sN);
+                int saveNumber = PlayerPrefs.GetInt("saveNumber");
+                saveNumber++;
+                PlayerPrefs.SetInt("saveNumber", saveNumber);
             }
         }
     }
