@@ -258,7 +258,7 @@ using UnityEngine.UI;
                     PlayerPrefs.SetString(PlayerNameKey, RegisterNameField.text);
 
                     PlayerPrefs.SetString(PlayerPasswordKey, RegisterPasswordField.text);
-                    MsgBox.Show(0, "Account created. Logging you in....", "Success!", MsgBoxButtons.OK, MsgBoxStyle.Information, (_, result) => OkPressed(_, result));
+                    MsgBox.Show(0, "Account created. Logging you in....", "Success!", MsgBoxButtons.OK, MsgBoxStyle.Information, (id, btn) => OkPressed(id, btn));
                     RegisterPanel.SetActive(false);
                     NameField.text = RegisterNameField.text;
                     Password.text = RegisterPasswordField.text;
@@ -296,7 +296,7 @@ using UnityEngine.UI;
             User.ResetPassword(NameField.text, delegate (bool success, string error) {
                 registerError.text = string.Empty;
                 if (success) {
-                    MsgBox.Show(0, "A reset password email has been sent.", "Success!", MsgBoxButtons.OK, MsgBoxStyle.Information, (_, result) => OkPressed(_, result));
+                    MsgBox.Show(0, "A reset password email has been sent.", "Success!", MsgBoxButtons.OK, MsgBoxStyle.Information, (id, btn) => OkPressed(id, btn));
                     RegisterPanel.SetActive(false);
                     ResetPasswordPanel.SetActive(true);
                 }
@@ -337,7 +337,7 @@ using UnityEngine.UI;
             User.ChangePassword(0, UsernameField.text, CodeField.text, NewPasswordField.text, delegate (bool success, string error) {
                 registerError.text = string.Empty;
                 if (success) {
-                    MsgBox.Show(0, "Your password was successfully changed, please log in again.", "Success!", MsgBoxButtons.OK, MsgBoxStyle.Information, (_, result) => OkPressed(_, result));
+                    MsgBox.Show(0, "Your password was successfully changed, please log in again.", "Success!", MsgBoxButtons.OK, MsgBoxStyle.Information, (id, btn) => OkPressed(id, btn));
                     ResetPasswordPanel.SetActive(false);
                 }
                 else {
