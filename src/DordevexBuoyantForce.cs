@@ -81,15 +81,15 @@ public class DordevexBuoyantForce : MonoBehaviour
 
 	private void FixedUpdate()
 	{
-		float num = this.m_waterYPosition - this.m_body.position.y;
-		if (this.m_body != null && num > 0f)
+		float depth = this.m_waterYPosition - this.m_body.position.y;
+		if (this.m_body != null && depth > 0f)
 		{
-			Vector3 vector = -Physics.gravity * this.m_buoyancy;
-			if (num < this.m_volumeHeight)
+			Vector3 force = -Physics.gravity * this.m_buoyancy;
+			if (depth < this.m_volumeHeight)
 			{
-				vector *= num / this.m_volumeHeight;
+				force *= depth / this.m_volumeHeight;
 			}
-			this.m_body.AddForceAtPosition(vector, base.transform.TransformPoint(this.m_localForcePoint), ForceMode.Acceleration);
+			this.m_body.AddForceAtPosition(force, base.transform.TransformPoint(this.m_localForcePoint), ForceMode.Acceleration);
 		}
 	}
 }

@@ -14,8 +14,8 @@ public class splashScript : MonoBehaviour
 	/// </summary>
 	private void Start()
 	{
-		int num = Random.Range(0, this.splashSounds.Length);
-		base.GetComponent<AudioSource>().PlayOneShot(this.splashSounds[num], 1f);
+		int clipIndex = Random.Range(0, this.splashSounds.Length);
+		base.GetComponent<AudioSource>().PlayOneShot(this.splashSounds[clipIndex], 1f);
 		UnityEngine.Object.Destroy(this, this.waitTime);
 	}
 
