@@ -469,8 +469,6 @@ public class DordevexFishBase : MonoBehaviour
 
     string ColorLog(string message)
     {
-        string hexColor =
-        $"<color=#{(byte)(LogColour.r * 255):X2}{(byte)(LogColour.g * 255):X2}{(byte)(LogColour.b * 255):X2}>{message}</color>";
-        return hexColor;
+        return $"<color=#{(byte)(LogColour.r * 255):X2}{(byte)(LogColour.g * 255):X2}{(byte)(LogColour.b * 255):X2}>{message}</color>";
     }
 }

@@ -79,7 +79,6 @@ public class DordevexRandomCarpShape : MonoBehaviour
 
     private float rnd(Vector2 value)
     {
-        float num = Random.Range(value.x, value.y);
-        return num;
+        return Random.Range(value.x, value.y);
     }
 }

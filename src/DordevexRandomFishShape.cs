@@ -38,8 +38,7 @@ public class DordevexRandomFishShape : MonoBehaviour
     
     float rnd(Vector2 value)
     {
-        var num = UnityEngine.Random.Range(value.x, value.y);
-        return num;
+        return UnityEngine.Random.Range(value.x, value.y);
     }
 
 

@@ -517,8 +517,7 @@ public class DordevexRandomWeather : MonoBehaviour
 
     float ToCelcius(float f)
     {
-        var c = 0.5555556f * (f - 32);
-        return c;
+        return 0.5555556f * (f - 32);
     }
 
 }

@@ -264,11 +264,9 @@ public class DordevexVirtualFishAI : MonoBehaviour
 
 	float GetLakebedHeight(Vector3 pos){
 		RaycastHit hit;
-		float LakebedHeight = 0f;
 	    if (Physics.Raycast(pos, -Vector3.up, out hit))	{
 	        if (hit.collider.tag == "LakeBed-Ground")	{
-			    LakebedHeight = hit.point.y;
-			    return LakebedHeight;
+			    return hit.point.y;
 		    }else{
 			    return 0;
 		    }
@@ -281,16 +279,14 @@ public class DordevexVirtualFishAI : MonoBehaviour
     {
 		float tempDepth = swimDepthCurve.Evaluate(weatherScript.CalculatedRealTemp); //Get the lerp value based on air temperature.
 		//Create curve based on confidence modified by temperature -> determines how close to the lakebed the fish will go.
-        float SwimDepth = Mathf.Lerp(Mathf.Abs(LakebedPos), 0, tempDepth + confidenceCurve.Evaluate(currentConfidenceLevel));
-        return SwimDepth;
+        return Mathf.Lerp(Mathf.Abs(LakebedPos), 0, tempDepth + confidenceCurve.Evaluate(currentConfidenceLevel));
     }
 
 
 	Vector3 RandomPos(Vector3 hangoutPos, float hangoutRadius){
         float randValX = Random.Range(hangoutPos.x - hangoutRadius, hangoutPos.x + hangoutRadius);
         float randValZ = Random.Range(hangoutPos.z - hangoutRadius, hangoutPos.z + hangoutRadius);
-	    Vector3 RandPos = new Vector3(randValX, 0f, randValZ);
-	    return RandPos;
+	    return new Vector3(randValX, 0f, randValZ);
     }
 
 
@@ -327,15 +323,13 @@ public class DordevexVirtualFishAI : MonoBehaviour
 
     float CalcHungerRate(float waterTemperature)
     {
-        float hungerRate = hungerRateCurve.Evaluate(waterTemperature);
-        return hungerRate;
+        return hungerRateCurve.Evaluate(waterTemperature);
     }
 
     float CalcWaterTemperature(float currentDepth)
     {
 		//Create curve based on depth -> modifies the influence of morning/midday/evening temperature
-        float waterTemp = Mathf.Lerp(5, weatherScript.CalculatedRealTemp, tempInfluenceCurve.Evaluate(currentDepth));
-        return waterTemp;
+        return Mathf.Lerp(5, weatherScript.CalculatedRealTemp, tempInfluenceCurve.Evaluate(currentDepth));
     }
 
     GameObject GetClosestFoodArea(GameObject[] areas, Vector3 HangoutPos, float HangoutRadius)

@@ -55,9 +55,7 @@ public class SpawnFish : MonoBehaviour {
         if (canSpawn)
         {
             int randIndex = UnityEngine.Random.Range(0, SpawnPoints.Length);
-            Vector3 pickedPoint = SpawnPoints[randIndex].gameObject.transform.position;
-
-            return pickedPoint;
+            return SpawnPoints[randIndex].gameObject.transform.position;
         }
         return Vector3.zero;
     }
