@@ -44,16 +44,14 @@ public class DordevexAIVoice : MonoBehaviour
                         int randNum = RandFuncs.RndRange(0, Actors[ActorNumber].FinalWarningClips.Length);
                         isPlaying = true;
                         audioSource.PlayOneShot(Actors[ActorNumber].FinalWarningClips[randNum]);
-                        float Clip = Actors[ActorNumber].FinalWarningClips[randNum].length;
-                        vp_Timer.In(Clip, StoppedPlayingClip);
+                        vp_Timer.In(Actors[ActorNumber].FinalWarningClips[randNum].length, StoppedPlayingClip);
                     }
                     else
                     {
                         int randNum = RandFuncs.RndRange(0, Actors[ActorNumber].WarningClips.Length);
                         isPlaying = true;
                         audioSource.PlayOneShot(Actors[ActorNumber].WarningClips[randNum]);
-                        float Clip = Actors[ActorNumber].WarningClips[randNum].length;
-                        vp_Timer.In(Clip, StoppedPlayingClip);
+                        vp_Timer.In(Actors[ActorNumber].WarningClips[randNum].length, StoppedPlayingClip);
                     }
                     WarnedCount++;
                     if (WarnedCount >= (TimesToWarn * 2))
@@ -66,8 +64,7 @@ public class DordevexAIVoice : MonoBehaviour
                     int randNum = RandFuncs.RndRange(0, Actors[ActorNumber].WarningClips.Length);
                     isPlaying = true;
                     audioSource.PlayOneShot(Actors[ActorNumber].WarningClips[randNum]);
-                    float Clip = Actors[ActorNumber].WarningClips[randNum].length;
-                    vp_Timer.In(Clip, StoppedPlayingClip);
+                    vp_Timer.In(Actors[ActorNumber].WarningClips[randNum].length, StoppedPlayingClip);
                 }
             }
         }
@@ -87,24 +84,21 @@ public class DordevexAIVoice : MonoBehaviour
                     int randNum = RandFuncs.RndRange(0, Actors[ActorNumber].MorningClips.Length);
                     isPlaying = true;
                     audioSource.PlayOneShot(Actors[ActorNumber].MorningClips[randNum]);
-                    float Clip = Actors[ActorNumber].MorningClips[randNum].length;
-                    vp_Timer.In(Clip, StoppedPlayingClip);
+                    vp_Timer.In(Actors[ActorNumber].MorningClips[randNum].length, StoppedPlayingClip);
                 }
                 if (Hour >= 13 && Hour <= 17)
                 {
                     int randNum = RandFuncs.RndRange(0, Actors[ActorNumber].AfternoonClips.Length);
                     isPlaying = true;
                     audioSource.PlayOneShot(Actors[ActorNumber].AfternoonClips[randNum]);
-                    float Clip = Actors[ActorNumber].AfternoonClips[randNum].length;
-                    vp_Timer.In(Clip, StoppedPlayingClip);
+                    vp_Timer.In(Actors[ActorNumber].AfternoonClips[randNum].length, StoppedPlayingClip);
                 }
                 if (Hour >= 18 && Hour <= 23)
                 {
                     int randNum = RandFuncs.RndRange(0, Actors[ActorNumber].EveningClips.Length);
                     isPlaying = true;
                     audioSource.PlayOneShot(Actors[ActorNumber].EveningClips[randNum]);
-                    float Clip = Actors[ActorNumber].EveningClips[randNum].length;
-                    vp_Timer.In(Clip, StoppedPlayingClip);
+                    vp_Timer.In(Actors[ActorNumber].EveningClips[randNum].length, StoppedPlayingClip);
                 }
 
             }
@@ -113,8 +107,7 @@ public class DordevexAIVoice : MonoBehaviour
                 int randNum = RandFuncs.RndRange(0, Actors[ActorNumber].GreetingClips.Length);
                 isPlaying = true;
                 audioSource.PlayOneShot(Actors[ActorNumber].GreetingClips[randNum]);
-                float Clip = Actors[ActorNumber].GreetingClips[randNum].length;
-                vp_Timer.In(Clip, StoppedPlayingClip);
+                vp_Timer.In(Actors[ActorNumber].GreetingClips[randNum].length, StoppedPlayingClip);
             }
         }
     }

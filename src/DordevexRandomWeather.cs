@@ -378,9 +378,7 @@ public class DordevexRandomWeather : MonoBehaviour
                 XmlNode node = XmlDoc.SelectSingleNode("current/temperature/@value");
                 if (node != null)
                 {
-                    string value = node.InnerText;
-
-                    float.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out RealTemp);
+                    float.TryParse(node.InnerText, NumberStyles.Float, CultureInfo.InvariantCulture, out RealTemp);
                   
                 }
 
@@ -395,16 +393,13 @@ public class DordevexRandomWeather : MonoBehaviour
                 RealCloud = clouds.InnerText;
 
                 var direction = XmlDoc.SelectSingleNode("current/wind/direction/@value");
-                var windd = direction.InnerText;
-                int.TryParse(windd, out RealWindDirection);
+                int.TryParse(direction.InnerText, out RealWindDirection);
 
                 var weathernum = XmlDoc.SelectSingleNode("current/weather/@number");
-                var wn = weathernum.InnerText;
-                int.TryParse(wn, out RealWeatherNumber);
+                int.TryParse(weathernum.InnerText, out RealWeatherNumber);
 
                 var windstrength = XmlDoc.SelectSingleNode("current/wind/speed/@value");
-                var ws = windstrength.InnerText;
-                float.TryParse(ws, NumberStyles.Float, CultureInfo.InvariantCulture, out RealWindStrength);
+                float.TryParse(windstrength.InnerText, NumberStyles.Float, CultureInfo.InvariantCulture, out RealWindStrength);
 
                 CalculateTempsOverTime();
                 SetRealValues(); 

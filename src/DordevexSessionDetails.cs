@@ -88,7 +88,7 @@ public class DordevexSessionDetails : MonoBehaviour
     {
         finishTime = sky.Cycle.DateTime;
 
-        string output = string.Format("{0}: {1} - {2}: {3} - {4}: {5}\n\n{6}: {7}\n\n{8}: {9}\n\n{10}",
+        Label.text = string.Format("{0}: {1} - {2}: {3} - {4}: {5}\n\n{6}: {7}\n\n{8}: {9}\n\n{10}",
             ScriptLocalization.Get("Session Start"),
             startTime.ToString("HH\\:mm\\:ss"),
             ScriptLocalization.Get("Session End"),
@@ -100,7 +100,5 @@ public class DordevexSessionDetails : MonoBehaviour
             ScriptLocalization.Get("Total Weight"),
             fishWeightConversion.convert(WeightCount),
             TotalLog);
-
-        Label.text = output;
     }
 }
