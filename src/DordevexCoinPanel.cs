@@ -14,7 +14,7 @@ public class DordevexCoinPanel : MonoBehaviour
 	public int FreeVersionMultiply;
 	public int PaidVersionMultiply = 10;
 	public bool DoubleCoins;
-	private int final;
+	private int coinsEarned;
 	private DordevexSaveData saveData;
 	public bool ForceSave;
 	public float WaitTime = 2f;
@@ -35,8 +35,8 @@ public class DordevexCoinPanel : MonoBehaviour
 		{
 			this.DoubleCoinsGameObject.SetActive(false);
 			this.FinalCoinsText.gameObject.SetActive(false);
-			this.final = fishSize / 16 * PaidVersionMultiply;
-			this.CoinsEarnedText.text = this.final.ToString();
+			this.coinsEarned = fishSize / 16 * PaidVersionMultiply;
+			this.CoinsEarnedText.text = this.coinsEarned.ToString();
 			this.CoinsPanel.SetActive(true);
 			vp_Timer.In(WaitTime, new vp_Timer.Callback(this.IncreaseFunds), null);
 		}
@@ -48,7 +48,7 @@ public class DordevexCoinPanel : MonoBehaviour
 
 	private void IncreaseFunds()
 	{
-		SIS.DBManager.IncreaseFunds("coins", this.final);
+		SIS.DBManager.IncreaseFunds("coins", this.coinsEarned);
 		SaveData();
 	}
 
