@@ -12,7 +12,7 @@ public class WeightConversion : MonoBehaviour
     private float Pounds;
     private float Ounces;
     private float Kilograms;
-    private float math1;
+    private float kilogramTenths;
     private float kilogramsRounded;
 
     // Use this for initialization
@@ -25,9 +25,9 @@ public class WeightConversion : MonoBehaviour
 
         Kilograms = Pounds / 2.2f;
 
-        math1 = Kilograms * 10;
+        kilogramTenths = Kilograms * 10;
 
-        kilogramsRounded = Mathf.Round(math1) / 10;
+        kilogramsRounded = Mathf.Round(kilogramTenths) / 10;
 
         weightInPounds = string.Format("{0}lb {1}oz", (int)Pounds, Mathf.Round(Ounces % OUNCES_PER_POUND));
         weightInKG = string.Format("{0}kg", kilogramsRounded);

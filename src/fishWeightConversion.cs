@@ -7,7 +7,7 @@ public static class fishWeightConversion{
 	static float Pounds;
 	static float Ounces;
 	static float Kilograms;
-	static float math1;
+	static float kilogramTenths;
 	static float kilogramsRounded;
 	static string weightInPounds;
 	static string weightInKG;
@@ -22,8 +22,8 @@ public static class fishWeightConversion{
 		Ounces = Pounds * OUNCES_PER_POUND;
 		Kilograms =  Pounds / 2.2f; // 1 kilogram is roughly 2.2 pounds
 		
-		math1 = Kilograms * 10;
-		kilogramsRounded = Mathf.Round (math1) / 10;
+		kilogramTenths = Kilograms * 10;
+		kilogramsRounded = Mathf.Round (kilogramTenths) / 10;
 
 		weightInPounds = ((int)Pounds).ToString () + "lb " + Mathf.Round (Ounces % OUNCES_PER_POUND).ToString () + "oz";
 		weightInKG = kilogramsRounded.ToString () + "kg";
