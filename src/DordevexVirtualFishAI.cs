@@ -420,9 +420,9 @@ public class DordevexVirtualFishAI : MonoBehaviour
 	}
 
 	void DoSplash(Vector3 FishPos){
-		Vector3 RandPos = new Vector3(FishPos.x, 0, FishPos.z);
+		Vector3 SurfacePos = new Vector3(FishPos.x, 0, FishPos.z);
 		int Splashnum = RandFuncs.RndRange(0, SplashGameObjects.Length);
-		Instantiate(SplashGameObjects[Splashnum], RandPos, transform.rotation);
+		Instantiate(SplashGameObjects[Splashnum], SurfacePos, transform.rotation);
 	}
 
 }

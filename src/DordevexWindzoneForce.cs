@@ -28,7 +28,7 @@ public class DordevexWindzoneForce : MonoBehaviour
     }
 
     public bool FluctuateWind;
-    private float random;
+    private float noiseSeed;
     private float windStrength;
 
     Rigidbody m_cachedRigidbody;
@@ -36,7 +36,7 @@ public class DordevexWindzoneForce : MonoBehaviour
     void Awake()
     {
         if (m_windZone == null) m_windZone = FindObjectOfType<WindZone>();
-        random = Random.Range(0.0f, 65535.0f);
+        noiseSeed = Random.Range(0.0f, 65535.0f);
     }
 
     void Start()
@@ -61,7 +61,7 @@ public class DordevexWindzoneForce : MonoBehaviour
         if (m_windZone != null && m_cachedRigidbody != null) {
             if (m_waterYPosition < m_cachedRigidbody.position.y) {
                 if (FluctuateWind) {
-                    float noise = Mathf.PerlinNoise(random, Time.time);
+                    float noise = Mathf.PerlinNoise(noiseSeed, Time.time);
                     windStrength = Mathf.Lerp(0, m_windZone.windMain * m_windInheritFactor, noise);
                     Vector3 AddedWind = m_windZone.transform.forward * windStrength;
                     m_cachedRigidbody.AddForce(AddedWind);
