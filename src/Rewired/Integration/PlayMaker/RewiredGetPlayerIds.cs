@@ -1,4 +1,3 @@
-using HPlayMakerStateAction = HutongGames.PlayMaker.FsmStateAction;
 using HutongGames.PlayMaker;
 
 namespace Rewired.Integration.PlayMaker {
