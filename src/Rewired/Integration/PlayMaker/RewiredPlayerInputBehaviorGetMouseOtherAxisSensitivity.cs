@@ -2,7 +2,7 @@ using HutongGames.PlayMaker;
 
 namespace Rewired.Integration.PlayMaker {
     /// <summary>
-    /// Read-only counterpart of the mouse-other-axis sensitivity setter below.
+    /// Read-only counterpart of RewiredPlayerInputBehaviorSetMouseOtherAxisSensitivity.
     /// </summary>
     [ActionCategory("Rewired")]
     [Tooltip("Get and store the value of InputBehavior.mouseOtherAxisSensitivity for a Player.")]
