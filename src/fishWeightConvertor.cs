@@ -25,7 +25,7 @@ public class fishWeightConvertor : FsmStateAction
 
     private float Kilograms;
 
-    private float math1;
+    private float kilogramTenths;
 
     private float kilogramsRounded;
 
@@ -36,8 +36,8 @@ public class fishWeightConvertor : FsmStateAction
         Pounds.Value = inputFishWeightInOz.Value / OUNCES_PER_POUND;
         Ounces = Pounds.Value * OUNCES_PER_POUND;
         Kilograms = Pounds.Value / 2.2f;
-        math1 = Kilograms * 10f;
-        kilogramsRounded = Mathf.Round(math1) / 10f;
+        kilogramTenths = Kilograms * 10f;
+        kilogramsRounded = Mathf.Round(kilogramTenths) / 10f;
         massInKG.Value = kilogramsRounded;
         weightInPounds.Value = string.Format("{0}lb {1}oz", (int)Pounds.Value, Mathf.Round(Ounces % OUNCES_PER_POUND));
         weightInKG.Value = string.Format("{0}kg", kilogramsRounded);
