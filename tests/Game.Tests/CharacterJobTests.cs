@@ -11,7 +11,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Character creation and loading (M8) and the game data download (O7).</summary>
+    /// <summary>Character creation and loading, and the game data download.</summary>
     public class CharacterJobTests : GameTest
     {
         static string Recipe() => Find<DynamicCharacterAvatar>("Avatar").GetCurrentRecipe();

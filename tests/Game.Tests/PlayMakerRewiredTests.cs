@@ -10,7 +10,7 @@ using static PlayMakerFSM;
 
 namespace Game.Tests
 {
-    /// <summary>P1 and P2: the project's PlayMaker actions and the Rewired actions in FSMs.</summary>
+    /// <summary>The project's PlayMaker actions and the Rewired actions in FSMs.</summary>
     public class PlayMakerRewiredTests : GameTest, IDisposable
     {
         readonly List<string> log = new List<string>();
