@@ -109,11 +109,11 @@ namespace Game.Tests
             Run("call Rod1 lineClip.ClipLine");
             Assert.Equal(rig.distanceFromRod, Find<lineClip>("Rod1").lineClipDistance);
             Assert.Equal(tip.transform.position, Find<LineRenderer>("Rod1").GetPosition(1));
-            LineRenderer flr = Find<LineRenderer>("Fishing Line");
-            Assert.Equal(Go("Rod1 Hookbait(Clone)").transform.position, flr.GetPosition(flr.positionCount - 1));
-            Vector3 mid = flr.GetPosition(flr.positionCount / 2);
+            LineRenderer fishingLine = Find<LineRenderer>("Fishing Line");
+            Assert.Equal(Go("Rod1 Hookbait(Clone)").transform.position, fishingLine.GetPosition(fishingLine.positionCount - 1));
+            Vector3 mid = fishingLine.GetPosition(fishingLine.positionCount / 2);
             Assert.InRange(mid.y, -3f, tip.transform.position.y);
-            Assert.InRange(mid.z, tip.transform.position.z, flr.GetPosition(flr.positionCount - 1).z);
+            Assert.InRange(mid.z, tip.transform.position.z, fishingLine.GetPosition(fishingLine.positionCount - 1).z);
 
             // Reeling in takes line back and draws the bomb in.
             reelPhysics reel = Find<reelPhysics>("Rod1");
