@@ -67,12 +67,12 @@ namespace Host
                     Object.FindObjectOfType<DordevexSwinger>().Rod();
                     Send("GripLine");
                 }
-                bool f = Object.FindObjectOfType<DordevexDetectPlayingFish>().PlayingFish;
-                if (f == fishing) return;
-                fishing = f;
+                bool playing = Object.FindObjectOfType<DordevexDetectPlayingFish>().PlayingFish;
+                if (playing == fishing) return;
+                fishing = playing;
                 DordevexInput input = Object.FindObjectOfType<DordevexInput>();
-                if (f) input.PlayingFish(); else input.NotPlayingFish();
-                Send(f ? "Playing Fish" : "Normal");
+                if (playing) input.PlayingFish(); else input.NotPlayingFish();
+                Send(playing ? "Playing Fish" : "Normal");
             }
         }
 
