@@ -79,32 +79,32 @@ namespace Rewired
 
         static float Now => ReInput.time.unscaledTime;
         float DefaultSpeed => player?.inputBehavior.buttonDoublePressSpeed ?? 0.3f;
-        Element B(int index) => index >= 0 && index < buttons.Count ? buttons[index] : none;
-        Element BId(int elementId) => B(GetButtonIndexById(elementId));
+        Element Button(int index) => index >= 0 && index < buttons.Count ? buttons[index] : none;
+        Element ButtonById(int elementId) => Button(GetButtonIndexById(elementId));
         static bool DoubleDown(Element e, float speed) => e.cal.Down && e.pressGap <= speed;
         static bool DoubleHold(Element e, float speed) => e.cal.value != 0f && e.pressGap <= speed;
 
         public int GetButtonIndexById(int elementIdentifierId) => buttons.FindIndex(e => e.id == elementIdentifierId);
-        public bool GetButtonById(int elementIdentifierId) => BId(elementIdentifierId).cal.value != 0f;
-        public bool GetButtonDownById(int elementIdentifierId) => BId(elementIdentifierId).cal.Down;
-        public bool GetButtonUpById(int elementIdentifierId) { Track t = BId(elementIdentifierId).cal; return t.value == 0f && t.prev != 0f; }
-        public bool GetButtonPrevById(int elementIdentifierId) => BId(elementIdentifierId).cal.prev != 0f;
-        public bool GetButtonDoublePressDown(int buttonIndex) => DoubleDown(B(buttonIndex), DefaultSpeed);
-        public bool GetButtonDoublePressDown(int buttonIndex, float speed) => DoubleDown(B(buttonIndex), speed);
-        public bool GetButtonDoublePressDownById(int elementIdentifierId) => DoubleDown(BId(elementIdentifierId), DefaultSpeed);
-        public bool GetButtonDoublePressDownById(int elementIdentifierId, float speed) => DoubleDown(BId(elementIdentifierId), speed);
-        public bool GetButtonDoublePressHold(int buttonIndex) => DoubleHold(B(buttonIndex), DefaultSpeed);
-        public bool GetButtonDoublePressHold(int buttonIndex, float speed) => DoubleHold(B(buttonIndex), speed);
-        public bool GetButtonDoublePressHoldById(int elementIdentifierId) => DoubleHold(BId(elementIdentifierId), DefaultSpeed);
-        public bool GetButtonDoublePressHoldById(int elementIdentifierId, float speed) => DoubleHold(BId(elementIdentifierId), speed);
-        public float GetButtonLastTimePressed(int buttonIndex) => B(buttonIndex).cal.lastActive;
-        public float GetButtonLastTimePressedById(int elementIdentifierId) => BId(elementIdentifierId).cal.lastActive;
-        public float GetButtonLastTimeUnpressed(int buttonIndex) => B(buttonIndex).cal.lastInactive;
-        public float GetButtonLastTimeUnpressedById(int elementIdentifierId) => BId(elementIdentifierId).cal.lastInactive;
-        public float GetButtonTimePressed(int buttonIndex) => B(buttonIndex).cal.TimeActive(Now);
-        public float GetButtonTimePressedById(int elementIdentifierId) => BId(elementIdentifierId).cal.TimeActive(Now);
-        public float GetButtonTimeUnpressed(int buttonIndex) => B(buttonIndex).cal.TimeInactive(Now);
-        public float GetButtonTimeUnpressedById(int elementIdentifierId) => BId(elementIdentifierId).cal.TimeInactive(Now);
+        public bool GetButtonById(int elementIdentifierId) => ButtonById(elementIdentifierId).cal.value != 0f;
+        public bool GetButtonDownById(int elementIdentifierId) => ButtonById(elementIdentifierId).cal.Down;
+        public bool GetButtonUpById(int elementIdentifierId) { Track t = ButtonById(elementIdentifierId).cal; return t.value == 0f && t.prev != 0f; }
+        public bool GetButtonPrevById(int elementIdentifierId) => ButtonById(elementIdentifierId).cal.prev != 0f;
+        public bool GetButtonDoublePressDown(int buttonIndex) => DoubleDown(Button(buttonIndex), DefaultSpeed);
+        public bool GetButtonDoublePressDown(int buttonIndex, float speed) => DoubleDown(Button(buttonIndex), speed);
+        public bool GetButtonDoublePressDownById(int elementIdentifierId) => DoubleDown(ButtonById(elementIdentifierId), DefaultSpeed);
+        public bool GetButtonDoublePressDownById(int elementIdentifierId, float speed) => DoubleDown(ButtonById(elementIdentifierId), speed);
+        public bool GetButtonDoublePressHold(int buttonIndex) => DoubleHold(Button(buttonIndex), DefaultSpeed);
+        public bool GetButtonDoublePressHold(int buttonIndex, float speed) => DoubleHold(Button(buttonIndex), speed);
+        public bool GetButtonDoublePressHoldById(int elementIdentifierId) => DoubleHold(ButtonById(elementIdentifierId), DefaultSpeed);
+        public bool GetButtonDoublePressHoldById(int elementIdentifierId, float speed) => DoubleHold(ButtonById(elementIdentifierId), speed);
+        public float GetButtonLastTimePressed(int buttonIndex) => Button(buttonIndex).cal.lastActive;
+        public float GetButtonLastTimePressedById(int elementIdentifierId) => ButtonById(elementIdentifierId).cal.lastActive;
+        public float GetButtonLastTimeUnpressed(int buttonIndex) => Button(buttonIndex).cal.lastInactive;
+        public float GetButtonLastTimeUnpressedById(int elementIdentifierId) => ButtonById(elementIdentifierId).cal.lastInactive;
+        public float GetButtonTimePressed(int buttonIndex) => Button(buttonIndex).cal.TimeActive(Now);
+        public float GetButtonTimePressedById(int elementIdentifierId) => ButtonById(elementIdentifierId).cal.TimeActive(Now);
+        public float GetButtonTimeUnpressed(int buttonIndex) => Button(buttonIndex).cal.TimeInactive(Now);
+        public float GetButtonTimeUnpressedById(int elementIdentifierId) => ButtonById(elementIdentifierId).cal.TimeInactive(Now);
     }
 
     /// <summary>A controller with axes; an axis's calibrated value is 0 inside the dead zone, its raw value is not.
@@ -124,43 +124,43 @@ namespace Rewired
         internal override float deadZoneOf => deadZone;
 
         static float Now => ReInput.time.unscaledTime;
-        Track A(int index, bool raw) { Element e = index >= 0 && index < axes.Count ? axes[index] : none; return raw ? e.raw : e.cal; }
-        Track AId(int elementId, bool raw) => A(GetAxisIndexById(elementId), raw);
-        Vector2 A2(int index, bool raw, bool prev)
+        Track Axis(int index, bool raw) { Element e = index >= 0 && index < axes.Count ? axes[index] : none; return raw ? e.raw : e.cal; }
+        Track AxisById(int elementId, bool raw) => Axis(GetAxisIndexById(elementId), raw);
+        Vector2 Axis2D(int index, bool raw, bool prev)
         {
-            Track x = A(2 * index, raw), y = A(2 * index + 1, raw);
+            Track x = Axis(2 * index, raw), y = Axis(2 * index + 1, raw);
             return prev ? new Vector2(x.prev, y.prev) : new Vector2(x.value, y.value);
         }
 
         public int GetAxisIndexById(int elementIdentifierId) => axes.FindIndex(e => e.id == elementIdentifierId);
-        public float GetAxis(int axisIndex) => A(axisIndex, false).value;
-        public float GetAxisById(int elementIdentifierId) => AId(elementIdentifierId, false).value;
-        public float GetAxisRaw(int axisIndex) => A(axisIndex, true).value;
-        public float GetAxisRawById(int elementIdentifierId) => AId(elementIdentifierId, true).value;
-        public float GetAxisPrev(int axisIndex) => A(axisIndex, false).prev;
-        public float GetAxisPrevById(int elementIdentifierId) => AId(elementIdentifierId, false).prev;
-        public float GetAxisRawPrev(int axisIndex) => A(axisIndex, true).prev;
-        public float GetAxisRawPrevById(int elementIdentifierId) => AId(elementIdentifierId, true).prev;
-        public Vector2 GetAxis2D(int axis2DIndex) => A2(axis2DIndex, false, false);
-        public Vector2 GetAxis2DPrev(int axis2DIndex) => A2(axis2DIndex, false, true);
-        public Vector2 GetAxis2DRaw(int axis2DIndex) => A2(axis2DIndex, true, false);
-        public Vector2 GetAxis2DRawPrev(int axis2DIndex) => A2(axis2DIndex, true, true);
-        public float GetAxisLastTimeActive(int axisIndex) => A(axisIndex, false).lastActive;
-        public float GetAxisLastTimeActiveById(int elementIdentifierId) => AId(elementIdentifierId, false).lastActive;
-        public float GetAxisRawLastTimeActive(int axisIndex) => A(axisIndex, true).lastActive;
-        public float GetAxisRawLastTimeActiveById(int elementIdentifierId) => AId(elementIdentifierId, true).lastActive;
-        public float GetAxisLastTimeInactive(int axisIndex) => A(axisIndex, false).lastInactive;
-        public float GetAxisLastTimeInactiveById(int elementIdentifierId) => AId(elementIdentifierId, false).lastInactive;
-        public float GetAxisRawLastTimeInactive(int axisIndex) => A(axisIndex, true).lastInactive;
-        public float GetAxisRawLastTimeInactiveById(int elementIdentifierId) => AId(elementIdentifierId, true).lastInactive;
-        public float GetAxisTimeActive(int axisIndex) => A(axisIndex, false).TimeActive(Now);
-        public float GetAxisTimeActiveById(int elementIdentifierId) => AId(elementIdentifierId, false).TimeActive(Now);
-        public float GetAxisRawTimeActive(int axisIndex) => A(axisIndex, true).TimeActive(Now);
-        public float GetAxisRawTimeActiveById(int elementIdentifierId) => AId(elementIdentifierId, true).TimeActive(Now);
-        public float GetAxisTimeInactive(int axisIndex) => A(axisIndex, false).TimeInactive(Now);
-        public float GetAxisTimeInactiveById(int elementIdentifierId) => AId(elementIdentifierId, false).TimeInactive(Now);
-        public float GetAxisRawTimeInactive(int axisIndex) => A(axisIndex, true).TimeInactive(Now);
-        public float GetAxisRawTimeInactiveById(int elementIdentifierId) => AId(elementIdentifierId, true).TimeInactive(Now);
+        public float GetAxis(int axisIndex) => Axis(axisIndex, false).value;
+        public float GetAxisById(int elementIdentifierId) => AxisById(elementIdentifierId, false).value;
+        public float GetAxisRaw(int axisIndex) => Axis(axisIndex, true).value;
+        public float GetAxisRawById(int elementIdentifierId) => AxisById(elementIdentifierId, true).value;
+        public float GetAxisPrev(int axisIndex) => Axis(axisIndex, false).prev;
+        public float GetAxisPrevById(int elementIdentifierId) => AxisById(elementIdentifierId, false).prev;
+        public float GetAxisRawPrev(int axisIndex) => Axis(axisIndex, true).prev;
+        public float GetAxisRawPrevById(int elementIdentifierId) => AxisById(elementIdentifierId, true).prev;
+        public Vector2 GetAxis2D(int axis2DIndex) => Axis2D(axis2DIndex, false, false);
+        public Vector2 GetAxis2DPrev(int axis2DIndex) => Axis2D(axis2DIndex, false, true);
+        public Vector2 GetAxis2DRaw(int axis2DIndex) => Axis2D(axis2DIndex, true, false);
+        public Vector2 GetAxis2DRawPrev(int axis2DIndex) => Axis2D(axis2DIndex, true, true);
+        public float GetAxisLastTimeActive(int axisIndex) => Axis(axisIndex, false).lastActive;
+        public float GetAxisLastTimeActiveById(int elementIdentifierId) => AxisById(elementIdentifierId, false).lastActive;
+        public float GetAxisRawLastTimeActive(int axisIndex) => Axis(axisIndex, true).lastActive;
+        public float GetAxisRawLastTimeActiveById(int elementIdentifierId) => AxisById(elementIdentifierId, true).lastActive;
+        public float GetAxisLastTimeInactive(int axisIndex) => Axis(axisIndex, false).lastInactive;
+        public float GetAxisLastTimeInactiveById(int elementIdentifierId) => AxisById(elementIdentifierId, false).lastInactive;
+        public float GetAxisRawLastTimeInactive(int axisIndex) => Axis(axisIndex, true).lastInactive;
+        public float GetAxisRawLastTimeInactiveById(int elementIdentifierId) => AxisById(elementIdentifierId, true).lastInactive;
+        public float GetAxisTimeActive(int axisIndex) => Axis(axisIndex, false).TimeActive(Now);
+        public float GetAxisTimeActiveById(int elementIdentifierId) => AxisById(elementIdentifierId, false).TimeActive(Now);
+        public float GetAxisRawTimeActive(int axisIndex) => Axis(axisIndex, true).TimeActive(Now);
+        public float GetAxisRawTimeActiveById(int elementIdentifierId) => AxisById(elementIdentifierId, true).TimeActive(Now);
+        public float GetAxisTimeInactive(int axisIndex) => Axis(axisIndex, false).TimeInactive(Now);
+        public float GetAxisTimeInactiveById(int elementIdentifierId) => AxisById(elementIdentifierId, false).TimeInactive(Now);
+        public float GetAxisRawTimeInactive(int axisIndex) => Axis(axisIndex, true).TimeInactive(Now);
+        public float GetAxisRawTimeInactiveById(int elementIdentifierId) => AxisById(elementIdentifierId, true).TimeInactive(Now);
         public float GetLastTimeAnyAxisActive(bool useRawValues) => axes.Select(e => (useRawValues ? e.raw : e.cal).lastActive).DefaultIfEmpty(0f).Max();
         public float GetLastTimeAnyAxisChanged(bool useRawValues) => axes.Select(e => (useRawValues ? e.raw : e.cal).lastChanged).DefaultIfEmpty(0f).Max();
     }
