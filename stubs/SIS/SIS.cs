@@ -44,14 +44,14 @@ namespace SIS
             data = json.Length > 0 ? JsonSerializer.Deserialize<Data>(json) : new Data();
         }
 
-        static Data D { get { if (data == null) Load(); return data; } }
+        static Data Stored { get { if (data == null) Load(); return data; } }
         static void Save() => PlayerPrefs.SetString(Key, JsonSerializer.Serialize(data));
 
-        public static int GetFunds(string currency) => D.funds.TryGetValue(currency, out int v) ? v : 0;
-        public static void SetFunds(string currency, int value) { D.funds[currency] = value; Save(); }
+        public static int GetFunds(string currency) => Stored.funds.TryGetValue(currency, out int v) ? v : 0;
+        public static void SetFunds(string currency, int value) { Stored.funds[currency] = value; Save(); }
         public static void IncreaseFunds(string currency, int value) => SetFunds(currency, GetFunds(currency) + value);
-        public static bool isPurchased(string id) => D.purchased.Contains(id);
-        public static void SetToPurchased(string id) { if (!D.purchased.Contains(id)) { data.purchased.Add(id); Save(); } }
+        public static bool isPurchased(string id) => Stored.purchased.Contains(id);
+        public static void SetToPurchased(string id) { if (!Stored.purchased.Contains(id)) { data.purchased.Add(id); Save(); } }
     }
 
     /// <summary>The store's billing: it always answers unpaid; only a test may set it to paid.</summary>
