@@ -77,17 +77,17 @@ public class FishingRod : MonoBehaviour
 		// parents' bend.
 		for (int i = 0; i < this.bones.Length; i++)
 		{
-			Vector3 vector = this.fish.position - this.bones[i].position;
-			Vector3 rhs = this.bones[i].transform.rotation * this.boneForwardAxis;
-			float angle = Vector3.Angle(rhs, vector);
-			Vector3 axis = Vector3.Cross(rhs, vector);
+			Vector3 toFish = this.fish.position - this.bones[i].position;
+			Vector3 boneForward = this.bones[i].transform.rotation * this.boneForwardAxis;
+			float angle = Vector3.Angle(boneForward, toFish);
+			Vector3 axis = Vector3.Cross(boneForward, toFish);
 			// Curve time runs from 0 at the first bone to 1 at the tip. With five bones, bone 2
 			// samples 0.5.
 			float time = (float)i / (float)(this.bones.Length - 1);
 			// Each bone turns that share of its angle to the fish. Curve 0.5, bendWeight 0.8 and
 			// 40 degrees give a 16 degree turn.
-			Quaternion quaternion = Quaternion.AngleAxis(this.bendCurve.Evaluate(time) * this.bendWeight * angle, axis);
-			this.bones[i].transform.rotation = quaternion * this.bones[i].transform.rotation;
+			Quaternion bend = Quaternion.AngleAxis(this.bendCurve.Evaluate(time) * this.bendWeight * angle, axis);
+			this.bones[i].transform.rotation = bend * this.bones[i].transform.rotation;
 		}
 	}
 
