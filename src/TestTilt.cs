@@ -27,14 +27,14 @@ public class TestTilt : MonoBehaviour {
 
 
 
-        float tiltAroundZ = rightJoystick.axisY.axisValue * tiltAngle;
-        float tiltAroundX = rightJoystick.axisX.axisValue * tiltAngle;
-        float targetY = (rightJoystick.axisX.axisValue * -1) * tiltAngle;
+        float tiltAroundX = rightJoystick.axisY.axisValue * tiltAngle;
+        float tiltAroundY = rightJoystick.axisX.axisValue * tiltAngle;
+        float tiltAroundZ = (rightJoystick.axisX.axisValue * -1) * tiltAngle;
 
 
-        Quaternion fakeTarget = Quaternion.Euler(tiltAroundZ, tiltAroundX, targetY);
+        Quaternion target = Quaternion.Euler(tiltAroundX, tiltAroundY, tiltAroundZ);
 
-        transform.rotation = Quaternion.Slerp(transform.rotation, fakeTarget, Time.deltaTime * SmoothSpeed);
+        transform.rotation = Quaternion.Slerp(transform.rotation, target, Time.deltaTime * SmoothSpeed);
 
     }
 
