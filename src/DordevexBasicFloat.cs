@@ -72,9 +72,8 @@ public class DordevexBasicFloat : MonoBehaviour {
 			key.value = this.FloatScale;
 			this.floatScaleCurve.MoveKey(1, key);
 		}
-		float num = this.startingScale * this.floatScaleCurve.Evaluate(this.DistanceFromPlayer);
-		Vector3 v = new Vector3(num, this.startingScale, num);
-		this.floatModel.transform.localScale = v;
+		float scale = this.startingScale * this.floatScaleCurve.Evaluate(this.DistanceFromPlayer);
+		this.floatModel.transform.localScale = new Vector3(scale, this.startingScale, scale);
 		if (this.CurrentFloatDepth <= -1f) {
 			this.Underwater = true;
 			this.wasUnderwater = true;
@@ -89,14 +88,11 @@ public class DordevexBasicFloat : MonoBehaviour {
 			this.setupUnderwater();
 		}
 		if (this.DoNoise && !this.DoSetup) {
-			float z = this.MoveDistance.x * Mathf.PerlinNoise(Time.time * this.MoveSpeeds.x, 0f);
-			float z2 = this.MoveDistance.y * Mathf.PerlinNoise(Time.time * this.MoveSpeeds.y, 0f);
-			float z3 = this.MoveDistance.z * Mathf.PerlinNoise(Time.time * this.MoveSpeeds.z, 0f);
-			Vector3 b;
-			b.x = z;
-			b.y = z2;
-			b.z = z3;
-			base.transform.position = this.endPos + b;
+			Vector3 noise;
+			noise.x = this.MoveDistance.x * Mathf.PerlinNoise(Time.time * this.MoveSpeeds.x, 0f);
+			noise.y = this.MoveDistance.y * Mathf.PerlinNoise(Time.time * this.MoveSpeeds.y, 0f);
+			noise.z = this.MoveDistance.z * Mathf.PerlinNoise(Time.time * this.MoveSpeeds.z, 0f);
+			base.transform.position = this.endPos + noise;
 		}
 	}
 
