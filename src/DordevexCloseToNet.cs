@@ -21,8 +21,8 @@ public class DordevexCloseToNet : MonoBehaviour
 
 	private void Update()
 	{
-		float num = Vector3.Distance(this.landingNetGameObject.transform.position, base.transform.position);
-		if (num >= this.MinimumDistanceToNet)
+		float distanceToNet = Vector3.Distance(this.landingNetGameObject.transform.position, base.transform.position);
+		if (distanceToNet >= this.MinimumDistanceToNet)
 		{
 			base.gameObject.tag = this.NormalTag;
 		}
