@@ -5,21 +5,21 @@ public class setLedColour : MonoBehaviour {
     public string playprefsName;
     public Color[] ledColours;
     public ProFlare lightObject;
-    private int num;
+    private int colourIndex;
     public GameObject BobbinGameObject;
 
     // Use this for initialization
     void Start () {
 
-        num = PlayerPrefs.GetInt(playprefsName);
-        lightObject.GlobalTintColor = ledColours[num];
+        colourIndex = PlayerPrefs.GetInt(playprefsName);
+        lightObject.GlobalTintColor = ledColours[colourIndex];
 
         if (BobbinGameObject != null)
         {
             Renderer rend;
 
             rend = BobbinGameObject.GetComponent<Renderer>();
-            rend.material.SetColor("_EmissionColor", ledColours[num]);
+            rend.material.SetColor("_EmissionColor", ledColours[colourIndex]);
         }
 
     }
