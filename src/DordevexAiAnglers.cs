@@ -35,25 +35,25 @@ public class DordevexAiAnglers : MonoBehaviour
 
         for (int i = 0; i < AnglersToSpawn; i++)
         {
-            int newint = RandFuncs.RndRange(0, Pegs.Count);
+            int pegIndex = RandFuncs.RndRange(0, Pegs.Count);
             if (DoLog == true)
             {
-                Debug.Log(string.Format("Chosen number {0} from between 0 and {1}", newint, Pegs.Count));
+                Debug.Log(string.Format("Chosen number {0} from between 0 and {1}", pegIndex, Pegs.Count));
             }
 
-            int newBivvyInt = RandFuncs.RndRange(0, BivvyObjects.Length);
+            int bivvyIndex = RandFuncs.RndRange(0, BivvyObjects.Length);
             if (DoLog == true)
             {
-                Debug.Log(string.Format("Chosen number {0} from between 0 and {1}", newBivvyInt, BivvyObjects.Length));
+                Debug.Log(string.Format("Chosen number {0} from between 0 and {1}", bivvyIndex, BivvyObjects.Length));
             }
 
-            Instantiate(BivvyObjects[newBivvyInt], Pegs[newint].transform.position, Pegs[newint].transform.rotation);
-            Pegs[newint].gameObject.tag = "Untagged";
+            Instantiate(BivvyObjects[bivvyIndex], Pegs[pegIndex].transform.position, Pegs[pegIndex].transform.rotation);
+            Pegs[pegIndex].gameObject.tag = "Untagged";
             if (DoLog == true)
             {
-                Debug.Log(string.Format("Spawned AI Angler on {0}", Pegs[newint].pegNumber));
+                Debug.Log(string.Format("Spawned AI Angler on {0}", Pegs[pegIndex].pegNumber));
             }
-            Pegs.RemoveAt(newint);
+            Pegs.RemoveAt(pegIndex);
         }
     }
 }
