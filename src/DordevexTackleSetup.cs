@@ -118,16 +118,16 @@ public class DordevexTackleSetup : MonoBehaviour {
     ButtonColor = Rod1But.image.color;
 
     for (int i = 0; i < SpawnGearScript.TackleItems.Length; i++) {
-      string BaitName = SpawnGearScript.TackleItems[i].Name;
-      if (BaitName == "Rod2") {
+      string itemName = SpawnGearScript.TackleItems[i].Name;
+      if (itemName == "Rod2") {
         Rod2Button.SetActive(SpawnGearScript.TackleItems[i].SpawnItem);
-      } else if (BaitName == "Rod3") {
+      } else if (itemName == "Rod3") {
         Rod3Button.SetActive(SpawnGearScript.TackleItems[i].SpawnItem);
-      } else if (BaitName == "Spod") {
+      } else if (itemName == "Spod") {
         SpodButton.SetActive(SpawnGearScript.TackleItems[i].SpawnItem);
-      } else if (BaitName == "Baitboat") {
+      } else if (itemName == "Baitboat") {
         BoatButton.SetActive(SpawnGearScript.TackleItems[i].SpawnItem);
-      } else if (BaitName == "Float Rod") {
+      } else if (itemName == "Float Rod") {
         UsingFloatRod = SpawnGearScript.TackleItems[i].SpawnItem;
       }
     }
@@ -142,12 +142,12 @@ public class DordevexTackleSetup : MonoBehaviour {
     ShowDepth(1.0f);
   }
 
-  public void UseSetup(int num) {
-    if (num == 1) {
+  public void UseSetup(int rodNumber) {
+    if (rodNumber == 1) {
         SendtoRod1();
-    } else if (num == 2) {
+    } else if (rodNumber == 2) {
         SendtoRod2();
-    } else if (num == 3) {
+    } else if (rodNumber == 3) {
         SendtoRod3();
     }
   }
@@ -234,25 +234,25 @@ public class DordevexTackleSetup : MonoBehaviour {
     Rod3Ok = false;
   }
 
-  public void SwitchPanel(int num) {
+  public void SwitchPanel(int panelIndex) {
 
     for (int i = 0; i < Panels.Count; i++) {
       Panels[i].SetActive(false);
     }
 
-    if (num == 1) {
+    if (panelIndex == 1) {
       if (UsingFloatRod) {
         Panels[0].SetActive(true);
       } else {
         Panels[1].SetActive(true);
       }
     } else {
-      Panels[num].SetActive(true);
+      Panels[panelIndex].SetActive(true);
     }
   }
 
-  public void ShowDepth(float val) {
-    FloatDepth = val;
+  public void ShowDepth(float depth) {
+    FloatDepth = depth;
     FloatDepthText.text = string.Format("{0}: {1:F1} ft", translatedLabel, FloatDepth * 3.28084f);
   }
 }
