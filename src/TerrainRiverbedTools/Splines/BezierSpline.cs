@@ -122,13 +122,13 @@ namespace TerrainRiverbedTools.Splines
             m_isSnapToTerrain = p_copyFromSpline.m_isSnapToTerrain;
 
             // Copying by index expects both handle arrays to be as long as the nodes.
-            Vector3[] nodesA = p_copyFromSpline.Bezier.nodes;
-            Vector3[] nodesB = p_copyFromSpline.Bezier.handlesA;
-            Vector3[] nodesC = p_copyFromSpline.Bezier.handlesB;
+            Vector3[] nodes = p_copyFromSpline.Bezier.nodes;
+            Vector3[] handlesA = p_copyFromSpline.Bezier.handlesA;
+            Vector3[] handlesB = p_copyFromSpline.Bezier.handlesB;
 
-            for (int i = 0; i < nodesA.Length; i++)
+            for (int i = 0; i < nodes.Length; i++)
             {
-                m_bezier.InsertNode(i, nodesA[i], nodesB[i], nodesC[i]);
+                m_bezier.InsertNode(i, nodes[i], handlesA[i], handlesB[i]);
             }
         }
 
