@@ -245,15 +245,15 @@ public class FishingLineRenderer : MonoBehaviour
             // Sampling runs from 0 to 1 inclusive, ending at the water point, not at EndPoint.
             Vector3 v = m_spline.GetPointAtTime(i * invDiv);
 
-            float after = Mathf.Abs(v.y - m_waterYPosition);
-            if (after < waterStickLimit)
+            float waterDistance = Mathf.Abs(v.y - m_waterYPosition);
+            if (waterDistance < waterStickLimit)
             {
                 float t = 1;
-                if (after > waterStickSmoothnessLimit)
+                if (waterDistance > waterStickSmoothnessLimit)
                 {
                     // t falls from 1 at the inner limit to 0 at the outer one. Cubing it gives
                     // 0.125 halfway, so the pull fades fast.
-                    t = 1 - (after - waterStickSmoothnessLimit) / (waterStickLimit - waterStickSmoothnessLimit);
+                    t = 1 - (waterDistance - waterStickSmoothnessLimit) / (waterStickLimit - waterStickSmoothnessLimit);
                     t = t * t * t;
                 }
 
