@@ -4,16 +4,16 @@ public class lineClip : MonoBehaviour {
 	public float lineClipDistance;
 	public bool lineClipped;
 	private GameObject bombObject;
-	private SpawnTackle castBombScript;
+	private SpawnTackle spawnTackleScript;
 	private endRig endRigScript;
 
 	void Start() {
-		castBombScript = gameObject.GetComponent<SpawnTackle>();
+		spawnTackleScript = gameObject.GetComponent<SpawnTackle>();
 		lineClipped = false;
 	}
 
 	public void ClipLine() {
-		bombObject = castBombScript.spawnedBomb;
+		bombObject = spawnTackleScript.spawnedBomb;
 		if (bombObject != null) {
 			endRigScript = bombObject.GetComponent<endRig>();
 			lineClipDistance = endRigScript.distanceFromRod;
