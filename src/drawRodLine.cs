@@ -244,7 +244,7 @@ public class drawRodLine : MonoBehaviour {
 		LinePoints[2] = LinePoints[0];	
 		// The hook becomes the second-to-last point, so the line ends there and the rod script
 		// follows it.
-		hookObject = ( LinePoints[LinePoints.Count-2] as Transform).gameObject;
+		hookObject = LinePoints[LinePoints.Count-2].gameObject;
 		
 		if (hookObject != null && FishingRodScript != null) {
 			FishingRodScript.fish = hookObject.transform;

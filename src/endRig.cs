@@ -198,7 +198,7 @@ public class endRig : MonoBehaviour {
 
 	void SpawnBaitObject() {
 		Vector3 rigPosition = new Vector3(transform.position.x, transform.position.y + rigLength, transform.position.z);
-		spawnedBait = Instantiate(baitObject, rigPosition, transform.rotation) as GameObject;
+		spawnedBait = Instantiate(baitObject, rigPosition, transform.rotation);
 		SpringJoint baitSpring = spawnedBait.GetComponent<SpringJoint>();
 		baitSpring.autoConfigureConnectedAnchor = false;
 		baitSpring.connectedAnchor = new Vector3(0,0,0);
