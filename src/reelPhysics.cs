@@ -172,8 +172,7 @@ public class reelPhysics : MonoBehaviour {
 	}
 
 	void UpdateDragDisplay() {
-		string dragTemp = dragTension.ToString();
-		MessageDispatcher.SendMessage(this, "Drag Value", dragTemp, 0f);
+		MessageDispatcher.SendMessage(this, "Drag Value", dragTension.ToString(), 0f);
 	}
 
 	void Update() {
@@ -279,7 +278,6 @@ public class reelPhysics : MonoBehaviour {
 		} else if (lineOut > endRigScript.distanceFromRod + 1.5f) {
 			return 0f;
 		}
-		float mappedClamped = 1f - Mathf.Clamp01((lineOut - endRigScript.distanceFromRod) / 1.5f);
-		return mappedClamped;
+		return 1f - Mathf.Clamp01((lineOut - endRigScript.distanceFromRod) / 1.5f);
 	}
 }
